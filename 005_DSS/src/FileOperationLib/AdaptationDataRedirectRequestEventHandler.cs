@@ -1,0 +1,7 @@
+namespace DSS.FileOperationLib
+{
+	/// <summary>
+	/// AdaptationDataRedirectRequestイベントのハンドラ
+	/// </summary>
+	public delegate void AdaptationDataRedirectRequestEventHandler(object sender, AdaptationDataRedirectRequestEventArgs e);
+}

@@ -1,0 +1,8 @@
+namespace DSS.FileOperationLib
+{
+    /// <summary>
+    /// ChangeFolderAttributeイベントのハンドラ
+    /// </summary>
+    public delegate void ChangeFolderAttributeEventHandler(
+        object sender, ChangeFolderAttributeEventArgs e);
+}

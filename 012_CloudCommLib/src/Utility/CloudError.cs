@@ -1,0 +1,64 @@
+namespace CloudCommLib.Utility
+{
+    /// <summary>
+    /// CloudApiのエラー種別
+    /// </summary>
+    public enum CloudError
+    {
+        /// <summary>
+        /// 成功
+        /// </summary>
+        Success,
+
+        /// <summary>
+        /// 指定された音声データは存在しません。
+        /// </summary>
+        ErrorDictationNotExist,
+
+        /// <summary>
+        /// ライセンス未割当
+        /// </summary>
+        ErrorLicenseNotAssigned,
+
+        /// <summary>
+        /// アカウントロック
+        /// </summary>
+        ErrorAccountLocked,
+
+        /// <summary>
+        /// ライセンス有効期限切れ
+        /// </summary>
+        ErrorLicenseExpired,
+
+        /// <summary>
+        /// リクエスト値エラー
+        /// </summary>
+        ErrorRequestParameter,
+
+        /// <summary>
+        /// トークン認証エラー
+        /// </summary>
+        ErrorTokenServer,
+
+        /// <summary>
+        /// 認証エラー
+        /// </summary>
+        ErrorTokenClient,
+
+        /// <summary>
+        /// webサーバエラー
+        /// </summary>
+        ErrorServer,
+
+        /// <summary>
+        /// webサーバ内部エラー内部エラー
+        /// </summary>
+        ErrorServerInternal,
+
+        /// <summary>
+        /// その他のエラー
+        /// </summary>
+        OtherError,
+
+    }
+}
