@@ -42,7 +42,7 @@ using DSSMailIF;
 using DSSMailParam;
 using DSSSettingLib;
 using DssSettingType = DSS.Field.DssSettingType;
-using OptionManager;
+using OptionManagement;
 using Common.Exceptions;
 using System.Windows.Forms;
 using System.Threading;

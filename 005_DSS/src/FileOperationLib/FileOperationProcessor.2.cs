@@ -3,7 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 
 using DSS.GUIResourceLib;
-using OptionManagement = DSS.OptionManagementLib.OptionManagement;
 using DSS.FolderLib;
 
 namespace DSS.FileOperationLib

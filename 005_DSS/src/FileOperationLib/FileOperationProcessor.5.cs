@@ -139,7 +139,7 @@ namespace DSS.FileOperationLib
             CfgWfImport wfImport = null;
             UsrOtherSettings otherSettings = null;
             ((IOptionManager)MyOptionmanager).GetCfgWfImport(ref wfImport);
-            MyOptionmanager.GetUsrOtherSettings(ref otherSettings);
+            MyOptionmanager.GetUsrOtherSettings(out otherSettings);
 
             //一件以上処理対象が存在すれば、フレーム構成処理へのコマンド送信パラメータを作って値を詰めていく
             ImportDictationParam param = new ImportDictationParam();

@@ -184,7 +184,7 @@ namespace DSS.FileOperationLib
 
             // サポートするファイル拡張子の取得
             UsrOtherSettings usrSet = null;
-            FileOperation.Instance.Processor.MyOptionmanager.GetUsrOtherSettings(ref usrSet);
+            FileOperation.Instance.Processor.MyOptionmanager.GetUsrOtherSettings(out usrSet);
 
             if (usrSet == null)
             {
@@ -307,7 +307,7 @@ namespace DSS.FileOperationLib
 
             // サポートするファイル拡張子の取得
             UsrOtherSettings usrSet = null;
-            FileOperation.Instance.Processor.MyOptionmanager.GetUsrOtherSettings(ref usrSet);
+            FileOperation.Instance.Processor.MyOptionmanager.GetUsrOtherSettings(out usrSet);
 
             if (usrSet == null)
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using System.IO;
-using DSS.OptionManagement;
+using OptionManagement;
 using DSS.Mail;
 
 namespace DSS.TransferOperationLib

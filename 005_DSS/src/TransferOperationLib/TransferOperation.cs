@@ -1,6 +1,6 @@
 namespace DSS.TransferOperationLib
 {
-    using DSS.OptionManagement;
+    using OptionManagement;
 
     /// <summary>
     /// 送受信処理クラス

@@ -265,7 +265,7 @@ namespace DSS.TransferOperationLib
                 {
 
                     //送受信オプション情報を取得
-                    if (((IOptionManager)optionManager).GetCfgMfSendReceive(ref sendReceiveInfo) !=
+                    if (((IOptionManager)optionManager).GetCfgMfSendReceive(out sendReceiveInfo) !=
                         OptionManagement.Return.NoError)
                     {
                         //OptionManagerの取得処理失敗
@@ -833,7 +833,7 @@ namespace DSS.TransferOperationLib
                 CfgMfSendReceive sendReceiveSetting = null;
                 try
                 {
-                    if (((IOptionManager)OptionManagerObject).GetCfgMfSendReceive(ref sendReceiveSetting) !=
+                    if (((IOptionManager)OptionManagerObject).GetCfgMfSendReceive(out sendReceiveSetting) !=
                         OptionManagement.Return.NoError)
                     {
                         LogObject.Error("TransferOperationExec", "SetNewProperty",

@@ -1,0 +1,13 @@
+namespace OptionManagement
+{
+    /// <summary>
+    /// Audio format a dictation is converted to.
+    /// </summary>
+    public enum AudioFormat
+    {
+        None = 0,
+        DS2,
+        DVF,
+        WAVE_16BIT,
+    }
+}

@@ -1,0 +1,10 @@
+namespace OptionManagement
+{
+    /// <summary>
+    /// Encryption format chosen for a dictation file.
+    /// </summary>
+    public enum EncryptionFormatType
+    {
+        None = 0,
+    }
+}
