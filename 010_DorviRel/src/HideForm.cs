@@ -402,7 +402,7 @@ namespace DorviRel
         {
           int code = 0;
           string message = null;
-          var cloudError = CloudApiErrorHelper.CheckCloudError(ex, ref code, ref message);
+          var cloudError = CloudApiErrorHelper.CheckCloudError(ex, out code, out message);
           string errorMsg;
           if (cloudError.IsCloudError())
           {
@@ -957,7 +957,7 @@ namespace DorviRel
         {
           int code = 0;
           string message = null;
-          var cloudError = CloudApiErrorHelper.CheckCloudError(ex, ref code, ref message);
+          var cloudError = CloudApiErrorHelper.CheckCloudError(ex, out code, out message);
           string errorMsg;
           if (cloudError.IsCloudError())
           {

@@ -29,6 +29,11 @@ namespace CloudCommLib
         /// </summary>
         PlaybackLocal = 4,
 
+        // The names the program (010) uses.
+        unknown = Unknown,
+        login = LoginInfo,
+        play_cloud = PlaybackCloud,
+        play_stadalone = PlaybackLocal,
 
     }
 

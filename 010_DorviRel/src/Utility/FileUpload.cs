@@ -367,7 +367,7 @@ namespace DorviRel.Utility
                 string errorCode = null;
                 // Only errors recognised as cloud errors overwrite StatusCode and ErrorCode. Other
                 // failures leave the previous values in place and return UNKNOWN_ERROR.
-                var cloudError = CloudApiErrorHelper.CheckCloudError(error, ref statusCode, ref errorCode);
+                var cloudError = CloudApiErrorHelper.CheckCloudError(error, out statusCode, out errorCode);
                 if (cloudError.IsCloudError())
                 {
                     result = CloudApiErrorMessageHelper.ConvertCloudErrorToUploadResult(cloudError);
@@ -503,7 +503,7 @@ namespace DorviRel.Utility
                 Logger.Output(Logger.LogType.Error, methodBase, "ライセンス情報の取得に失敗しました", error);
                 int statusCode = 0;
                 string errorCode = null;
-                var cloudError = CloudApiErrorHelper.CheckCloudError(error, ref statusCode, ref errorCode);
+                var cloudError = CloudApiErrorHelper.CheckCloudError(error, out statusCode, out errorCode);
                 if (cloudError.IsCloudError())
                 {
                     Logger.Output(Logger.LogType.Error, methodBase, $@"Cloudからのエラー:StatusCode = ""{statusCode}"", ErrorCode = ""{errorCode}"", TaskID = ""{taskId}""");
@@ -543,7 +543,7 @@ namespace DorviRel.Utility
                 Logger.Output(Logger.LogType.Error, methodBase, $"音声ファイル復号化変換に失敗しました", error);
                 int statusCode = 0;
                 string errorCode = null;
-                var cloudError = CloudApiErrorHelper.CheckCloudError(error, ref statusCode, ref errorCode);
+                var cloudError = CloudApiErrorHelper.CheckCloudError(error, out statusCode, out errorCode);
                 if (cloudError.IsCloudError())
                 {
                     Logger.Output(Logger.LogType.Error, methodBase, $@"Cloudからのエラー:StatusCode = ""{statusCode}"", ErrorCode = ""{errorCode}"", TaskID = ""{transcribeInfo.GetTaskId()}""");
@@ -581,7 +581,7 @@ namespace DorviRel.Utility
                 Logger.Output(Logger.LogType.Error, methodBase, $"自動文字起こし要求に失敗しました", error);
                 int statusCode = 0;
                 string errorCode = null;
-                var cloudError = CloudApiErrorHelper.CheckCloudError(error, ref statusCode, ref errorCode);
+                var cloudError = CloudApiErrorHelper.CheckCloudError(error, out statusCode, out errorCode);
                 if (cloudError.IsCloudError())
                 {
                     Logger.Output(Logger.LogType.Error, methodBase, $@"Cloudからのエラー:StatusCode = ""{statusCode}"", ErrorCode = ""{errorCode}"", TaskID = ""{transcribeInfo.GetTaskId()}""");

@@ -174,7 +174,7 @@ namespace DorviRel.Utility
                         , $"対象ファイルID={this.AudioFileID}");
                     int status = 0;
                     string reason = null;
-                    var error = CloudApiErrorHelper.CheckCloudError(ex, ref status, ref reason);
+                    var error = CloudApiErrorHelper.CheckCloudError(ex, out status, out reason);
                     if (error.IsCloudError())
                     {
                         MessageBox.Show(CloudApiErrorMessageHelper.GetCloudErrorString(false, error, status, reason), 
@@ -921,7 +921,7 @@ namespace DorviRel.Utility
                     , $"対象ファイルID={this.AudioFileID}");
                 int status1 = 0;
                 string reason1 = null;
-                var error = CloudApiErrorHelper.CheckCloudError(ex, ref status1, ref reason1);
+                var error = CloudApiErrorHelper.CheckCloudError(ex, out status1, out reason1);
                 isErrorOccur = true;
                 isLoginRequired = error.IsLogin();
                 if (error.IsCloudError())
@@ -969,7 +969,7 @@ namespace DorviRel.Utility
 
                     int statusCode = 0;
                     string reason = null;
-                    var error = CloudApiErrorHelper.CheckCloudError(ex, ref statusCode, ref reason);
+                    var error = CloudApiErrorHelper.CheckCloudError(ex, out statusCode, out reason);
                     if (error.IsCloudError())
                     {
                         String message = CloudApiErrorMessageHelper.GetCloudErrorString(false, error, statusCode, reason);
@@ -1002,7 +1002,7 @@ namespace DorviRel.Utility
 
                         int statusCode = 0;
                         string reason = null;
-                        var error = CloudApiErrorHelper.CheckCloudError(ex, ref statusCode, ref reason);
+                        var error = CloudApiErrorHelper.CheckCloudError(ex, out statusCode, out reason);
                         if (error.IsCloudError())
                         {
                             String message = CloudApiErrorMessageHelper.GetCloudErrorString(false, error, statusCode, reason);

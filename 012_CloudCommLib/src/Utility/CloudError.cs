@@ -60,5 +60,27 @@ namespace CloudCommLib.Utility
         /// </summary>
         OtherError,
 
+        // The names the program (010) uses, joined to the values above in the order of their
+        // message ids (CloudApiErrorMessageHelper).
+        NotAllowedIpOrNetwork = ErrorDictationNotExist,
+        CertificateInformationIsIncorrect = ErrorLicenseNotAssigned,
+        UserInformationIsIncorrect = ErrorAccountLocked,
+        ServerUrlIncorrect = ErrorLicenseExpired,
+        ErrorOccurs = ErrorRequestParameter,
+        NotFound = ErrorTokenServer,
+        ResourceConflict = ErrorTokenClient,
+        Unauthorized = ErrorServer,
+        BadReq = ErrorServerInternal,
+        Other = OtherError,
+
+        /// <summary>
+        /// 通信エラー（Cloud以外）
+        /// </summary>
+        NetworkError = 100,
+
+        /// <summary>
+        /// 再ログインが必要
+        /// </summary>
+        NeedReLogin,
     }
 }
