@@ -1,3 +1,4 @@
+using DorviRel.Utility.DPMDevice;
 using DSS.DSSLogger;
 using DSS.UploadLib;
 using Microsoft.Win32;
@@ -6,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using IODMSCloudAppControllerKey = DorviRel.Utility.Logger;
 
 
 namespace DorviRel.Utility
