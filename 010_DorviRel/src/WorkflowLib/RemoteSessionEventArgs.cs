@@ -1,0 +1,11 @@
+using System;
+
+namespace DSS.WorkflowLib
+{
+    /// <summary>
+    /// リモートセッションの接続通知イベント引数
+    /// </summary>
+    public class RemoteSessionEventArgs : EventArgs
+    {
+    }
+}
