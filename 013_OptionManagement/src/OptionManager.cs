@@ -552,6 +552,9 @@ namespace OptionManagement
             }
             XmlDocument xd = new XmlDocument();
             xd.LoadXml(xNode.OuterXml);
+            // The cache keeps only its first profile, so the one from an earlier CreateCache is
+            // dropped first; otherwise ApplyCache would write that stale copy back.
+            cacheOptionManager_.DelOdProfileData();
             cacheOptionManager_.odProfile = xd;
 
             XmlDocument xd2 = new XmlDocument();

@@ -4,8 +4,8 @@ using Microsoft.Win32;
 namespace OptionManagement
 {
     /// <summary>
-    /// Reads one registry value as T, falling back to a default when the key or value is missing
-    /// or does not convert.
+    /// Reads and writes one registry value as T. A read falls back to a default when the key or
+    /// value is missing or does not convert.
     /// </summary>
     public static class RegistryAccessor<T>
     {
@@ -32,6 +32,24 @@ namespace OptionManagement
             catch (Exception)
             {
                 return defaultValue;
+            }
+        }
+
+        /// <summary>Writes the value (an int as a DWORD), creating the key; false when it cannot.</summary>
+        public static bool SetRegistryValue(RegType regType, string strSubKey, string strValueName, T value)
+        {
+            try
+            {
+                RegistryKey baseKey = regType == RegType.HKEY_LOCAL_MACHINE ? Registry.LocalMachine : Registry.CurrentUser;
+                using (RegistryKey regKey = baseKey.CreateSubKey(strSubKey))
+                {
+                    regKey.SetValue(strValueName, value);
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
             }
         }
     }
