@@ -9,10 +9,12 @@ namespace DSS.DSSLogger
     /// <summary>
     /// Writes one component's log lines to &lt;component&gt;.log in the folder its LogRegistry
     /// names, when logging is enabled for the component and the line's level is within the set
-    /// level. A logging failure never reaches the caller.
+    /// level. A new file starts with the diagnosis header. A logging failure never reaches the
+    /// caller.
     /// </summary>
-    internal class FileLogger : SOLLATRA.SOLLATRALogger.ISollatraLog, IDisposable
+    internal class FileLogger : SOLLATRA.SOLLATRALogger.ISollatraLog, ILogWriter, IDisposable
     {
+        private readonly ComponentType component;
         private readonly LogRegistry registry;
         private readonly object lockObject = new object();
         private StreamWriter writer;
@@ -25,6 +27,7 @@ namespace DSS.DSSLogger
         /// <param name="monitor">monitor of the logging registry key</param>
         internal FileLogger(ComponentType component, RegistryUtils.RegistryMonitor monitor)
         {
+            this.component = component;
             registry = new LogRegistry(component, monitor);
             // The output file or locking model may have changed: reopen on the next line.
             registry.regChange += CloseWriter;
@@ -216,8 +219,13 @@ namespace DSS.DSSLogger
                     if (writer == null || writerFile != file)
                     {
                         CloseWriter();
+                        bool newFile = !File.Exists(file);
                         writer = new StreamWriter(new FileStream(file, FileMode.Append, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete), Encoding.UTF8);
                         writerFile = file;
+                        if (newFile)
+                        {
+                            Diagnosis.DSSDiagnosis.Diagnosis(component, this);
+                        }
                     }
                     writer.WriteLine(line.ToString());
                     writer.Flush();
@@ -231,6 +239,14 @@ namespace DSS.DSSLogger
             {
                 // ログ出力の失敗は呼出し側に返さない
             }
+        }
+
+        /// <summary>
+        /// Writes a diagnosis line to the open file.
+        /// </summary>
+        void ILogWriter.WriteLine(string line)
+        {
+            writer.WriteLine(line);
         }
 
         private void CloseWriter()
