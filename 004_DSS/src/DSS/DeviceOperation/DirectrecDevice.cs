@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Security.Permissions;
 using DSS.DeviceOperation;
-using DSSLogger;
 using OlyAudComLib;
 using System.Security;
 using System.Windows.Forms;

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using DSS.Common.Win32;
 using DSS.Common.Extensions;
-using DSSLogger;
 using OlyAudComLib;
 
 namespace DSS.DeviceOperation
