@@ -11,6 +11,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Diagnostics;
+using DSS.UpdateManagerLibrary;
 
 #endregion
 
@@ -116,12 +117,6 @@ namespace SOLLATRA.UpdateManagerLibrary
         /// 任意のオブジェクト
         /// </summary>
         private object _tag;
-
-        //-------------------------------------------------------------------------------------
-        // MD5ハッシュ値の計算
-
-        [DllImport("CryptLib.dll", EntryPoint = "#3", CharSet = CharSet.Unicode)]
-        static extern bool GetMD5HashValue(string path, byte[] dest, out UInt32 destCount);
 
         //-------------------------------------------------------------------------------------
         #region パブリックプロパティ
@@ -769,22 +764,11 @@ namespace SOLLATRA.UpdateManagerLibrary
                 return true;
             }
 
-            Boolean result = false;
-
             // ハッシュ値を計算
-            Byte[] pathHash = null;
-            UInt32 hashLen = 0;
-
-            // 必要なサイズを取得
-            if (GetMD5HashValue(_path, null, out hashLen) && (hashLen > 0))
+            Byte[] pathHash;
+            using (FileStream fs = File.OpenRead(_path))
             {
-                pathHash = new Byte[hashLen];
-                result = GetMD5HashValue(_path, pathHash, out hashLen);
-            }
-
-            if (result == false)
-            {
-                return false;
+                pathHash = System.Security.Cryptography.MD5.Create().ComputeHash(fs);
             }
 
             StringBuilder sb = new StringBuilder();

@@ -9,6 +9,7 @@ using System.Xml;
 using Windows.ApplicationModel;
 
 using DSS.UpdateManagerLibrary;
+using SOLLATRA.UpdateManagerLibrary;
 using DSS.DeviceOperation;
 
 namespace DorviRel.Utility.UpdateManager
