@@ -1,0 +1,22 @@
+using DSS.GUIControlLib;
+using DSS.GUIResourceLib;
+using Xunit;
+
+namespace DorviRel.Tests.Glossary
+{
+    public class GlossaryTests
+    {
+        [Fact]
+        public void EnglishGivesTrayMenuTextsAndKeepsThemWhenALanguageHasNoData()
+        {
+            Assert.True(CommonMethods.GlossaryInitializeResult(DSS.GUIResourceLib.Glossary.Initialize("app", CommonData.DefaultLanguage)));
+            Assert.Equal("E&xit", DSS.GUIResourceLib.Glossary.GetString(StringResourceIds.IDS_MENU_EXIT));
+            Assert.Equal("Exit", DSS.GUIResourceLib.Glossary.GetStringTrimAccesskey(StringResourceIds.IDS_MENU_EXIT));
+            Assert.Equal(string.Empty, DSS.GUIResourceLib.Glossary.GetString(StringResourceIds.IDS_ALL));
+
+            // Program keeps its earlier language when Initialize fails, and so do the texts.
+            Assert.False(CommonMethods.GlossaryInitializeResult(DSS.GUIResourceLib.Glossary.Initialize("app", "XXX")));
+            Assert.Equal("E&xit", DSS.GUIResourceLib.Glossary.GetString(StringResourceIds.IDS_MENU_EXIT));
+        }
+    }
+}
