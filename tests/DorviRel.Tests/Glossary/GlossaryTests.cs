@@ -1,4 +1,4 @@
-using DSS.GUIControlLib;
+using DSS.WorkflowLib;
 using DSS.GUIResourceLib;
 using Xunit;
 

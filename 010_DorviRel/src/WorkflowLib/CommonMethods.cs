@@ -1,6 +1,6 @@
 using DSS.GlossaryLib;
 
-namespace DSS.GUIControlLib
+namespace DSS.WorkflowLib
 {
     /// <summary>
     /// Methods the program's start and its tray menu share.

@@ -1,4 +1,4 @@
-namespace DSS.GUIControlLib
+namespace DSS.WorkflowLib
 {
     /// <summary>
     /// Values the program's start and its tray menu share.
