@@ -1,3 +1,4 @@
+using DSS.DSSLogger;
 using System;
 using System.Linq;
 
