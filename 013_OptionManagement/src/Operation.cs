@@ -6,7 +6,5 @@ namespace OptionManagement
     public enum Operation : uint
     {
         Set = 1,
-        Add = 2,
-        Delete = 3,
     }
 }

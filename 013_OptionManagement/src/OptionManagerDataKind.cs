@@ -5,7 +5,6 @@ namespace OptionManagement
     /// </summary>
     public enum OptionManagerDataKind : uint
     {
-        EmailProfile = DataType.DataType_CfgMfEmailProfile,
         SendReceive = DataType.DataType_CfgMfSendReceive,
     }
 }
