@@ -8,7 +8,9 @@ namespace DorviRel.Tests.Options
     /// <summary>
     /// The options as Program.Main opens them: UtilDataManager over OptionManager, with the default
     /// option files beside the exe and the user's profile under a fresh application data folder.
+    /// UtilDataManager is one per process, so tests that open it share this collection.
     /// </summary>
+    [Collection("UtilDataManager")]
     public class OptionManagerTests : IDisposable
     {
         private readonly string oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
