@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using DSS.Mail;
 using SOLLATRA.SOLLATRALogger;
 using SOLLATRA.Mail;
 using SOLLATRA.Mail.EMail;

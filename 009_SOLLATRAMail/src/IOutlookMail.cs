@@ -1,4 +1,5 @@
 using System;
+using DSS.Mail;
 
 namespace SOLLATRA.Mail
 {

@@ -1,3 +1,4 @@
+using DSS.Mail;
 using SOLLATRA.SOLLATRALogger;
 using System;
 using System.Collections.Generic;

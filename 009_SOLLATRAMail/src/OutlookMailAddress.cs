@@ -1,3 +1,5 @@
+using DSS.Mail;
+
 namespace SOLLATRA.Mail
 {
     /// <summary>

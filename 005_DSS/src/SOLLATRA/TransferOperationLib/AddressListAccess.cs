@@ -1,3 +1,4 @@
+using DSS.Mail;
 using SOLLATRA.Mail;
 using OptionManagement;
 using System;

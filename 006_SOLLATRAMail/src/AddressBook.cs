@@ -1,0 +1,9 @@
+namespace SOLLATRA.Mail
+{
+    /// <summary>
+    /// アドレス帳
+    /// </summary>
+    public class AddressBook
+    {
+    }
+}

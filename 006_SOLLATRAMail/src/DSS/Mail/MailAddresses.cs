@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace DSS.Mail
+{
+    /// <summary>
+    /// メールアドレス一覧
+    /// </summary>
+    public class MailAddresses : List<MailAddress>
+    {
+    }
+}
