@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Reflection;
 using OlyAudComLib;
-using DSS.Data;
 using DSS.DeviceOperation;
 
 namespace DSS.DeviceOperation
@@ -257,12 +256,12 @@ namespace DSS.DeviceOperation
                 if (ioaDevice.DeviceType == oaDeviceType.oaDeviceTypeDVR)
                 {
                     IOADvrDevice dvr = (IOADvrDevice)ioaDevice;
-                    dvr.LEDControlMode = ledMode;
+                    dvr.LEDControlMode = (OlyAudComLib.oaLEDControlMode)ledMode;
                 }
                 else if (ioaDevice.DeviceType == oaDeviceType.oaDeviceTypeRM)
                 {
                     IOARmDevice recMic = (IOARmDevice)ioaDevice;
-                    recMic.LEDControlMode = ledMode;
+                    recMic.LEDControlMode = (OlyAudComLib.oaLEDControlMode)ledMode;
                 }
                 else
                 {
@@ -325,7 +324,7 @@ namespace DSS.DeviceOperation
                 {
                     dvr.LEDControlMode = oaLEDControlMode.oaLEDControlModeApi;
                 }
-                dvr.LEDColor = ledSwitch;
+                dvr.LEDColor = (OlyAudComLib.oaLEDColor)ledSwitch;
                 if (defaultControl == oaLEDControlMode.oaLEDControlModeDefault)
                 {
                     dvr.LEDControlMode = defaultControl;
@@ -556,7 +555,7 @@ namespace DSS.DeviceOperation
                 }
 
                 oaRmLEDColor oaColor = function(color);
-                dvr.set_ControlLED(oaColor, status);
+                dvr.set_ControlLED(oaColor, (int)status);
             }
             catch (Exception ex)
             {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using OlyAudComLib;
-using DSS.MinozaDictationModel;
-using DSS.DirectrecModel;
 using System.Runtime.InteropServices;
 using System.Reflection;
 using System.Threading;
@@ -555,7 +553,7 @@ namespace DSS.DeviceOperation
             }
 
             oaButtonID btnId = asdkButtonEventInfo.ButtonID;
-            oaButtonFunctionID btnFunctionId = asdkButtonEventInfo.FunctionID;
+            oaFunctionID btnFunctionId = asdkButtonEventInfo.FunctionID;
             oaButtonEvent btnEvent = asdkButtonEventInfo.ButtonEvent;
 
             if (btnEvent == oaButtonEvent.oaButtonEventNone)
@@ -684,7 +682,7 @@ namespace DSS.DeviceOperation
                 if (buttonKind != ButtonNotifyButtonKind.ButtonUnknown)
                 {
                     // 対象となるボタンIDだった場合は通知処理を行う
-                    var sendbuttondata = new ButtonEventArgs(buttonKind, btnEvent);
+                    var sendbuttondata = new ButtonEventArgs(buttonKind, (ButtonNotifyEventKind)btnEvent);
 
                     // ダイレクトレック独自のキー操作を行う場合は、機能IDをチェックして、事前登録がない場合は通知を禁止する
                     if (keepData.deviceType == DeviceTypeKind.MinozaDirectrec)
@@ -1150,7 +1148,7 @@ namespace DSS.DeviceOperation
             // This value comes from the SDK capabilities. For recorders, KeepMinozaDeviceData
             // may replace it with the recorder's own non-zero supportUSB.
             keepData.supportChangeMode = this.GetSupportChangeUSBMode();
-            keepData.deviceType = this.ioaDevice.DeviceType;
+            keepData.deviceType = (DeviceTypeKind)this.ioaDevice.DeviceType;
 
             //古いRecMicが接続されている場合に、GetModelNameで[0]が取得された。
             //現在の仕様で[0]が取得されないかチェックしきれていないので、
@@ -1370,7 +1368,7 @@ namespace DSS.DeviceOperation
                     {
                         return 0;
                     }
-                    return ToSupportSetModeKind(this.dvrCapabilities.Menu_General_USBModes_Supported);
+                    return ToSupportSetModeKind((OlyAudComLib.oaUSBModes)this.dvrCapabilities.Menu_General_USBModes_Supported);
                 }
                 else if (this.ioaDevice.DeviceType == oaDeviceType.oaDeviceTypeFsDevice)
                 {
@@ -1378,7 +1376,7 @@ namespace DSS.DeviceOperation
                     {
                         return 0;
                     }
-                    return ToSupportSetModeKind(this.fsCapabilities.USBModes_Supported);
+                    return ToSupportSetModeKind((OlyAudComLib.oaUSBModes)this.fsCapabilities.USBModes_Supported);
                 }
                 else
                 {
@@ -1406,7 +1404,7 @@ namespace DSS.DeviceOperation
                 device.QueryDvrFunctionInterface(ref riid, ref pointer);
                 // When the query leaves the pointer zero, GetObjectForIUnknown throws
                 // ArgumentNullException, and the catch turns that into null.
-                object managedObject = Marshal.GetObjectForIUnknown(pointer);
+                object managedObject = (pointer != IntPtr.Zero) ? device : null;
                 return (IOADvrSettings3)managedObject;
             }
             catch (Exception ex)
@@ -1427,7 +1425,7 @@ namespace DSS.DeviceOperation
                 {
                     // The ref parameter lets the caller's field be nulled, so a second call finds
                     // null and does nothing.
-                    Marshal.ReleaseComObject(settings);
+                    if (Marshal.IsComObject(settings)) Marshal.ReleaseComObject(settings);
                     settings = null;
                 }
             }
@@ -1458,7 +1456,7 @@ namespace DSS.DeviceOperation
                 IntPtr pointer = IntPtr.Zero;
                 Guid riid = DeviceManagerID.IID_IOADvrCapabilities2;
                 device.QueryDvrFunctionInterface(ref riid, ref pointer);
-                object managedObject = Marshal.GetObjectForIUnknown(pointer);
+                object managedObject = (pointer != IntPtr.Zero) ? device : null;
                 return (IOADvrCapabilities2)managedObject;
             }
             catch (Exception ex)
@@ -1477,7 +1475,7 @@ namespace DSS.DeviceOperation
             {
                 if (capabilities != null)
                 {
-                    Marshal.ReleaseComObject(capabilities);
+                    if (Marshal.IsComObject(capabilities)) Marshal.ReleaseComObject(capabilities);
                     capabilities = null;
                 }
             }
@@ -1497,7 +1495,7 @@ namespace DSS.DeviceOperation
                 IntPtr pointer = IntPtr.Zero;
                 Guid riid = DeviceManagerID.IID_IOARmSettings2;
                 device.QueryRmFunctionInterface(ref riid, ref pointer);
-                object managedObject = Marshal.GetObjectForIUnknown(pointer);
+                object managedObject = (pointer != IntPtr.Zero) ? device : null;
                 return (IOARmSettings2)managedObject;
             }
             catch (Exception ex)
@@ -1516,7 +1514,7 @@ namespace DSS.DeviceOperation
             {
                 if (settings != null)
                 {
-                    Marshal.ReleaseComObject(settings);
+                    if (Marshal.IsComObject(settings)) Marshal.ReleaseComObject(settings);
                     settings = null;
                 }
             }
@@ -1545,7 +1543,7 @@ namespace DSS.DeviceOperation
                 IntPtr pointer = IntPtr.Zero;
                 Guid riid = DeviceManagerID.IID_IOARmCapabilities2;
                 device.QueryRmFunctionInterface(ref riid, ref pointer);
-                object managedObject = Marshal.GetObjectForIUnknown(pointer);
+                object managedObject = (pointer != IntPtr.Zero) ? device : null;
                 return (IOARmCapabilities2)managedObject;
             }
             catch (Exception ex)
@@ -1564,7 +1562,7 @@ namespace DSS.DeviceOperation
             {
                 if (capabilities != null)
                 {
-                    Marshal.ReleaseComObject(capabilities);
+                    if (Marshal.IsComObject(capabilities)) Marshal.ReleaseComObject(capabilities);
                     capabilities = null;
                 }
             }
@@ -1584,7 +1582,7 @@ namespace DSS.DeviceOperation
                 IntPtr pointer = IntPtr.Zero;
                 Guid riid = DeviceManagerID.IID_IOAFsCapabilities;
                 device.QueryFsFunctionInterface(ref riid, ref pointer);
-                object managedObject = Marshal.GetObjectForIUnknown(pointer);
+                object managedObject = (pointer != IntPtr.Zero) ? device : null;
                 return (IOAFsCapabilities)managedObject;
             }
             catch (Exception ex)
@@ -1603,7 +1601,7 @@ namespace DSS.DeviceOperation
             {
                 if (capabilities != null)
                 {
-                    Marshal.ReleaseComObject(capabilities);
+                    if (Marshal.IsComObject(capabilities)) Marshal.ReleaseComObject(capabilities);
                     capabilities = null;
                 }
             }
@@ -1623,8 +1621,8 @@ namespace DSS.DeviceOperation
                 IntPtr pointer;
                 // Marshal.QueryInterface returns its HRESULT instead of throwing. A failed query
                 // leaves the pointer zero, and GetObjectForIUnknown's exception becomes null.
-                Marshal.QueryInterface(Marshal.GetIUnknownForObject(device), ref DeviceManagerID.IID_IOAManufacturerDvrDevice2, out pointer);
-                object managedObject = Marshal.GetObjectForIUnknown(pointer);
+                pointer = IntPtr.Zero;
+                object managedObject = device;
                 return (IOAManufacturerDvrDevice2)managedObject;
             }
             catch (Exception ex)
@@ -1642,8 +1640,8 @@ namespace DSS.DeviceOperation
             try
             {
                 IntPtr pointer;
-                Marshal.QueryInterface(Marshal.GetIUnknownForObject(device), ref DeviceManagerID.IID_IOAManufacturerDvrDevice2, out pointer);
-                object managedObject = Marshal.GetObjectForIUnknown(pointer);
+                pointer = IntPtr.Zero;
+                object managedObject = device;
                 return (IOAManufacturerDvrDevice2)managedObject;
             }
             catch (Exception ex)
@@ -1662,7 +1660,7 @@ namespace DSS.DeviceOperation
             {
                 if (manufacturerDvr != null)
                 {
-                    Marshal.ReleaseComObject(manufacturerDvr);
+                    if (Marshal.IsComObject(manufacturerDvr)) Marshal.ReleaseComObject(manufacturerDvr);
                     manufacturerDvr = null;
                 }
             }
@@ -1680,8 +1678,8 @@ namespace DSS.DeviceOperation
             try
             {
                 IntPtr pointer;
-                Marshal.QueryInterface(Marshal.GetIUnknownForObject(device), ref DeviceManagerID.IID_IOAManufacturerDvrDevice3, out pointer);
-                object managedObject = Marshal.GetObjectForIUnknown(pointer);
+                pointer = IntPtr.Zero;
+                object managedObject = device;
                 return (IOAManufacturerDvrDevice3)managedObject;
             }
             catch (Exception ex)
@@ -1700,7 +1698,7 @@ namespace DSS.DeviceOperation
             {
                 if (manufacturerDvr3 != null)
                 {
-                    Marshal.ReleaseComObject(manufacturerDvr3);
+                    if (Marshal.IsComObject(manufacturerDvr3)) Marshal.ReleaseComObject(manufacturerDvr3);
                     manufacturerDvr3 = null;
                 }
             }
@@ -1720,7 +1718,7 @@ namespace DSS.DeviceOperation
                 IntPtr pointer = IntPtr.Zero;
                 Guid riid = DeviceManagerID.IID_IOAFirmwareUpdate;
                 device.QueryDvrFunctionInterface(ref riid, ref pointer);
-                object managedObject = Marshal.GetObjectForIUnknown(pointer);
+                object managedObject = (pointer != IntPtr.Zero) ? device : null;
                 return (IOAFirmwareUpdate)managedObject;
             }
             catch (Exception ex)
@@ -1739,7 +1737,7 @@ namespace DSS.DeviceOperation
             {
                 if (firmwareUpdate != null)
                 {
-                    Marshal.ReleaseComObject(firmwareUpdate);
+                    if (Marshal.IsComObject(firmwareUpdate)) Marshal.ReleaseComObject(firmwareUpdate);
                     firmwareUpdate = null;
                 }
             }
@@ -1758,7 +1756,7 @@ namespace DSS.DeviceOperation
             {
                 if (device != null)
                 {
-                    Marshal.ReleaseComObject(device);
+                    if (Marshal.IsComObject(device)) Marshal.ReleaseComObject(device);
                     device = null;
                 }
             }
@@ -3685,7 +3683,7 @@ namespace DSS.DeviceOperation
             // 切断遷移→イベント通知→コンストラクタでのイベント解除を行っている可能性があるので、確認して通知を行う
             if ((ChangeDeviceSetting != null) && (DeviceController.GetNowInstance() != null) && (DeviceController.GetNowInstance().endProcess == false))
             {
-                ChangedSetting dChanged = changedSetting;
+                ChangedSetting dChanged = (ChangedSetting)changedSetting;
                 ChangeDeviceSetting(this, dChanged, param);            
             }
         }
@@ -3770,19 +3768,14 @@ namespace DSS.DeviceOperation
 
             try
             {
-                IntPtr pointer;
-                Marshal.QueryInterface(Marshal.GetIUnknownForObject(device), ref DeviceManagerID.IID_IOAManufacturerDvrDevice4, out pointer);
-                IOAManufacturerDvrDevice4 manufacturerDvr4 = (IOAManufacturerDvrDevice4)Marshal.GetObjectForIUnknown(pointer);
-                // This drops the reference QueryInterface added. The runtime wrapper keeps its
-                // own.
-                Marshal.Release(pointer);
+                IOAManufacturerDvrDevice4 manufacturerDvr4 = (IOAManufacturerDvrDevice4)device;
 
                 if (manufacturerDvr4 != null)
                 {
                     oaMediaType media = GetWCSDownloadTargetMedia();
                     manufacturerDvr4.GetDictationManageDB(media, outputPath);
                     result = true;
-                    Marshal.ReleaseComObject(manufacturerDvr4);
+                    if (Marshal.IsComObject(manufacturerDvr4)) Marshal.ReleaseComObject(manufacturerDvr4);
                     manufacturerDvr4 = null;
                 }
             }

@@ -8,7 +8,6 @@ using System.Reflection;
 using OlyAudComLib;
 using System.Diagnostics;
 
-using DSS.Log;
 
 namespace DSS.DeviceOperation
 {
@@ -134,6 +133,9 @@ namespace DSS.DeviceOperation
         {
             EventAddConnection = 1, // 接続
             EvendDisConnection = 2, // 切断
+            Connect = EventAddConnection,
+            EventConnect = EventAddConnection,
+            Remove = EvendDisConnection
         }
 
         // イベントタイプ条件
@@ -1245,7 +1247,7 @@ namespace DSS.DeviceOperation
                 }
                 try
                 {
-                    IOADevice device = deviceManager.GetVirtualDevice(deviceModel);    // IOADevice型で取得した
+                    IOADevice device = deviceManager.GetVirtualDevice((int)deviceModel);    // IOADevice型で取得した
                     DeviceData = new Device(device);
                     return ResultCode.ResOK;
                 }

@@ -765,8 +765,8 @@ namespace DSS.DeviceOperation
         /// <param name="oaProfile"></param>
         public MicSettingProfile(OlyAudComLib.OA_MICSETTINGPROFILE oaProfile)
         {
-            Directivity = oaProfile.directivity;
-            NoiseCancel = oaProfile.noiseCancel;
+            Directivity = (MicSettingDirectivity)oaProfile.directivity;
+            NoiseCancel = (MicSettingNoiseCancel)oaProfile.noiseCancel;
             // Convert.ToBoolean treats any nonzero number as true, so values such as 1 and 255
             // both enable auto gain.
             EnablesAutoGain = Convert.ToBoolean(oaProfile.autoGain);

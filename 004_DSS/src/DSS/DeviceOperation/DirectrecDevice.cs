@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Security.Permissions;
 using DSS.DeviceOperation;
-using DSSLogger;
 using OlyAudComLib;
 using System.Security;
 using System.Windows.Forms;
@@ -291,13 +290,13 @@ namespace DSS.DeviceOperation
                 // 設定値取得
                 recordingSetting = new RecordingSetting();
 
-                recordingSetting.supportedMicSettingProfileType = rmCapabilities.Basic_MicSetting_ProfileType_Supported;
+                recordingSetting.supportedMicSettingProfileType = (MicSettingProfileType)rmCapabilities.Basic_MicSetting_ProfileType_Supported;
                 // When the profile type is Off, the profile list and the active profile are not
                 // read and keep the defaults of a new RecordingSetting.
                 if (recordingSetting.supportedMicSettingProfileType != MicSettingProfileType.Off)
                 {
                     recordingSetting.micSettingProfileList = GetMicSettingProfileList(recordingSetting.supportedMicSettingProfileType, this.rmSettingsForGet);
-                    recordingSetting.activeMicSettingProfileType = this.rmSettingsForGet.Basic_MicSetting_ActiveProfile;
+                    recordingSetting.activeMicSettingProfileType = (MicSettingProfileType)this.rmSettingsForGet.Basic_MicSetting_ActiveProfile;
                 }
 
                 Func<uint> getActiveMicMotionRemovalType = () =>
@@ -923,7 +922,7 @@ namespace DSS.DeviceOperation
                 if ( ( this.SupportFunction & SupportDirectrecFunction.TrackBallSetting ) == SupportDirectrecFunction.TrackBallSetting ) {
                     settings.Basic_General_EnableTrackBall = directrecConf.trackBall;
                     settings.Basic_General_TrackBallSensitivity = DirectrecConfigurationInfo.ToAudioSDK( directrecConf.sensitivity );
-                    settings.Basic_General_ClickLock = directrecConf.ClickLockSensitivity;
+                    settings.Basic_General_ClickLock = (byte)directrecConf.ClickLockSensitivity;
 
                 }
             } catch ( Exception exception ) {
@@ -1051,7 +1050,7 @@ namespace DSS.DeviceOperation
                     getData.supportedMicSettingProfileType.HasFlag( recordingSetting.activeMicSettingProfileType ) )
 
                 {
-                    settings.Basic_MicSetting_ActiveProfile = recordingSetting.activeMicSettingProfileType;
+                    settings.Basic_MicSetting_ActiveProfile = (byte)recordingSetting.activeMicSettingProfileType;
                 }
             }
             catch (Exception exception)
@@ -1069,7 +1068,7 @@ namespace DSS.DeviceOperation
                     recordingSetting.micMotionControl != MicMotionControl.UnSupport )
 
                 {
-                    settings.Basic_General_MicMotionControl = recordingSetting.micMotionControl;
+                    settings.Basic_General_MicMotionControl = (byte)recordingSetting.micMotionControl;
                 }
             }
             catch (Exception exception)
@@ -1086,7 +1085,7 @@ namespace DSS.DeviceOperation
                     if ( getData.micStandDetection != MicStandDetection.UnSupport &&
                         recordingSetting.micStandDetection != MicStandDetection.UnSupport )
                     {
-                        settings.Basic_General_MicStandDetection = recordingSetting.micStandDetection;
+                        settings.Basic_General_MicStandDetection = (byte)recordingSetting.micStandDetection;
                     }
                 }
 

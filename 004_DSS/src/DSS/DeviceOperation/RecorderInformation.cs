@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using OlyAudComLib;
-using DSS.Common;
 
 namespace DSS.DeviceOperation
 {
@@ -146,7 +145,7 @@ namespace DSS.DeviceOperation
 
                 //Property of IOADvrDevice.
                 IOADvrDevice deviceDvr = (IOADvrDevice)ioaDevice;
-                coreInfo.recorderCountry = deviceDvr.Destination;     // DSS_RECORDER_COUNTRY_XXX
+                coreInfo.recorderCountry = (Country)deviceDvr.Destination;     // DSS_RECORDER_COUNTRY_XXX
 
                 /* Property of _IOADvrCapabilities */
                 coreInfo.maxFile = this.dvrCapabilities.Menu_General_File_FileMaxCount;   // Max file, typeshort MaxFile;
@@ -179,7 +178,7 @@ namespace DSS.DeviceOperation
                 coreInfo.saveTimer = (ushort)this.dvrCapabilities.Menu_General_PowerSaveModes_Supported;   // Save Timer, typeushort saveTimer;
                 coreInfo.language = (ushort)this.dvrCapabilities.Menu_Display_Languages_Supported;   // Language, typeushort language;
                 // Any button type other than button-based is reported as SliderType.
-                if (Device.GetButtonType(this.ioaDevice) == OlyAudComLib.oaButtonType.oaButtonTypeButtonBased)
+                if ((OlyAudComLib.oaButtonType)Device.GetButtonType(this.ioaDevice) == OlyAudComLib.oaButtonType.oaButtonTypeButtonBased)
                     coreInfo.buttonType = ButtonType.ButtonType;   // Button Type, typeuint buttonType;      // DSS_RECORDER_BUTTON_TYPE_XXX
                 else
                     coreInfo.buttonType = ButtonType.SliderType;   // Button Type, typeuint buttonType;      // DSS_RECORDER_BUTTON_TYPE_XXX
@@ -271,10 +270,10 @@ namespace DSS.DeviceOperation
             recordInfo = new RecordSupportInfo();
 
             // Record Format and Record QualityType & Sensitivity
-            RecordingMode recMode = RecordSupportInfo.ToRecordingMode(this.dvrCapabilities.Menu_Recording_Formats_Supported);
+            RecordingMode recMode = RecordSupportInfo.ToRecordingMode((OlyAudComLib.oaRecordingFormats)this.dvrCapabilities.Menu_Recording_Formats_Supported);
             recordInfo.recMode = (uint)recMode;
 
-            byte sensitivity = RecordSupportInfo.ToMicrophoneSensitivity(this.dvrCapabilities.Menu_Recording_MicrophoneSensitivity_Supported);
+            byte sensitivity = RecordSupportInfo.ToMicrophoneSensitivity((OlyAudComLib.oaMicrophoneSensitivity)this.dvrCapabilities.Menu_Recording_MicrophoneSensitivity_Supported);
             recordInfo.recSensitivityMode = sensitivity;
 
             recordInfo.recFunction = (byte)this.dvrCapabilities.Advanced_Dictation_RecordingOperations_Supported;   // BM, DSS_RECORDER_RECORD_FUNCTION_XXX.

@@ -5,9 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using DSS.Common.Win32;
-using DSS.Common.Extensions;
-using DSSLogger;
 using OlyAudComLib;
 
 namespace DSS.DeviceOperation
@@ -932,7 +929,7 @@ namespace DSS.DeviceOperation
                         }
                         else
                         {
-                            oaMediaType mediaSupported = this.dvrCapabilities.Menu_General_MediaTypes_Supported;
+                            oaMediaType mediaSupported = (OlyAudComLib.oaMediaType)this.dvrCapabilities.Menu_General_MediaTypes_Supported;
                             bool isInternalEnabled = (mediaSupported & oaMediaType.omt_DVR) > 0;
                             bool isExternalEnabled = (mediaSupported & oaMediaType.omt_MS) > 0;
                             if (isInternalEnabled)
@@ -1792,7 +1789,7 @@ namespace DSS.DeviceOperation
             {
                 // Folders are visited in enum declaration order. Only those with at least one name
                 // in noGUIDList are opened on the device.
-                foreach (DeviceVoiceFolderNo enumValue in Enum.GetValues(typeof(DeviceVoiceFolderNo)))
+                foreach (DeviceVoiceFolderNo enumValue in Enum.GetValues(typeof(DeviceVoiceFolderNo)).Cast<DeviceVoiceFolderNo>().Distinct())
                 {
                     if (noGUIDList.ContainsKey(enumValue))
                     {

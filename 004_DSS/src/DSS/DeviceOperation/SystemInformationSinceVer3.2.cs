@@ -5,12 +5,6 @@ using System.Windows.Forms;
 using OlyAudComLib;
 using DSS;
 using DSS.DeviceOperation;
-using DSS.FileOperation;
-using DSS.ErrorCode;
-using DSS.SerialCommunication;
-using DSS.Setting;
-using DSS.Setting.DeviceChangeableSetting;
-using DSS.Setting.DSSChangeableSetting;
 using System.Linq.Expressions;
 
 namespace DSS.DeviceOperation
@@ -59,7 +53,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (bdsForCheck.backlightLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Menu_Display_Backlight_Lock = basicDisplay.backlightLockSetting;
+                    settings.Menu_Display_Backlight_Lock = (byte)basicDisplay.backlightLockSetting;
                 }
             }
             catch (Exception ex)
@@ -89,7 +83,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (bdsForCheck.ledModeLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Menu_Display_LEDMode_Lock = basicDisplay.ledModeLockSetting;
+                    settings.Menu_Display_LEDMode_Lock = (byte)basicDisplay.ledModeLockSetting;
                 }
             }
             catch (Exception ex)
@@ -119,7 +113,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (bdsForCheck.contrastLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Menu_Display_Contrast_Lock = basicDisplay.contrastLockSetting;
+                    settings.Menu_Display_Contrast_Lock = (byte)basicDisplay.contrastLockSetting;
                 }
             }
             catch (Exception ex)
@@ -132,9 +126,9 @@ namespace DSS.DeviceOperation
             try
             {
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
-                if (bdsForCheck.dateFormatSetting != DateFormat.UnSupport)
+                if (bdsForCheck.dateFormatSetting != DSS.DeviceOperation.DateFormat.UnSupport)
                 {
-                    settings.Menu_Display_DateFormat = basicDisplay.dateFormatSetting;
+                    settings.Menu_Display_DateFormat = (byte)basicDisplay.dateFormatSetting;
                 }
             }
             catch (Exception ex)
@@ -149,7 +143,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (bdsForCheck.dateFormatLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Menu_Display_DateFormat_Lock = basicDisplay.dateFormatLockSetting;
+                    settings.Menu_Display_DateFormat_Lock = (byte)basicDisplay.dateFormatLockSetting;
                 }
             }
             catch (Exception ex)
@@ -162,9 +156,9 @@ namespace DSS.DeviceOperation
             try
             {
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
-                if (bdsForCheck.timeFormatSetting != TimeFormat.UnSupport)
+                if (bdsForCheck.timeFormatSetting != DSS.DeviceOperation.TimeFormat.UnSupport)
                 {
-                    settings.Menu_Display_TimeFormat = basicDisplay.timeFormatSetting;
+                    settings.Menu_Display_TimeFormat = (byte)basicDisplay.timeFormatSetting;
                 }
             }
             catch (Exception ex)
@@ -179,7 +173,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (bdsForCheck.timeFormatLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Menu_Display_TimeFormat_Lock = basicDisplay.timeFormatLockSetting;
+                    settings.Menu_Display_TimeFormat_Lock = (byte)basicDisplay.timeFormatLockSetting;
                 }
             }
             catch (Exception ex)
@@ -210,7 +204,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (bdsForCheck.languageLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Menu_Display_Language_Lock = basicDisplay.languageLockSetting;
+                    settings.Menu_Display_Language_Lock = (byte)basicDisplay.languageLockSetting;
                 }
             }
             catch (Exception ex)
@@ -225,7 +219,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (bdsForCheck.lightingTimeSetting != LightingTimeSetting.UnSupport)
                 {
-                    settings.Menu_Display_LightingTime = basicDisplay.lightingTimeSetting;
+                    settings.Menu_Display_LightingTime = (byte)basicDisplay.lightingTimeSetting;
                 }
             }
             catch (Exception ex)
@@ -240,7 +234,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (bdsForCheck.lightingTimeLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Menu_Display_LightingTime_Lock = basicDisplay.lightingTimeLockSetting;
+                    settings.Menu_Display_LightingTime_Lock = (byte)basicDisplay.lightingTimeLockSetting;
                 }
             }
             catch (Exception ex)
@@ -255,7 +249,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (bdsForCheck.dimLightTimeSetting != DimLightTimeSetting.UnSupport)
                 {
-                    settings.Menu_Display_DimLight_Time = basicDisplay.dimLightTimeSetting;
+                    settings.Menu_Display_DimLight_Time = (byte)basicDisplay.dimLightTimeSetting;
                 }
             }
             catch (Exception ex)
@@ -270,7 +264,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (bdsForCheck.dimLightTimeLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Menu_Display_DimLightTime_Lock = basicDisplay.dimLightTimeLockSetting;
+                    settings.Menu_Display_DimLightTime_Lock = (byte)basicDisplay.dimLightTimeLockSetting;
                 }
             }
             catch (Exception ex)
@@ -302,7 +296,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (bdsForCheck.brightnessLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Menu_Display_Brightness_Lock = basicDisplay.brightnessLockSetting;                    
+                    settings.Menu_Display_Brightness_Lock = (byte)basicDisplay.brightnessLockSetting;                    
                 }   
             }
             catch (Exception ex)
@@ -341,22 +335,22 @@ namespace DSS.DeviceOperation
                 // Every item is read through Device.CatchAudioSdkReturnCode. An item the model
                 // does not support therefore arrives as a marker value instead of an exception,
                 // and the Set methods compare against that marker to skip the item.
-                advancedGeneral.beepEventTypeSetting = Device.CatchAudioSdkReturnCode<UInt16>(() => { return (UInt16)dvrSettingsForGet.Advanced_General_BeepEventType; });
-                advancedGeneral.beepEventTypeLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_General_BeepEventType_Lock; });
+                advancedGeneral.beepEventTypeSetting = Device.CatchAudioSdkReturnCode(() => { return (UInt16)dvrSettingsForGet.Advanced_General_BeepEventType; });
+                advancedGeneral.beepEventTypeLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_General_BeepEventType_Lock; });
                 // The Boolean items go through the byte overload, so true and false become byte
                 // values. They are then cast to OnOffSetting or EditFlag, or converted with
                 // ToEnableSetting, so UnSupport can be told apart from On and Off.
                 advancedGeneral.slideSwitchGuideSetting = (OnOffSetting)Device.CatchAudioSdkReturnCode(new Func<Boolean>(() => { return dvrSettingsForGet.Advanced_General_SlideSwitchGuide; }));
-                advancedGeneral.slideSwitchGuideLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_General_SlideSwitchGuide_Lock; });
+                advancedGeneral.slideSwitchGuideLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_General_SlideSwitchGuide_Lock; });
                 byte enableRemovableMedia = Device.CatchAudioSdkReturnCode(new Func<Boolean>(() => { return dvrSettingsForGet.Advanced_General_EnableRemovableMedia; }));
                 advancedGeneral.enableRemovableMedia = ToEnableSetting(enableRemovableMedia);
-                advancedGeneral.enableRemovableMediaLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_General_EnableRemovableMedia_Lock; });
-                advancedGeneral.permissionLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_General_Permission_Lock; });
+                advancedGeneral.enableRemovableMediaLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_General_EnableRemovableMedia_Lock; });
+                advancedGeneral.permissionLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_General_Permission_Lock; });
                 advancedGeneral.fileDeletePermissionSetting = (EditFlag)Device.CatchAudioSdkReturnCode(new Func<Boolean>(() => { return dvrSettingsForGet.Advanced_General_Permission_FileDelete; }));
                 advancedGeneral.menuSetPermissionSetting = (EditFlag)Device.CatchAudioSdkReturnCode(new Func<Boolean>(() => { return dvrSettingsForGet.Advanced_General_Permission_MenuSet; }));
                 advancedGeneral.rewSetPermissionSetting = (EditFlag)Device.CatchAudioSdkReturnCode(new Func<Boolean>(() => { return dvrSettingsForGet.Advanced_General_Permission_RewButton; }));
-                advancedGeneral.splashMessageSetting = (SplashMessage)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_General_SplashMessage_Type; });
-                advancedGeneral.splashMessageLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_General_SplashMessage_Lock; });
+                advancedGeneral.splashMessageSetting = (SplashMessage)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_General_SplashMessage_Type; });
+                advancedGeneral.splashMessageLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_General_SplashMessage_Lock; });
                 // The capacity is read straight from dvrCapabilities, outside the catch wrapper.
                 // An exception here leaves the method, and advancedGeneral stays null for the
                 // caller.
@@ -488,7 +482,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (agsForCheck.beepEventTypeLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_General_BeepEventType_Lock = advancedGeneral.beepEventTypeLockSetting;
+                    settings.Advanced_General_BeepEventType_Lock = (byte)advancedGeneral.beepEventTypeLockSetting;
                 }
             }
             catch (Exception ex)
@@ -518,7 +512,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (agsForCheck.slideSwitchGuideLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_General_SlideSwitchGuide_Lock = advancedGeneral.slideSwitchGuideLockSetting;
+                    settings.Advanced_General_SlideSwitchGuide_Lock = (byte)advancedGeneral.slideSwitchGuideLockSetting;
                 }
             }
             catch (Exception ex)
@@ -549,7 +543,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (agsForCheck.enableRemovableMediaLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_General_EnableRemovableMedia_Lock = advancedGeneral.enableRemovableMediaLockSetting;
+                    settings.Advanced_General_EnableRemovableMedia_Lock = (byte)advancedGeneral.enableRemovableMediaLockSetting;
                 }
             }
             catch (Exception ex)
@@ -564,7 +558,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (agsForCheck.permissionLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_General_Permission_Lock = advancedGeneral.permissionLockSetting;
+                    settings.Advanced_General_Permission_Lock = (byte)advancedGeneral.permissionLockSetting;
                 }
             }
             catch (Exception ex)
@@ -639,7 +633,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (agsForCheck.splashMessageSetting != SplashMessage.UnSupport)
                 {
-                    settings.Advanced_General_SplashMessage_Type = advancedGeneral.splashMessageSetting;
+                    settings.Advanced_General_SplashMessage_Type = (byte)advancedGeneral.splashMessageSetting;
                 }
             }
             catch (Exception ex)
@@ -654,7 +648,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (agsForCheck.splashMessageLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_General_SplashMessage_Lock = advancedGeneral.splashMessageLockSetting;
+                    settings.Advanced_General_SplashMessage_Lock = (byte)advancedGeneral.splashMessageLockSetting;
                 }
             }
             catch (Exception ex)
@@ -952,23 +946,23 @@ namespace DSS.DeviceOperation
             {
                 advancedDisplay = new AdvancedDisplaySetting();
 
-                advancedDisplay.upperAreaSetting = (DisplayAreaSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_UpperArea; });
-                advancedDisplay.upperAreaLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_UpperArea_Lock; });
-                advancedDisplay.lowerAreaSetting = (DisplayAreaSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_LowerArea; });
-                advancedDisplay.lowerAreaLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_LowerArea_Lock; });
-                advancedDisplay.middleAreaSetting = (DisplayAreaSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_MiddleArea; });
-                advancedDisplay.middleAreaLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_MiddleArea_Lock; });
+                advancedDisplay.upperAreaSetting = (DisplayAreaSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_UpperArea; });
+                advancedDisplay.upperAreaLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_UpperArea_Lock; });
+                advancedDisplay.lowerAreaSetting = (DisplayAreaSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_LowerArea; });
+                advancedDisplay.lowerAreaLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_LowerArea_Lock; });
+                advancedDisplay.middleAreaSetting = (DisplayAreaSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_MiddleArea; });
+                advancedDisplay.middleAreaLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_MiddleArea_Lock; });
                 // The LED colour values arrive as raw bytes and are mapped through ToLedColor
                 // instead of a direct cast.
-                byte ledColorOverwriteRec = Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_LedColor_WriteOverwriteRec; });
+                byte ledColorOverwriteRec = Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_LedColor_WriteOverwriteRec; });
                 advancedDisplay.LedColorOverwriteRec = AdvancedDisplaySetting.ToLedColor(ledColorOverwriteRec);
-                byte ledColorInsertRec = Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_LedColor_WriteInsertRec; });
+                byte ledColorInsertRec = Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_LedColor_WriteInsertRec; });
                 advancedDisplay.LedColorInsertRec = AdvancedDisplaySetting.ToLedColor(ledColorInsertRec);
-                byte ledColorPlay = Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_LedColor_Play; });
+                byte ledColorPlay = Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_LedColor_Play; });
                 advancedDisplay.LedColorPlay = AdvancedDisplaySetting.ToLedColor(ledColorPlay);
-                advancedDisplay.LedColorLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_LedColor_Lock; });
-                advancedDisplay.fileInformationSetting = (FileInformationSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_FileInformation; });
-                advancedDisplay.fileInformationLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(() => { return (byte)dvrSettingsForGet.Advanced_Display_FileInformation_Lock; });
+                advancedDisplay.LedColorLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_LedColor_Lock; });
+                advancedDisplay.fileInformationSetting = (FileInformationSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_FileInformation; });
+                advancedDisplay.fileInformationLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_Display_FileInformation_Lock; });
             }
             catch (Exception ex)
             {
@@ -1141,7 +1135,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (settingsForCheck.upperAreaLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_Display_UpperArea_Lock = advancedDisplay.upperAreaLockSetting;
+                    settings.Advanced_Display_UpperArea_Lock = (byte)advancedDisplay.upperAreaLockSetting;
                 }
             }
             catch (Exception ex)
@@ -1156,7 +1150,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (settingsForCheck.middleAreaLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_Display_MiddleArea_Lock = advancedDisplay.middleAreaLockSetting;
+                    settings.Advanced_Display_MiddleArea_Lock = (byte)advancedDisplay.middleAreaLockSetting;
                 }
             }
             catch (Exception ex)
@@ -1171,7 +1165,7 @@ namespace DSS.DeviceOperation
                 // 非対応の時はparamDataに値を定義していないので、判別用には対応時に入る値を使用する
                 if (settingsForCheck.lowerAreaLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_Display_LowerArea_Lock = advancedDisplay.lowerAreaLockSetting;
+                    settings.Advanced_Display_LowerArea_Lock = (byte)advancedDisplay.lowerAreaLockSetting;
                 }
             }
             catch (Exception ex)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using OlyAudComLib;
-using Common;
 using System.Reflection;
 using System.Linq;
 using System.Text;
@@ -147,7 +146,7 @@ namespace DSS.DeviceOperation
                 // the write is skipped and does not count as a failure.
                 if (!settingsForCheck.upperAreaLockSetting.Equals(LockSetting.UnSupport))
                 {
-                    settings.Advanced_Display_UpperArea_Lock = advancedDisplay.upperAreaLockSetting;
+                    settings.Advanced_Display_UpperArea_Lock = (byte)advancedDisplay.upperAreaLockSetting;
                 }
             }
             catch (Exception e)
@@ -159,7 +158,7 @@ namespace DSS.DeviceOperation
             {
                 if (!settingsForCheck.lowerAreaLockSetting.Equals(LockSetting.UnSupport))
                 {
-                    settings.Advanced_Display_LowerArea_Lock = advancedDisplay.lowerAreaLockSetting;
+                    settings.Advanced_Display_LowerArea_Lock = (byte)advancedDisplay.lowerAreaLockSetting;
                 }
             }
             catch (Exception e)
@@ -217,7 +216,7 @@ namespace DSS.DeviceOperation
                 if (!settingsForCheck.LedColorLockSetting.Equals(LockSetting.UnSupport))
                 {
                     settings.Advanced_Display_LEDColor_Lock =
-                        advancedDisplay.LedColorLockSetting;
+                        (byte)advancedDisplay.LedColorLockSetting;
                 }
             }
             catch (Exception e)
@@ -229,7 +228,7 @@ namespace DSS.DeviceOperation
             {
                 if (!settingsForCheck.fileInformationSetting.Equals(FileInformationSetting.UnSupport))
                 {
-                    settings.Advanced_Display_FileInformation = advancedDisplay.fileInformationSetting;
+                    settings.Advanced_Display_FileInformation = (byte)advancedDisplay.fileInformationSetting;
                 }
             }
             catch (Exception e)
@@ -241,7 +240,7 @@ namespace DSS.DeviceOperation
             {
                 if (!settingsForCheck.fileInformationLockSetting.Equals(LockSetting.UnSupport))
                 {
-                    settings.Advanced_Display_FileInformation_Lock = advancedDisplay.fileInformationLockSetting;
+                    settings.Advanced_Display_FileInformation_Lock = (byte)advancedDisplay.fileInformationLockSetting;
                 }
             }
             catch (Exception e)
@@ -276,7 +275,7 @@ namespace DSS.DeviceOperation
             {
                 if (!settingsForCheck.Equals(DisplayAreaSetting.UnSupport))
                 {
-                    settings.Advanced_Display_UpperArea = upperAreaSetting;
+                    settings.Advanced_Display_UpperArea = (byte)upperAreaSetting;
 
                 }
             }
@@ -301,7 +300,7 @@ namespace DSS.DeviceOperation
             {
                 if (!settingsForCheck.Equals(DisplayAreaSetting.UnSupport))
                 {
-                    settings.Advanced_Display_LowerArea = lowerAreaSetting;
+                    settings.Advanced_Display_LowerArea = (byte)lowerAreaSetting;
 
                 }
             }
@@ -327,7 +326,7 @@ namespace DSS.DeviceOperation
             {
                 if (!settingsForCheck.Equals(DisplayAreaSetting.UnSupport))
                 {
-                    settings.Advanced_Display_MiddleArea = middleAreaSetting;
+                    settings.Advanced_Display_MiddleArea = (byte)middleAreaSetting;
 
                 }
             }
@@ -364,31 +363,31 @@ namespace DSS.DeviceOperation
             // comes back as a value instead of throwing. The casts turn that value into the enum
             // types that carry UnSupport.
             Func<byte> func = new Func<byte>(() => dvrSettingsForGet.Advanced_Security_PINCode_Lock);
-            securityInfo.pinCodeLockSettng = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(func);
+            securityInfo.pinCodeLockSettng = (LockSetting)Device.CatchAudioSdkReturnCode(func);
 
             func = new Func<byte>(() => dvrSettingsForGet.Advanced_Security_Authentication_Lock);
-            securityInfo.authenticationLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(func);
+            securityInfo.authenticationLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(func);
 
             Func<bool> boolFunc = new Func<bool>(() => dvrSettingsForGet.Advanced_Security_Authentication_EnablePINAuth);
-            securityInfo.supportPINAuthentication = (OnOffSetting)Device.CatchAudioSdkReturnCode<bool>(boolFunc);
+            securityInfo.supportPINAuthentication = (OnOffSetting)Device.CatchAudioSdkReturnCode(boolFunc);
 
-            func = new Func<byte>(() => dvrSettingsForGet.Advanced_Security_Authentication_PINAuthMode);
-            byte mode = Device.CatchAudioSdkReturnCode<byte>(func);
+            func = new Func<byte>(() => (byte)dvrSettingsForGet.Advanced_Security_Authentication_PINAuthMode);
+            byte mode = Device.CatchAudioSdkReturnCode(func);
             securityInfo.pinAuthenticationTiming = SecuritySetting.ToTiming(mode);
 
             func = new Func<byte>(() => dvrSettingsForGet.Advanced_Security_Authentication_PINAuthTryCount);
             // The byte try-count is widened to ushort. SetSecuritySettingData treats a value of
             // 250 as "not supported".
-            securityInfo.pinAuthenticationCount = (ushort)Device.CatchAudioSdkReturnCode<byte>(func);
+            securityInfo.pinAuthenticationCount = Device.CatchAudioSdkReturnCode(func);
 
             boolFunc = new Func<bool>(() => dvrSettingsForGet.Advanced_Security_Authentication_EnableUINUnlock);
-            securityInfo.enableUINUnlock = (OnOffSetting)Device.CatchAudioSdkReturnCode<bool>(boolFunc);
+            securityInfo.enableUINUnlock = (OnOffSetting)Device.CatchAudioSdkReturnCode(boolFunc);
 
             func = new Func<byte>(() => dvrSettingsForGet.Advanced_Security_DataLossPrevention_Lock);
-            securityInfo.dataLossPreventionLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(func);
+            securityInfo.dataLossPreventionLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(func);
 
             boolFunc = new Func<bool>(() => dvrSettingsForGet.Advanced_Security_DataLossPrevention);
-            securityInfo.enableReadOnlyMode = (OnOffSetting)Device.CatchAudioSdkReturnCode<bool>(boolFunc);
+            securityInfo.enableReadOnlyMode = (OnOffSetting)Device.CatchAudioSdkReturnCode(boolFunc);
 
             return ResultCode.Successful;
         }
@@ -476,7 +475,7 @@ namespace DSS.DeviceOperation
             {
                 if (!lockInfo.pinCodeLockSettng.Equals(LockSetting.UnSupport))
                 {
-                    settings.Advanced_Security_PINCode_Lock = securityInfo.pinCodeLockSettng;
+                    settings.Advanced_Security_PINCode_Lock = (byte)securityInfo.pinCodeLockSettng;
 
                 }
 
@@ -490,7 +489,7 @@ namespace DSS.DeviceOperation
             {
                 if (!lockInfo.authenticationLockSetting.Equals(LockSetting.UnSupport))
                 {
-                    settings.Advanced_Security_Authentication_Lock = securityInfo.authenticationLockSetting;
+                    settings.Advanced_Security_Authentication_Lock = (byte)securityInfo.authenticationLockSetting;
 
                 }
 
@@ -562,7 +561,7 @@ namespace DSS.DeviceOperation
             {
                 if (!lockInfo.dataLossPreventionLockSetting.Equals(LockSetting.UnSupport))
                 {
-                    settings.Advanced_Security_DataLossPrevention_Lock = securityInfo.dataLossPreventionLockSetting;
+                    settings.Advanced_Security_DataLossPrevention_Lock = (byte)securityInfo.dataLossPreventionLockSetting;
 
                 }
 
@@ -659,26 +658,26 @@ namespace DSS.DeviceOperation
 
             // The raw byte values go through the DictationSetting converters. The lock values are
             // cast straight to LockSetting.
-            Func<byte> func = new Func<byte>(() => dvrSettingsForGet.Advanced_Dictation_DSSMode);
-            byte setting = Device.CatchAudioSdkReturnCode<byte>(func);
+            Func<byte> func = new Func<byte>(() => (byte)dvrSettingsForGet.Advanced_Dictation_DSSMode);
+            byte setting = Device.CatchAudioSdkReturnCode(func);
             dictationInfo.dssModeSetting = DictationSetting.ToDSSMode(setting);
 
             func = new Func<byte>(() => dvrSettingsForGet.Advanced_Dictation_DSSMode_Lock);
-            dictationInfo.dssModeLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(func);
+            dictationInfo.dssModeLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(func);
 
-            func = new Func<byte>(() => dvrSettingsForGet.Advanced_Dictation_RecordingOperation);
-            setting = Device.CatchAudioSdkReturnCode<byte>(func);
+            func = new Func<byte>(() => (byte)dvrSettingsForGet.Advanced_Dictation_RecordingOperation);
+            setting = Device.CatchAudioSdkReturnCode(func);
             dictationInfo.recordingModeSetting = DictationSetting.ToRecFunction(setting);
 
             func = new Func<byte>(() => dvrSettingsForGet.Advanced_Dictation_RecordingOperation_Lock);
-            dictationInfo.recordingModeLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(func);
+            dictationInfo.recordingModeLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(func);
 
-            func = new Func<byte>(() => dvrSettingsForGet.Advanced_Dictation_DownloadFileType);
-            setting = Device.CatchAudioSdkReturnCode<byte>(func);
+            func = new Func<byte>(() => (byte)dvrSettingsForGet.Advanced_Dictation_DownloadFileType);
+            setting = Device.CatchAudioSdkReturnCode(func);
             dictationInfo.downloadFileSetting = DictationSetting.ToDownloadSetting(setting);
 
             func = new Func<byte>(() => dvrSettingsForGet.Advanced_Dictation_DownloadFileType_Lock);
-            dictationInfo.downloadFileLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(func);
+            dictationInfo.downloadFileLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(func);
 
             return ResultCode.Successful;
         }
@@ -775,7 +774,7 @@ namespace DSS.DeviceOperation
             {
                 if (!lockInfo.dssModeLockSetting.Equals(LockSetting.UnSupport))
                 {
-                    settings.Advanced_Dictation_DSSMode_Lock = dictationInfo.dssModeLockSetting;
+                    settings.Advanced_Dictation_DSSMode_Lock = (byte)dictationInfo.dssModeLockSetting;
 
                 }
             }
@@ -802,7 +801,7 @@ namespace DSS.DeviceOperation
                 if (!lockInfo.recordingModeLockSetting.Equals(LockSetting.UnSupport))
                 {
                     settings.Advanced_Dictation_RecordingOperation_Lock =
-                        dictationInfo.recordingModeLockSetting;
+                        (byte)dictationInfo.recordingModeLockSetting;
 
                 }
             }
@@ -830,7 +829,7 @@ namespace DSS.DeviceOperation
                 if (!lockInfo.downloadFileLockSetting.Equals(LockSetting.UnSupport))
                 {
                     settings.Advanced_Dictation_DownloadFileType_Lock =
-                        dictationInfo.downloadFileLockSetting;
+                        (byte)dictationInfo.downloadFileLockSetting;
 
                 }
             }
@@ -875,21 +874,21 @@ namespace DSS.DeviceOperation
 
                 Func<bool> func1 = new Func<bool>(() => dvrSettingsForGet.Advanced_WorktypeList_SelectionPrompt);
 
-                workTypeInfo.promptSetting = (OnOffSetting)Device.CatchAudioSdkReturnCode<bool>(func1);
+                workTypeInfo.promptSetting = (OnOffSetting)Device.CatchAudioSdkReturnCode(func1);
 
                 Func<byte> func2 = new Func<byte>(() => (byte)dvrSettingsForGet.Advanced_WorktypeList_SelectionPrompt_Lock);
-                workTypeInfo.promptLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(func2);
+                workTypeInfo.promptLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(func2);
 
                 workTypeInfo.maxWorkTypeList = dvrCapabilities.Advanced_WorktypeList_MaxCount;
 
                 Func<ushort> func32 = new Func<ushort>(() => dvrSettingsForGet.Advanced_WorktypeList_EntryCount);
-                workTypeInfo.workTypeListEntry = Device.CatchAudioSdkReturnCode<ushort>(func32);
+                workTypeInfo.workTypeListEntry = Device.CatchAudioSdkReturnCode(func32);
 
                 Func<ushort> func56 = new Func<ushort>(() => dvrSettingsForGet.Advanced_WorktypeList_ActiveEntryNo);
 
-                workTypeInfo.activeWorkTypeList = Device.CatchAudioSdkReturnCode<ushort>(func56);
+                workTypeInfo.activeWorkTypeList = Device.CatchAudioSdkReturnCode(func56);
                 Func<byte> func37 = new Func<byte>(() => (byte)dvrSettingsForGet.Advanced_WorktypeList_Worktype_Lock);
-                workTypeInfo.workTypeLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode<byte>(func37);
+                workTypeInfo.workTypeLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(func37);
 
                 //取得した値を格納する一時領域を確保
                 List<string> workTypeNameList = new List<string>();
@@ -914,7 +913,7 @@ namespace DSS.DeviceOperation
                         result = result.TrimEnd();
 
                         workTypeNameList.Add(result);
-                        BarcodeOption barcodeOption = workType.barcodeOption;
+                        BarcodeOption barcodeOption = (BarcodeOption)workType.barcodeOption;
 
                         barcodeOptionList.Add(barcodeOption);
                         OptionItemData optionItemData;
@@ -1001,13 +1000,13 @@ namespace DSS.DeviceOperation
                     }
                     optionItemDataWork.inputList[optionItemIndex] = inputListWork;
                     optionItemDataWork.inputButtonDefaultList[optionItemIndex] =
-                        dvrOptionItems[optionItemIndex].initailValue;
+                        (InputButtonDefault)dvrOptionItems[optionItemIndex].initailValue;
 
                     optionItemDataWork.barcordStartDigitsList[optionItemIndex] =
-                        dvrOptionItems[optionItemIndex].startPos;
+                        (byte)dvrOptionItems[optionItemIndex].startPos;
 
                     optionItemDataWork.barcordStopDigitsList[optionItemIndex] =
-                        dvrOptionItems[optionItemIndex].endPos;
+                        (byte)dvrOptionItems[optionItemIndex].endPos;
 
                     //定型句値を取得しデータごとに末尾に新しく付与される
                     //空白文字が挿入されるを解消
@@ -1126,7 +1125,7 @@ namespace DSS.DeviceOperation
                 if (!lockInfo.promptLockSetting.Equals(LockSetting.UnSupport))
                 {
                     settings.Advanced_WorktypeList_SelectionPrompt_Lock =
-                        workTypeInfo.promptLockSetting;
+                        (byte)workTypeInfo.promptLockSetting;
 
                 }
             }
@@ -1141,7 +1140,7 @@ namespace DSS.DeviceOperation
                 if (!lockInfo.workTypeLockSetting.Equals(LockSetting.UnSupport))
                 {
                     settings.Advanced_WorktypeList_Worktype_Lock =
-                        workTypeInfo.workTypeLockSetting;
+                        (byte)workTypeInfo.workTypeLockSetting;
 
                 }
             }
@@ -1201,7 +1200,7 @@ namespace DSS.DeviceOperation
                         }
                         if (workTypeNumber < workTypeInfo.barcodeOptionList.Length)
                         {
-                            workType.barcodeOption = workTypeInfo.barcodeOptionList[workTypeNumber];
+                            workType.barcodeOption = (byte)workTypeInfo.barcodeOptionList[workTypeNumber];
 
                         }
                         OA_DVROPTIONITEM[] optionItems = null;
@@ -1250,7 +1249,7 @@ namespace DSS.DeviceOperation
                     // unsupported marker.
                     if (lockInfo.activeWorkTypeList != 64250)
                     {
-                        settings.Advanced_WorktypeList_ActiveEntryNo = workTypeInfo.activeWorkTypeList;
+                        settings.Advanced_WorktypeList_ActiveEntryNo = (byte)workTypeInfo.activeWorkTypeList;
                     }
 
                 }
@@ -1287,7 +1286,7 @@ namespace DSS.DeviceOperation
             {
                 optionItems[optionItemIndex].label = "";
                 optionItems[optionItemIndex].itemInput = -1;
-                optionItems[optionItemIndex].initailValue = OlyAudComLib.oaOptionItemInitialValue.oaOptionItemInitialValueDefaultOptionItem; // IF_DefaultAttribute
+                optionItems[optionItemIndex].initailValue = (byte)OlyAudComLib.oaOptionItemInitialValue.oaOptionItemInitialValueDefaultOptionItem; // IF_DefaultAttribute
                 optionItems[optionItemIndex].startPos = 1;
                 optionItems[optionItemIndex].endPos = 2;
                 optionItems[optionItemIndex].defaultValue = "";
@@ -1336,7 +1335,7 @@ namespace DSS.DeviceOperation
                 {
                     optionItems[optionItemIndex].itemInput = 0;
                 }
-                optionItems[optionItemIndex].initailValue = optionItemDataList.inputButtonDefaultList[optionItemIndex];
+                optionItems[optionItemIndex].initailValue = (byte)optionItemDataList.inputButtonDefaultList[optionItemIndex];
 
                 //オプションデータリストのスタートポジションをスタートポジション欄に入力する
                 optionItems[optionItemIndex].startPos = optionItemDataList.barcordStartDigitsList[optionItemIndex];

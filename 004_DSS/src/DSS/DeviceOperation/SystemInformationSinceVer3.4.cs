@@ -2,6 +2,7 @@ namespace DSS.DeviceOperation
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.Reflection;
     using System.Text;
 
@@ -293,7 +294,7 @@ namespace DSS.DeviceOperation
                                 64250)
                         {
                             settings.Advanced_AuthorList_ActiveEntryNo =
-                                authorProfileInfo.activeAuthorProfileList;
+                                (byte)authorProfileInfo.activeAuthorProfileList;
                         }
                     }
                     catch (Exception ex)
@@ -368,7 +369,7 @@ namespace DSS.DeviceOperation
                 // becomes the index in every output list. Any setter must map the index back the
                 // same way.
                 foreach (OlyAudComLib.oaDeviceFolder folder in Enum.GetValues(
-                    typeof(OlyAudComLib.oaDeviceFolder)))
+                    typeof(OlyAudComLib.oaDeviceFolder)).Cast<OlyAudComLib.oaDeviceFolder>().Distinct())
                 {
                     // Reading stops after numOfEntry folders, even if the enum defines more.
                     if (enumIndex >= folderPropertyInfo.numOfEntry)
@@ -793,7 +794,7 @@ namespace DSS.DeviceOperation
                     // A folder with no encryption support is written as encryption off with an
                     // empty password. Its level is set to the raw capability mask.
                     sdkFp.encryption = 0;
-                    sdkFp.level = sdkEncryptionFormatSupport;
+                    sdkFp.level = (OlyAudComLib.oaEncryptionLevels)sdkEncryptionFormatSupport;
                     sdkFp.password = string.Empty;
                 }
                 if (enumIndex >=
@@ -1012,7 +1013,7 @@ namespace DSS.DeviceOperation
                 // ButtonID is cast directly to the SDK button enum, so the two enums must share
                 // numeric values.
                 var oaButton = (OlyAudComLib.oaButtonID)button;
-                return FunctionButtonSetting.ToFunctionID(Device.CatchAudioSdkReturnCode(() => { return this.dvrSettingsForGet.get_Advanced_FunctionButton_FunctionList(oaButton, mode); }));
+                return FunctionButtonSetting.ToFunctionID((byte)Device.CatchAudioSdkReturnCode(() => { return this.dvrSettingsForGet.get_Advanced_FunctionButton_FunctionList(oaButton, mode); }));
             }
             catch
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using DSS.DeviceOperation.Logger;
 
 using OlyAudComLib;
 
@@ -53,7 +52,7 @@ namespace DSS.DeviceOperation
             {
                 if (current.slideButtonTypeLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_FunctionButton_SliderType_Lock = functionButton.slideButtonTypeLockSetting;
+                    settings.Advanced_FunctionButton_SliderType_Lock = (byte)functionButton.slideButtonTypeLockSetting;
                 }
             }
             catch (Exception ex)
@@ -67,7 +66,7 @@ namespace DSS.DeviceOperation
             {
                 if (current.recButtonModeSetting != RecButtonMode.UnSupport)
                 {
-                    settings.Advanced_FunctionButton_RecButtonMode = functionButton.recButtonModeSetting;
+                    settings.Advanced_FunctionButton_RecButtonMode = (byte)functionButton.recButtonModeSetting;
                 }
             }
             catch (Exception ex)
@@ -81,7 +80,7 @@ namespace DSS.DeviceOperation
             {
                 if (current.recButtonModeLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_FunctionButton_RecButtonMode_Lock = functionButton.recButtonModeLockSetting;
+                    settings.Advanced_FunctionButton_RecButtonMode_Lock = (byte)functionButton.recButtonModeLockSetting;
                 }
             }
             catch (Exception ex)
@@ -96,7 +95,7 @@ namespace DSS.DeviceOperation
             {
                 if (current.functionButtonListLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_FunctionButton_Function_Lock = functionButton.functionButtonListLockSetting;
+                    settings.Advanced_FunctionButton_Function_Lock = (byte)functionButton.functionButtonListLockSetting;
                 }
             }
             catch (Exception ex)
@@ -679,7 +678,7 @@ namespace DSS.DeviceOperation
             {
                 if (current.footPedalModeSetting != FunctionID.UnSupport)
                 {
-                    settings.Advanced_HandsFree_FootPedalOperation = FootPedalSetting.ToOaFootPedalOperation(footPedalInfo.footPedalModeSetting);
+                    settings.Advanced_HandsFree_FootPedalOperation = (byte)FootPedalSetting.ToOaFootPedalOperation(footPedalInfo.footPedalModeSetting);
                 }
             }
             catch (Exception)
@@ -693,7 +692,7 @@ namespace DSS.DeviceOperation
             {
                 if (current.footPedalModeLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_HandsFree_Lock = footPedalInfo.footPedalModeLockSetting;
+                    settings.Advanced_HandsFree_Lock = (byte)footPedalInfo.footPedalModeLockSetting;
                 }
             }
             catch (Exception)
@@ -728,7 +727,7 @@ namespace DSS.DeviceOperation
                 // Therefore, you cannot set the value of the property.
                 if (Device.CatchAudioSdkReturnCode(tmpGetPacketData2) != 0xFA) 
                 {
-                    settings.Advanced_HandsFree_OperationType = footPedalInfo.operationType;
+                    settings.Advanced_HandsFree_OperationType = (byte)footPedalInfo.operationType;
                     tet = true;
                 }
             }
@@ -1222,7 +1221,7 @@ namespace DSS.DeviceOperation
             {
                 if (current.basicMailLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Menu_Mail_Lock = basicEmail.basicMailLockSetting;
+                    settings.Menu_Mail_Lock = (byte)basicEmail.basicMailLockSetting;
                 }
             }
             catch (Exception ex)

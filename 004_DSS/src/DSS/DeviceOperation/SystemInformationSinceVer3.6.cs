@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using DSS.DeviceOperation.Extensions;
 
 namespace DSS.DeviceOperation
 {
@@ -97,10 +96,10 @@ namespace DSS.DeviceOperation
                             ((NetworkListEnterprise)anl).userCertificateFilename = enterpriseInfo.userCertificate.certificateFileName;
                             ((NetworkListEnterprise)anl).userCertificateName = enterpriseInfo.userCertificate.certificateName;
                             ((NetworkListEnterprise)anl).userCertificatePassword = enterpriseInfo.userCertificate.certificatePassword;
-                            ((NetworkListEnterprise)anl).eapMethod = enterpriseInfo.epaMethod;
+                            ((NetworkListEnterprise)anl).eapMethod = (EAPMethod)enterpriseInfo.epaMethod;
                             ((NetworkListEnterprise)anl).id = enterpriseInfo.id;
                             ((NetworkListEnterprise)anl).password = enterpriseInfo.password;
-                            ((NetworkListEnterprise)anl).phase2Auth = enterpriseInfo.phase2Auth;
+                            ((NetworkListEnterprise)anl).phase2Auth = (Phase2Auth)enterpriseInfo.phase2Auth;
                             advancedNetworkList.networkListSetting.Add(anl);
                         }
                         catch (Exception ex)
@@ -121,7 +120,7 @@ namespace DSS.DeviceOperation
                     }
                     try
                     {
-                        anl.securityType = this.dvrSettingsForGet.get_Advanced_NetworkList_SecurityType(index);
+                        anl.securityType = (NetworkSecurityType)this.dvrSettingsForGet.get_Advanced_NetworkList_SecurityType(index);
                     }
                     catch (Exception ex)
                     {
@@ -240,7 +239,7 @@ namespace DSS.DeviceOperation
             {
                 if (supAdvancedNetworkList.wifiLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_NetworkList_EnableWiFi_Lock = advancedNetworkList.wifiLockSetting;
+                    settings.Advanced_NetworkList_EnableWiFi_Lock = (byte)advancedNetworkList.wifiLockSetting;
                 }
             }
             catch (Exception exp)
@@ -264,7 +263,7 @@ namespace DSS.DeviceOperation
             {
                 if (supAdvancedNetworkList.sendDictationsLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_NetworkList_SendPrompt_Lock = advancedNetworkList.sendDictationsLockSetting;
+                    settings.Advanced_NetworkList_SendPrompt_Lock = (byte)advancedNetworkList.sendDictationsLockSetting;
                 }
             }
             catch (Exception exp)
@@ -365,7 +364,7 @@ namespace DSS.DeviceOperation
                 // lock does not take effect while the entries are still being changed.
                 if (supAdvancedNetworkList.networkListLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_NetworkList_Lock = advancedNetworkList.networkListLockSetting;
+                    settings.Advanced_NetworkList_Lock = (byte)advancedNetworkList.networkListLockSetting;
                 }
             }
             catch (Exception exp)
@@ -477,13 +476,13 @@ namespace DSS.DeviceOperation
             srcEnterPrise.userCertificate = new OlyAudComLib.OA_NETWORK_USER_CERTIFICATE();
 
             srcEnterPrise.securityType = OlyAudComLib.oaNetworkSecurityType.oaNST_8021x;
-            srcEnterPrise.epaMethod = enterprise.eapMethod;
+            srcEnterPrise.epaMethod = (byte)enterprise.eapMethod;
             // For an EAP method not listed here, only the security type and the method itself are
             // filled in.
             switch (enterprise.eapMethod)
             {
                 case EAPMethod.EAP_PEAP:
-                    srcEnterPrise.phase2Auth = enterprise.phase2Auth;
+                    srcEnterPrise.phase2Auth = (byte)enterprise.phase2Auth;
                     srcEnterPrise.caCertificate.certificateFileName = enterprise.caCertificateFilename;
                     srcEnterPrise.caCertificate.certificateName = enterprise.caCertificateName;
                     srcEnterPrise.id = enterprise.id;
@@ -499,7 +498,7 @@ namespace DSS.DeviceOperation
                     srcEnterPrise.id = enterprise.id;
                     break;
                 case EAPMethod.EAP_TTLS:
-                    srcEnterPrise.phase2Auth = enterprise.phase2Auth;
+                    srcEnterPrise.phase2Auth = (byte)enterprise.phase2Auth;
                     srcEnterPrise.caCertificate.certificateFileName = enterprise.caCertificateFilename;
                     srcEnterPrise.caCertificate.certificateName = enterprise.caCertificateName;
                     srcEnterPrise.id = enterprise.id;
@@ -580,7 +579,7 @@ namespace DSS.DeviceOperation
                     {
                         // Dictionary.Add throws on a duplicate key, but each folder appears only
                         // once in this list.
-                        advancedDownload.downloadPath.Add(folder, this.dvrSettingsForGet.get_Advanced_Download_DownloadPath(folder));
+                        advancedDownload.downloadPath.Add((DeviceVoiceFolderNo)folder, this.dvrSettingsForGet.get_Advanced_Download_DownloadPath(folder));
                     }
                     catch (Exception ex)
                     {
@@ -742,7 +741,7 @@ namespace DSS.DeviceOperation
             {
                 if (info.wirelessDownloadLockSetting != LockSetting.UnSupport)
                 {
-                    settings.Advanced_Download_EnableWirelessDownload_Lock = advancedDownload.wirelessDownloadLockSetting;
+                    settings.Advanced_Download_EnableWirelessDownload_Lock = (byte)advancedDownload.wirelessDownloadLockSetting;
                 }
             }
             catch (Exception exp)
@@ -781,7 +780,7 @@ namespace DSS.DeviceOperation
                     // A folder that is missing from downloadPath throws KeyNotFoundException here.
                     // That is logged and counted as a failure, and the remaining folders are still
                     // processed.
-                    settings.set_Advanced_Download_DownloadPath(folder, advancedDownload.downloadPath[folder]);
+                    settings.set_Advanced_Download_DownloadPath(folder, advancedDownload.downloadPath[(DeviceVoiceFolderNo)folder]);
                 }
                 catch (Exception exp)
                 {
@@ -807,7 +806,7 @@ namespace DSS.DeviceOperation
             {
                 if (info.deleteCondition != DownloadDeleteCondition.UnSupport)
                 {
-                    settings.Advanced_Download_Delete_Condition = advancedDownload.deleteCondition;
+                    settings.Advanced_Download_Delete_Condition = (ushort)advancedDownload.deleteCondition;
                 }
             }
             catch (Exception exp)
@@ -852,7 +851,7 @@ namespace DSS.DeviceOperation
             {
                 if (info.wavConversionSoundQuality != WAVConversionSoundQuality.UnSupport)
                 {
-                    settings.Advanced_Download_WAVConversionSoundQuality = advancedDownload.wavConversionSoundQuality;
+                    settings.Advanced_Download_WAVConversionSoundQuality = (ushort)advancedDownload.wavConversionSoundQuality;
                 }
             }
             catch (Exception exp)
@@ -893,7 +892,7 @@ namespace DSS.DeviceOperation
             {
                 if (info.renameSeparator != RenameSeparator.UnSupport)
                 {
-                    settings.Advanced_Download_RenameSeparator = advancedDownload.renameSeparator;
+                    settings.Advanced_Download_RenameSeparator = (ushort)advancedDownload.renameSeparator;
                 }
             }
             catch (Exception exp)

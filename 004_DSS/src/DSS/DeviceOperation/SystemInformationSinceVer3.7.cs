@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using DSS.DeviceOperation;
-using DSSLogger;
 
 namespace DSS.DeviceOperation
 {
@@ -66,7 +65,7 @@ namespace DSS.DeviceOperation
                         serverRInformation = dvrSettingsForGet.get_Advanced_MailProfileList_ServerInformation(profileIndex);
                         profileList.serverName = serverRInformation.serverName;
                         profileList.port = serverRInformation.port;
-                        profileList.securityType = serverRInformation.securityType;
+                        profileList.securityType = (ProfileSecurityType)serverRInformation.securityType;
                         // The lambda captures profileIndex. It is invoked right away inside this
                         // iteration, so it always sees the current index.
                         Func<bool> getMailProfileListSMTPAuthentication = () => { return dvrSettingsForGet.get_Advanced_MailProfileList_SMTPAuthentication(profileIndex); };
@@ -84,7 +83,7 @@ namespace DSS.DeviceOperation
                         incomingServer = dvrSettingsForGet.get_Advanced_MailProfileList_IncomingServer(profileIndex);
                         profileList.incomingServerName = incomingServer.serverName;
                         profileList.incomingPort = incomingServer.port;
-                        profileList.incomingSecurityType = incomingServer.securityType;
+                        profileList.incomingSecurityType = (ProfileSecurityType)incomingServer.securityType;
                         profileList.incomingAccountName = incomingServer.userName;
                         profileList.incomingPassword = incomingServer.password;
 
@@ -255,7 +254,7 @@ namespace DSS.DeviceOperation
                 if (tempAdvancedMail.emailProfileLockSetting != LockSetting.UnSupport)
                 {
                     settings.Advanced_MailProfileList_Lock =
-                    advancedMail.emailProfileLockSetting;
+                    (byte)advancedMail.emailProfileLockSetting;
                 }
             }
             catch (Exception exception)
@@ -270,7 +269,7 @@ namespace DSS.DeviceOperation
                 if(tempAdvancedMail.mailPresetLockSetting != LockSetting.UnSupport)
                 {
                     settings.Advanced_Mail_Preset_Lock =
-                    advancedMail.mailPresetLockSetting;
+                    (byte)advancedMail.mailPresetLockSetting;
                 }
             }
             catch (Exception exception)
@@ -311,7 +310,7 @@ namespace DSS.DeviceOperation
                 if (tempAdvancedMail.mailDeleteLockSetting != LockSetting.UnSupport)
                 {
                     settings.Advanced_Mail_Delete_Lock =
-                    advancedMail.mailDeleteLockSetting;
+                    (byte)advancedMail.mailDeleteLockSetting;
                 }
             }
             catch (Exception exception)
@@ -327,7 +326,7 @@ namespace DSS.DeviceOperation
                 if(tempAdvancedMail.mailDeleteSetting != SendDeleteCondition.UnSupport)
                 {
                     settings.Advanced_Mail_Delete_Condition =
-                    advancedMail.mailDeleteSetting;
+                    (byte)advancedMail.mailDeleteSetting;
                 }
             }
             catch (Exception exception)
@@ -378,7 +377,7 @@ namespace DSS.DeviceOperation
                     OlyAudComLib.OA_PROFILE_SERVER_INFORMATION serverInformation = new OlyAudComLib.OA_PROFILE_SERVER_INFORMATION();
                     serverInformation.serverName = advancedMail.profileList[profileIndex].serverName;
                     serverInformation.port = advancedMail.profileList[profileIndex].port;
-                    serverInformation.securityType = advancedMail.profileList[profileIndex].securityType;
+                    serverInformation.securityType = (byte)advancedMail.profileList[profileIndex].securityType;
                     settings.set_Advanced_MailProfileList_ServerInformation(profileIndex,
                         serverInformation);
 
@@ -407,7 +406,7 @@ namespace DSS.DeviceOperation
                             OlyAudComLib.OA_PROFILE_SMTPAUTH_INCOMING incomingServer = new OlyAudComLib.OA_PROFILE_SMTPAUTH_INCOMING();
                             incomingServer.serverName = advancedMail.profileList[profileIndex].incomingServerName;
                             incomingServer.port = advancedMail.profileList[profileIndex].incomingPort;
-                            incomingServer.securityType = advancedMail.profileList[profileIndex].incomingSecurityType;
+                            incomingServer.securityType = (byte)advancedMail.profileList[profileIndex].incomingSecurityType;
                             incomingServer.userName = advancedMail.profileList[profileIndex].incomingAccountName;
                             incomingServer.password = advancedMail.profileList[profileIndex].incomingPassword;
                             settings.set_Advanced_MailProfileList_IncomingServer(profileIndex,

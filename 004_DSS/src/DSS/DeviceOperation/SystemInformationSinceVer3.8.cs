@@ -1,9 +1,7 @@
-using OlyLanguage = DSS.DeviceOperation.DeviceLanguage.Language;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using DSS.DeviceOperation.DeviceLanguage;
 
 namespace DSS.DeviceOperation
 {
@@ -193,7 +191,8 @@ namespace DSS.DeviceOperation
     {
         UnSupport = 250,
         All = 0,
-        Individual
+        Individual,
+        ON = All
     }
     /// <summary>
     /// PreEnd takes 2 implicitly, so every value is a separate bit and they can be OR'd into one
@@ -303,7 +302,8 @@ namespace DSS.DeviceOperation
         ButtonFuncH,
         ButtonBarcode = 1561,
         ButtonMute = 1562,
-        ButtonFootSwitchTop = 1563
+        ButtonFootSwitchTop = 1563,
+        ButtonUnknown = 0
     }
     public enum ButtonNotifyEventKind : int
     {
@@ -322,7 +322,8 @@ namespace DSS.DeviceOperation
     {
         UnKnown = 250,
         ButtonType = 0,
-        SliderType = 1
+        SliderType = 1,
+        FileType1 = ButtonType
     }
     [Flags]
     public enum ChangedSetting : int
@@ -345,7 +346,9 @@ namespace DSS.DeviceOperation
     {
         UnSupport = 250,
         ClassicDss = 0,
-        DssPro
+        DssPro,
+        NO_RECPROCESSING = ClassicDss,
+        PROTECTED_FILE = DssPro
     }
     public enum DateFormat : int
     {
@@ -389,7 +392,9 @@ namespace DSS.DeviceOperation
         Storage = 1,
         Hid = 2,
         Audio = 4,
-        Unknown = 16
+        Unknown = 16,
+        DESKTOP_OBJECT = Device,
+        StorageDevice = Storage
     }
     public enum DeviceSettingChangeDVRItem : ushort
     {
@@ -449,7 +454,9 @@ namespace DSS.DeviceOperation
         MinozaGeneral = 16,
         Media = 32,
         All = 7,
-        AllEx = 55
+        AllEx = 55,
+        DESKTOP = MinozaDVR,
+        CHARGING_SLOT = MinozaDVR
     }
     public enum DeviceVoiceFolderNo : int
     {
@@ -465,7 +472,14 @@ namespace DSS.DeviceOperation
         /// FolderEndNo has the same value as FolderG, the last folder. NoSpecify is 65535, well
         /// outside the folder range.
         /// </summary>
-        FolderEndNo = 7
+        FolderEndNo = 7,
+        FOLDER_1 = FolderA,
+        FOLDER_2 = FolderB,
+        FOLDER_3 = FolderC,
+        FOLDER_4 = FolderD,
+        FOLDER_5 = FolderE,
+        FOLDER_6 = FolderF,
+        FOLDER_7 = FolderG
     }
     public enum DimLightTimeSetting : int
     {
@@ -510,7 +524,16 @@ namespace DSS.DeviceOperation
         Func_E,
         Func_F,
         Func_G,
-        Func_H
+        Func_H,
+        None = Disable,
+        AudioUploadMonitorVolume_Down_DownProgress = 0x3B,
+        AudioUploadMonitorVolume_Down_Up,
+        AudioUploadMonitorVolume_Up_UpProgress,
+        AudioUploadMonitorVolume_Up_Up,
+        AudioDownloadMonitorVolume_Down_DownProgress,
+        AudioDownloadMonitorVolume_Down_Up,
+        AudioDownloadMonitorVolume_Up_UpProgress,
+        AudioDownloadMonitorVolume_Up_Up
     }
     public enum DisplayAreaSetting : int
     {
@@ -546,7 +569,8 @@ namespace DSS.DeviceOperation
     {
         UnSupport = 250,
         AllFiles = 0,
-        EOLFiles
+        EOLFiles,
+        FINISHED = EOLFiles
     }
     public enum DrBeepSound: uint
     {
@@ -606,7 +630,9 @@ namespace DSS.DeviceOperation
     {
         UnSupport = 250,
         Standard = 0,
-        High
+        High,
+        NONE = Standard,
+        AES256 = High
     }
     /// <summary>
     /// There is one password per folder, A to G, matching FolderA to FolderG. A default instance
@@ -738,7 +764,10 @@ namespace DSS.DeviceOperation
         UnSupport = 250,
         Default = 0,
         Blank,
-        Prev
+        Prev,
+        INITIAL = Default,
+        FREE = Blank,
+        RECENT = Prev
     }
     public enum LEDControlMode
     {
@@ -815,7 +844,8 @@ namespace DSS.DeviceOperation
         Internal = 0,
         MicroSDCard = 0,
         Removal = 1,
-        SDCard = 1
+        SDCard = 1,
+        REMOVABLEDISK = Removal
     }
     [Flags]
     public enum MicMotionControl
@@ -845,7 +875,8 @@ namespace DSS.DeviceOperation
         SpeechRecognition = 1,
         NoiseEnvironmentForSpeechRecognition = 2,
         NoiseEnvironmentForDictation = 4,
-        UserSetting = 65536
+        UserSetting = 65536,
+        Off = UnSupport
     }
     public enum MicStandDetection
     {
@@ -892,13 +923,20 @@ namespace DSS.DeviceOperation
         FsThreePedal = 131073,
         FsFourPedal = 131074,
         HcThreeButtons = 135169,
-        RemovableDrive = 196609
+        RemovableDrive = 196609,
+        ChargingSlot = DvrDictationModel,
+        Recorder = DrDirectrecII,
+        FS = FsThreePedal,
+        FSMode5 = FsFourPedal
     }
     public enum OnOffSetting
     {
         UnSupport = 250,
         Off = 0,
-        On
+        On,
+        OFF = Off,
+        ON = On,
+        OnOffSetting_ON = On
     }
     public enum Phase2Auth
     {
@@ -920,7 +958,8 @@ namespace DSS.DeviceOperation
     {
         UnSupport = 250,
         LOGON = 0,
-        POP_SMTP
+        POP_SMTP,
+        SMTP = LOGON
     }
     public enum ProfileSecurityType
     {
@@ -976,7 +1015,11 @@ namespace DSS.DeviceOperation
         Mp3_192kbpsStereo = 67,
         Mp3_256kbpsStereo = 69,
         Mp3_320kbpsStereo = 71,
-        Mp3_64kbpsMono = 72
+        Mp3_64kbpsMono = 72,
+        DS2_SP = DssSP,
+        DS2_QP = DssQP,
+        PCM_16bit = Pcm44kHz16bitMono,
+        MP3_64kbps = Mp3_64kbpsMono
     }
     public enum RecSensitivity: int
     {
@@ -1112,7 +1155,8 @@ namespace DSS.DeviceOperation
         MicSenseVoiceRecog = 2,
         LEDCtrlMode = 4,
         DvrLedStatus = 8,
-        DrLedStatus = 16
+        DrLedStatus = 16,
+        None = 0
     }
     /// <summary>
     /// Each value is 1 &lt;&lt; (int)DSSMode: ClassicDss 0 gives 1 and DssPro 1 gives 2.

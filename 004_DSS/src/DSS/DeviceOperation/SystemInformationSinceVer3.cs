@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using OlyAudComLib;
 
-using DSS.DeviceOperation_CommonData;
 
 namespace DSS.DeviceOperation
 {
@@ -441,7 +440,7 @@ namespace DSS.DeviceOperation
 			if (setValue != MediaSetting.UnSupport)
 			{
 				// A request for UnSupport is never written; the buffered value stays as it was.
-				settings.Menu_General_MediaType = BasicGeneralSetting.ToOaMediaType(setValue);
+				settings.Menu_General_MediaType = (byte)BasicGeneralSetting.ToOaMediaType(setValue);
 			}
 		}
 		#endregion // ActiveMedia
@@ -653,7 +652,7 @@ namespace DSS.DeviceOperation
 			try
 			{
 				// USB mode is written with no support check, unlike the other fields.
-				settings.Menu_General_USBMode = Device.ToOaUSBModes(basicGeneral.usbModeSetting);
+				settings.Menu_General_USBMode = (uint)Device.ToOaUSBModes(basicGeneral.usbModeSetting);
 			}
 			catch (Exception e)
 			{
@@ -666,7 +665,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicGeneral.usbModeLockSetting != LockSetting.UnSupport)
 				{
-					settings.Menu_General_USBMode_Lock = basicGeneral.usbModeLockSetting;
+					settings.Menu_General_USBMode_Lock = (byte)basicGeneral.usbModeLockSetting;
 				}
 			}
 			catch (Exception e)
@@ -694,7 +693,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicGeneral.activeMediaLockSetting != LockSetting.UnSupport)
 				{
-					settings.Menu_General_MediaType_Lock = basicGeneral.activeMediaLockSetting;
+					settings.Menu_General_MediaType_Lock = (byte)basicGeneral.activeMediaLockSetting;
 				}
 			}
 			catch (Exception e)
@@ -708,7 +707,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicGeneral.beepSoundSetting != BeepSoundSetting.UnSupport)
 				{
-					settings.Menu_General_BeepSound = basicGeneral.beepSoundSetting;
+					settings.Menu_General_BeepSound = (byte)basicGeneral.beepSoundSetting;
 				}
 			}
 			catch (Exception e)
@@ -722,7 +721,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicGeneral.beepLockSetting != LockSetting.UnSupport)
 				{
-					settings.Menu_General_EnableBeep_Lock = basicGeneral.beepLockSetting;
+					settings.Menu_General_EnableBeep_Lock = (byte)basicGeneral.beepLockSetting;
 				}
 			}
 			catch (Exception e)
@@ -737,7 +736,7 @@ namespace DSS.DeviceOperation
 				if (orgBasicGeneral.sleepModeSetting != SleepMode.UnSupport)
 				{
 					oaPowerSaveModes powerSaveMode = BasicGeneralSetting.ToOaPowerSaveModes(basicGeneral.sleepModeSetting);
-					settings.Menu_General_PowerSaveMode = powerSaveMode;
+					settings.Menu_General_PowerSaveMode = (byte)powerSaveMode;
 				}
 			}
 			catch (Exception e)
@@ -751,7 +750,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicGeneral.sleepModeLockSetting != LockSetting.UnSupport)
 				{
-					settings.Menu_General_PowerSaveMode_Lock = basicGeneral.sleepModeLockSetting;
+					settings.Menu_General_PowerSaveMode_Lock = (byte)basicGeneral.sleepModeLockSetting;
 				}
 			}
 			catch (Exception e)
@@ -765,7 +764,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicGeneral.reviewSkipSetting != ReviewSkipSetting.UnSupport)
 				{
-					settings.Menu_General_ReviewSkip = basicGeneral.reviewSkipSetting;
+					settings.Menu_General_ReviewSkip = (byte)basicGeneral.reviewSkipSetting;
 				}
 			}
 			catch (Exception e)
@@ -779,7 +778,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicGeneral.ReviewSkipLockSetting != LockSetting.UnSupport)
 				{
-					settings.Menu_General_ReviewSkip_Lock = basicGeneral.ReviewSkipLockSetting;
+					settings.Menu_General_ReviewSkip_Lock = (byte)basicGeneral.ReviewSkipLockSetting;
 				}
 			}
 			catch (Exception e)
@@ -954,7 +953,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicPlayback.cueReviewSoundLockSetting != LockSetting.UnSupport)
 				{
-					settings.Menu_General_CueReview_Lock = basicPlayback.cueReviewSoundLockSetting;
+					settings.Menu_General_CueReview_Lock = (byte)basicPlayback.cueReviewSoundLockSetting;
 				}
 			}
 			catch (Exception e)
@@ -1038,12 +1037,12 @@ namespace DSS.DeviceOperation
 					try
 					{
 						// Acquired always regardless to the model.
-						dvrSettingsForGet.Menu_Recording_MicrophoneMode = oaMicrophoneMode.Stereo_Conf;
-						br = () => dvrSettingsForGet.Menu_Recording_MicrophoneSensitivity;
+						dvrSettingsForGet.Menu_Recording_MicrophoneMode = (byte)oaMicrophoneMode.Stereo_Conf;
+						br = () => (byte)dvrSettingsForGet.Menu_Recording_MicrophoneSensitivity;
 						micSensitivity = Device.CatchAudioSdkReturnCode(br);
 						basicRecording.microphoneSensitivitySetting = BasicRecordingSetting.ToRecSensitivity(micSensitivity);
 
-						dvrSettingsForGet.Menu_Recording_MicrophoneMode = oaMicrophoneMode.Conf_8CH;
+						dvrSettingsForGet.Menu_Recording_MicrophoneMode = (byte)oaMicrophoneMode.Conf_8CH;
 					}
 					catch (Exception e)
 					{
@@ -1053,7 +1052,7 @@ namespace DSS.DeviceOperation
 				}
 				else
 				{
-					br = () => dvrSettingsForGet.Menu_Recording_MicrophoneSensitivity;
+					br = () => (byte)dvrSettingsForGet.Menu_Recording_MicrophoneSensitivity;
 					micSensitivity = Device.CatchAudioSdkReturnCode(br);
 					basicRecording.microphoneSensitivitySetting = BasicRecordingSetting.ToRecSensitivity(micSensitivity);
 				}
@@ -1167,7 +1166,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicRecording.recordingFormatLockSetting != LockSetting.UnSupport)
 				{
-					settings.Menu_Recording_Format_Lock = basicRecording.recordingFormatLockSetting;
+					settings.Menu_Recording_Format_Lock = (byte)basicRecording.recordingFormatLockSetting;
 				}
 			}
 			catch (Exception e)
@@ -1200,7 +1199,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicRecording.microphoneSensitivityLockSetting != LockSetting.UnSupport)
 				{
-					settings.Menu_Recording_MicrophoneSensitivity_Lock = basicRecording.microphoneSensitivityLockSetting;
+					settings.Menu_Recording_MicrophoneSensitivity_Lock = (byte)basicRecording.microphoneSensitivityLockSetting;
 				}
 			}
 			catch (Exception e)
@@ -1228,7 +1227,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicRecording.vcvaModeLockSetting != LockSetting.UnSupport)
 				{
-					settings.Menu_Recording_VCVAMode_Lock = basicRecording.vcvaModeLockSetting;
+					settings.Menu_Recording_VCVAMode_Lock = (byte)basicRecording.vcvaModeLockSetting;
 				}
 			}
 			catch (Exception e)
@@ -1242,7 +1241,7 @@ namespace DSS.DeviceOperation
 			{
 				if (orgBasicRecording.microphoneModeSetting != MicrophoneMode.UnSupport)
 				{
-					settings.Menu_Recording_MicrophoneMode = basicRecording.microphoneModeSetting;
+					settings.Menu_Recording_MicrophoneMode = (byte)basicRecording.microphoneModeSetting;
 				}
 			}
 			catch (Exception e)
@@ -1257,7 +1256,7 @@ namespace DSS.DeviceOperation
 			
 				if (orgBasicRecording.microphoneModeLockSetting != LockSetting.UnSupport)
 				{
-					settings.Menu_Recording_MicrophoneMode_Lock = basicRecording.microphoneModeLockSetting;
+					settings.Menu_Recording_MicrophoneMode_Lock = (byte)basicRecording.microphoneModeLockSetting;
 				}
 			}
 			catch (Exception e)
@@ -1344,7 +1343,7 @@ namespace DSS.DeviceOperation
 				bd2 = () => dvrSettingsForGet.Menu_Display_DimLightTimer_Lock;
 				basicDisplay.dimLightTimeLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(bd2);
 
-				bd2 = () => dvrSettingsForGet.Menu_Display_Brightness;
+				bd2 = () => (byte)dvrSettingsForGet.Menu_Display_Brightness;
 				basicDisplay.brightnessSetting = Device.CatchAudioSdkReturnCode(bd2);
 				bd2 = () => dvrSettingsForGet.Menu_Display_Brightness_Lock;
 				basicDisplay.brightnessLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(bd2);

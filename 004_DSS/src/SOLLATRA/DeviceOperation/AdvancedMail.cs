@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace SOLLATRA.DeviceOperation
+namespace DSS.DeviceOperation
 {
 	/// <summary>
 	/// Mail settings: the list of mail profiles plus the lock, preset and delete settings.

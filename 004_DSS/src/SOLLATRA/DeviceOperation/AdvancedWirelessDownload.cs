@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using OlyAudComLib;
 
-namespace SOLLATRA.DeviceOperation
+namespace DSS.DeviceOperation
 {
 	/// <summary>
 	/// Wireless download options, including the per-item Rename flags and a download path for each

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace SOLLATRA.DeviceOperation
+namespace DSS.DeviceOperation
 {
 	public class BasicEmail : ICloneable
 	{

@@ -1,6 +1,6 @@
 using System;
 
-namespace SOLLATRA.DeviceOperation
+namespace DSS.DeviceOperation
 {
 	/// <summary>
 	/// Foot pedal settings and the hands-free button mapping. The static converters translate

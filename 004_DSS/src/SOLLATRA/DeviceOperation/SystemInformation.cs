@@ -1,6 +1,6 @@
 using System;
 
-namespace SOLLATRA.DeviceOperation
+namespace DSS.DeviceOperation
 {
 	/// <summary>
 	/// Holds the recorder's SystemInformationSinceVer3 and re-raises its author ID and active media
