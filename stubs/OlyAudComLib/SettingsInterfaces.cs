@@ -235,7 +235,6 @@ namespace OlyAudComLib
     {
         oaBeepSounds Basic_General_BeepSound { get; set; }
         bool Basic_General_ButtonClickSuppression { get; set; }
-        byte Basic_General_ClickLock { get; set; }
         bool Basic_General_EnableTrackBall { get; set; }
         bool Basic_General_EnableVolumeControl { get; set; }
         byte Basic_General_MicMotionControl { get; set; }
