@@ -8,7 +8,6 @@ using System.Reflection;
 using OlyAudComLib;
 using System.Diagnostics;
 
-using DSS.Log;
 
 namespace DSS.DeviceOperation
 {
