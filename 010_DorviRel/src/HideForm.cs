@@ -12,6 +12,7 @@ using DSS.UploadLib.Expansion;
 using DSS.WorkflowLib;
 using static DSS.TransferOperationLib.TransferOperationExec;
 using DorviRel.Utility;
+using Logger = DorviRel.Utility.Logger;
 using CloudApi.Model;
 using CloudCommLib;
 using CloudCommLib.Model;
