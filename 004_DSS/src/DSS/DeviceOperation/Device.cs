@@ -447,7 +447,7 @@ namespace DSS.DeviceOperation
                 Logger.LogDebug(mbase, "[001] トライ");
                 lock (this.lockAudioDevice)
                 {
-                    if (this.audioDev == null)
+                    if (this.audioDevClass == null)
                     {
                         Logger.LogDebug(mbase, "audioDevなし");
                         break;
@@ -695,7 +695,7 @@ namespace DSS.DeviceOperation
 
                         // When no Directrec wrapper exists, functionID keeps its Application
                         // default and the event is raised.
-                        if (this.hidDev.directrecDev != null)
+                        if ((this.hidDev != null) && (this.hidDev.directrecDev != null))
                         {
                             this.hidDev.directrecDev.GetCurrentFunction(id, out functionID);
                             if (functionID == DirectrecFunctionID.None)
@@ -1873,7 +1873,7 @@ namespace DSS.DeviceOperation
                 return;
             }
 
-            if (this.hidDev.directrecDev != null)
+            if ((this.hidDev != null) && (this.hidDev.directrecDev != null))
             {
                 this.hidDev.directrecDev.DisableVolumeControl();
             }
@@ -1910,7 +1910,7 @@ namespace DSS.DeviceOperation
                 }
             }
 
-            if (this.hidDev.directrecDev != null)
+            if ((this.hidDev != null) && (this.hidDev.directrecDev != null))
             {
                 lock (this.lockHidDevice)
                 {

@@ -578,12 +578,12 @@ namespace DSS.DeviceOperation
                 {
                     // 各デバイスを解放する
                     Device device = connectDeviceList[i];
+                    connectDeviceList.RemoveAt(i);
+                    Logger.LogInfo(MethodInfo.GetCurrentMethod(), "----- Remove Device({0}) -----", i);
                     if (device != null)
                     {
-                        connectDeviceList.RemoveAt(i);
+                        device.Dispose();
                     }
-                    Logger.LogInfo(MethodInfo.GetCurrentMethod(), "----- Remove Device({0}) -----", i);
-                    device.Dispose();
                     i = connectDeviceList.Count - 1;
                 }
             }
@@ -2189,7 +2189,7 @@ namespace DSS.DeviceOperation
                 dateTimeEnd = DateTime.Now;
                 List<string> newMicList = null;
                 int count = devControllerInstance.GetMicDeviceList(out newMicList);
-                Trace.WriteLine("audioMicDeviceList.Count = " + devControllerInstance.audioMicDeviceList.Count, "now Device count = " + count);
+                Trace.WriteLine("audioMicDeviceList.Count = " + devControllerInstance.audioMicDeviceList.Count + " now Device count = " + count);
                 // Only a change in count counts as a removal. A swap that keeps the count the same
                 // is not noticed, and the loop runs until the time is up.
                 if (count != devControllerInstance.audioMicDeviceList.Count)
@@ -2257,7 +2257,7 @@ namespace DSS.DeviceOperation
                 dateTimeEnd = DateTime.Now;
                 List<string> deviceList = null;
                 devControllerInstance.GetMicDeviceList(out deviceList);
-                Trace.WriteLine("now mic count = " + deviceList.Count + "list mic count = " + devControllerInstance.audioSpeakerDeviceList.Count);
+                Trace.WriteLine("now mic count = " + deviceList.Count + "list mic count = " + devControllerInstance.audioMicDeviceList.Count);
                 for (int i = 0; i < deviceList.Count; i++)
                 {
                     string newMic = deviceList[i];
@@ -3256,7 +3256,7 @@ namespace DSS.DeviceOperation
                 dateTimeEnd = DateTime.Now;
                 List<string> newSpeakerList = null;
                 int count = devControllerInstance.GetSpeakerDeviceList(out newSpeakerList);
-                Trace.WriteLine("audioSpeakerDeviceList.Count = " + devControllerInstance.audioSpeakerDeviceList.Count, "now Device count = " + count);
+                Trace.WriteLine("audioSpeakerDeviceList.Count = " + devControllerInstance.audioSpeakerDeviceList.Count + " now Device count = " + count);
                 // Same rule as for microphones: only a change in the speaker count is treated as a
                 // removal.
                 if (count != devControllerInstance.audioSpeakerDeviceList.Count)
