@@ -91,6 +91,7 @@ namespace DSS.DictationLib
             EditedFileName = source.EditedFileName;
             EnablesAutoVoiceRecognition = source.EnablesAutoVoiceRecognition;
             RebuildManagefile = source.RebuildManagefile;
+            ReplyEncryption = source.ReplyEncryption;
         }
 
         public WorkItemKind ObjectKind { get; set; }
@@ -150,6 +151,9 @@ namespace DSS.DictationLib
 
         /// <summary>Whether (and how soon) the manage file must be rebuilt; 0 when it need not.</summary>
         public int RebuildManagefile { get; set; }
+
+        /// <summary>How the reply to this dictation is encrypted (null when not set).</summary>
+        public ReplyEncryption ReplyEncryption { get; set; }
 
         /// <summary>Full path of the file: the folder path and the file name.</summary>
         public string FilePath

@@ -10,7 +10,7 @@ namespace DSS.DssFormat
         public DssProcessWord ProcessWord;
         public DssStatusWord StatusWord;
         public string AuthorID;
-        public uint JobNumber;
+        public int JobNumber;
         public string TypistID;
         public DateTime RecStartDateTime;
         public DateTime RecEndDateTime;

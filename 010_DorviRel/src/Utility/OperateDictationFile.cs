@@ -237,7 +237,7 @@ namespace DorviRel.Utility
                     string textData = GetTextData();
                     if (!File.Exists(GetTrascriptFilePath()) && hasJsonFile)
                     {
-                        var isCreated = await Task.Run(() => CreateTranscriptFileFromJson(jsonFilePath, docTemplateFile, _dictation.verbalComment, textData));
+                        var isCreated = await Task.Run(() => CreateTranscriptFileFromJson(jsonFilePath, docTemplateFile, _dictation.VerbalComment, textData));
                         if (!isCreated)
                         {
                             CreateRTFFromTextInZip(textPath, hasTextDataOnly);

@@ -38,7 +38,7 @@ namespace DSS.DssFormat.IO
         public DssProcessWord ProcessWord;
         public DssStatusWord StatusWord;
         public string AuthorID = string.Empty;
-        public uint JobNumber;
+        public int JobNumber;
         public string TypistID = string.Empty;
         public DateTime RecStartDateTime;
         public DateTime RecEndDateTime;
@@ -97,7 +97,7 @@ namespace DSS.DssFormat.IO
             header.ProcessWord = (DssProcessWord)BitConverter.ToUInt16(block, 8);
             header.StatusWord = (DssStatusWord)BitConverter.ToUInt16(block, 10);
             header.AuthorID = GetText(block, 12, IdLength);
-            header.JobNumber = BitConverter.ToUInt32(block, 28);
+            header.JobNumber = BitConverter.ToInt32(block, 28);
             header.TypistID = GetText(block, 32, IdLength);
             header.RecStartDateTime = new DateTime(BitConverter.ToInt64(block, 48));
             header.RecEndDateTime = new DateTime(BitConverter.ToInt64(block, 56));
