@@ -1,0 +1,11 @@
+using System;
+
+namespace DSS.FileOperationLib
+{
+    /// <summary>
+    /// AdaptationDataRedirectRequestイベントのデータ
+    /// </summary>
+    public class AdaptationDataRedirectRequestEventArgs : EventArgs
+    {
+    }
+}

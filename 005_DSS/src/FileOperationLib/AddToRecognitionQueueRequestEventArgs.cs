@@ -1,0 +1,11 @@
+using System;
+
+namespace DSS.FileOperationLib
+{
+    /// <summary>
+    /// AddToRecognitionQueueRequestイベントのデータ
+    /// </summary>
+    public class AddToRecognitionQueueRequestEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace DSS.FileOperationLib
+{
+    /// <summary>
+    /// AsyncCommandCompletedイベントのデータ
+    /// </summary>
+    public class AsyncCommandCompletedEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace DSS.FileOperationLib
+{
+    /// <summary>
+    /// AsyncCommandStartedイベントのデータ
+    /// </summary>
+    public class AsyncCommandStartedEventArgs : EventArgs
+    {
+    }
+}

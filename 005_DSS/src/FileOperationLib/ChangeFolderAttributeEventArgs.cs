@@ -1,0 +1,11 @@
+using System;
+
+namespace DSS.FileOperationLib
+{
+    /// <summary>
+    /// ChangeFolderAttributeイベントのデータ
+    /// </summary>
+    public class ChangeFolderAttributeEventArgs : EventArgs
+    {
+    }
+}
