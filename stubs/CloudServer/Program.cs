@@ -7,7 +7,8 @@
 //
 // The login page is "/" (the program opens it in a browser): "/?user=NAME&role=Author|Typist&language=en"
 // signs the user in and redirects to the program's command line
-// "dorvetro-desktopapp:login?accessToken=…&refreshToken=…&language=…". The API is under "/dictation/api/".
+// "dorvetro-desktopapp:login?accessToken=…&refreshToken=…&language=…". "/dictations" lists the dictations with
+// their "dorvetro-desktopapp:playback?audioId=…" command lines. The API is under "/dictation/api/".
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
@@ -102,6 +103,11 @@ namespace CloudServer
                     LoginPage(context);
                     return;
                 }
+                if (path == "/dictations")
+                {
+                    DictationList(response);
+                    return;
+                }
                 if (!path.StartsWith(ApiRoot + "/"))
                 {
                     Error(response, 404, "E009404", "no such route");
@@ -151,6 +157,24 @@ namespace CloudServer
             string commandLine = $"dorvetro-desktopapp:login?accessToken={access}&refreshToken={refresh}&language={language}";
             response.RedirectLocation = commandLine;
             Write(response, 302, "text/html", $"<html><body><a href=\"{WebUtility.HtmlEncode(commandLine)}\">{WebUtility.HtmlEncode(commandLine)}</a></body></html>");
+        }
+
+        /// <summary>
+        /// The dictation list page: each dictation with the program's playback command line.
+        /// </summary>
+        void DictationList(HttpListenerResponse response)
+        {
+            var html = new StringBuilder("<html><body><table>");
+            lock (sync)
+            {
+                foreach (var d in dictations)
+                {
+                    string commandLine = $"dorvetro-desktopapp:playback?audioId={d.Id}";
+                    html.Append($"<tr><td>{d.Id}</td><td>{WebUtility.HtmlEncode(d.AuthorId)}</td><td>{WebUtility.HtmlEncode(d.BlobName)}</td>" +
+                                $"<td>{d.Status}</td><td><a href=\"{commandLine}\">{commandLine}</a></td></tr>");
+                }
+            }
+            Write(response, 200, "text/html", html.Append("</table></body></html>").ToString());
         }
 
         async Task Api(HttpListenerContext context, string route)
