@@ -8,7 +8,7 @@ using DSS.GUIControlLib;
 using DSS.GUIResourceLib;
 using DSS.TransferOperationLib;
 using DSS.UploadLib;
-using DSS.UploadLib.Expansion;
+using FileUpload = DSS.UploadLib.FileUpload;
 using DSS.WorkflowLib;
 using static DSS.TransferOperationLib.TransferOperationExec;
 using DorviRel.Utility;
