@@ -232,7 +232,8 @@ namespace OlyAudComLib
     public enum oaBeepEvents : byte { oaBeepEventNone = 0 }
     public enum oaBrightness : byte { oaBrightnessDefault = 0 }
     public enum oaCueReviewSpeed : byte { oaCueReviewSpeedDefault = 0 }
-    public enum oaEncryptionLevels : byte { oaEncryptionLevels_Standard = 0, oaEncryptionLevels_High = 1 }
+    [Flags]
+    public enum oaEncryptionLevels : byte { oaEncryptionLevels_Standard = 0x01, oaEncryptionLevels_High = 0x02 }
     public enum oaFolderVoiceRecognition : byte { oaFolderVoiceRecognitionOff = 0, oaFolderVoiceRecognitionOn = 1, oaFolderVoiceRecognition_Unsupported = 0xFA }
     public enum oaLock : byte { oaLock_Unlocked = 0, oaLock_Locked = 1, oaLock_Unsupported = 0xFA }
     public enum oaOptionItemInitialValue : byte { oaOptionItemInitialValueDefaultOptionItem = 0, oaOptionItemInitialValueBlank, oaOptionItemInitialValuePrevious }

@@ -48,6 +48,17 @@ namespace OlyAudComLib
             foreach (oaDeviceFolder f in FolderList())
             {
                 Directory.CreateDirectory(this.FolderPathOf(f));
+
+                // Every folder starts enabled, named after its letter, unencrypted.
+                string key = "Advanced_FolderPropertyList_FolderProperty|" + f;
+                if (!this.store.Has(key))
+                {
+                    OA_FOLDERPROPERTY property = this.store.Get<OA_FOLDERPROPERTY>(key);
+                    property.enable = -1;
+                    property.name = "Folder " + LetterOf(f);
+                    property.level = oaEncryptionLevels.oaEncryptionLevels_Standard;
+                    this.store.Set(key, property);
+                }
             }
         }
 
@@ -132,7 +143,7 @@ namespace OlyAudComLib
             get
             {
                 return new OAIndexedProperty<oaDeviceFolder, string>(
-                    f => this.store.Get<string>("FolderName|" + f) ?? FolderPrefix + LetterOf(f),
+                    f => this.store.Has("FolderName|" + f) ? this.store.Get<string>("FolderName|" + f) : FolderPrefix + LetterOf(f),
                     (f, name) => this.store.Set("FolderName|" + f, name));
             }
         }
@@ -312,7 +323,7 @@ namespace OlyAudComLib
         public ushort get_Menu_Mail_AddressBookEntryCount(ushort author)
         {
             ushort count = 0;
-            while (this.store.Get<string>("Menu_Mail_MailAddress|" + author + "|" + count) != null)
+            while (this.store.Has("Menu_Mail_MailAddress|" + author + "|" + count))
             {
                 count++;
             }
@@ -333,7 +344,7 @@ namespace OlyAudComLib
 
         public void set_Advanced_Security_PINCode(string oldPinCode, string newPinCode)
         {
-            string current = this.store.Get<string>("PINCode") ?? string.Empty;
+            string current = this.store.Get<string>("PINCode");
             if (current != (oldPinCode ?? string.Empty))
             {
                 throw new COMException("The old PIN code does not match.", unchecked((int)0x80042003));

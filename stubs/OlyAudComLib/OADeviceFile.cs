@@ -50,8 +50,8 @@ namespace OlyAudComLib
         {
             get
             {
-                object status = this.store.Get<object>("DssDictationStatus|" + this.FileFullPath);
-                return status == null ? oaDssDictationStatus.finished : (oaDssDictationStatus)status;
+                string key = "DssDictationStatus|" + this.FileFullPath;
+                return this.store.Has(key) ? this.store.Get<oaDssDictationStatus>(key) : oaDssDictationStatus.finished;
             }
             set
             {

@@ -30,6 +30,15 @@ namespace OlyAudComLib
             { "Advanced_WorktypeList_MaxCount", 10 },
             { "Advanced_AuthorList_MaxCount", 10 },
             { "Menu_General_File_FileMaxCount", 200 },
+            { "Menu_General_PowerSaveMode", 0x01 },
+            { "Menu_Recording_MicrophoneSensitivity", 0x01 },
+            { "Menu_Display_Language", 0x02 },
+            { "Advanced_Security_Authentication_PINAuthMode", 0x01 },
+            { "Advanced_Dictation_DSSMode", 0x01 },
+            { "Advanced_Dictation_RecordingOperation", 0x01 },
+            { "Advanced_Dictation_DownloadFileType", 0x01 },
+            { "Advanced_FunctionButton_SliderType", 0x01 },
+            { "Advanced_FunctionButton_SlideSwitchMode", 0x01 },
         };
 
         private readonly object sync = new object();
@@ -41,7 +50,10 @@ namespace OlyAudComLib
             this.settingsFile = settingsFile;
         }
 
-        /// <summary>A value the project set, else what the recorder reports by default.</summary>
+        /// <summary>
+        /// A value the project set, else what the recorder reports by default. Texts the recorder
+        /// has no value for are empty, as are the texts of records it has no value for.
+        /// </summary>
         internal T Get<T>(string key)
         {
             lock (this.sync)
@@ -57,7 +69,37 @@ namespace OlyAudComLib
             {
                 return typeof(T).IsEnum ? (T)Enum.ToObject(typeof(T), number) : (T)Convert.ChangeType(number, typeof(T), CultureInfo.InvariantCulture);
             }
-            return default(T);
+            return (T)EmptyValue(typeof(T));
+        }
+
+        /// <summary>Whether the project has set a value under this key.</summary>
+        internal bool Has(string key)
+        {
+            lock (this.sync)
+            {
+                return this.values.ContainsKey(key);
+            }
+        }
+
+        private static object EmptyValue(Type type)
+        {
+            if (type == typeof(string))
+            {
+                return string.Empty;
+            }
+            if (!type.IsValueType || type.IsPrimitive || type.IsEnum)
+            {
+                return type.IsValueType ? Activator.CreateInstance(type) : null;
+            }
+            object record = Activator.CreateInstance(type);
+            foreach (System.Reflection.FieldInfo field in type.GetFields())
+            {
+                if (field.FieldType == typeof(string) || (field.FieldType.IsValueType && !field.FieldType.IsPrimitive && !field.FieldType.IsEnum))
+                {
+                    field.SetValue(record, EmptyValue(field.FieldType));
+                }
+            }
+            return record;
         }
 
         internal void Set(string key, object value)

@@ -29,7 +29,7 @@ namespace DorviRel.Tests.Device
         }
 
         [Fact]
-        public void PluggedRecorderIsReportedWithItsDictationsAndPulledOneIsRemoved()
+        public void PluggedRecorderIsReportedWithItsDictationsKeepsSettingsAndPulledOneIsRemoved()
         {
             Environment.SetEnvironmentVariable(OADeviceManager.RecorderDirVariable, null);
             DeviceController controller = DeviceController.GetInstance();
@@ -69,6 +69,18 @@ namespace DorviRel.Tests.Device
             Assert.Equal("JOHN", author);
             Assert.Equal(ResultCode.SUCCESS, device.SetAuthorID("MARY"));
             Assert.Contains("AuthorId=MARY", File.ReadAllLines(Path.Combine(this.folder, "recorder.ini")));
+
+            // Folder encryption pushed to the recorder is what it reports afterwards.
+            SystemInformationSinceVer3 settings = device.storageDev.odiDev.systemInfo.system3Info;
+            Assert.Equal(ResultCode.SUCCESS, settings.GetFolderPropertyList(out FolderPropertyList folders));
+            folders.encryptionflgList[0] = OnOffSetting.ON;
+            folders.encryptionPasswardList[0] = "secret";
+            folders.encryptionFormatList[0] = EncryptionFormat.AES256;
+            Assert.Equal(ResultCode.SUCCESS, settings.SetFolderPropertyList(folders, UpdateOption.NO_BACKUP));
+            Assert.Equal(ResultCode.SUCCESS, settings.GetFolderPropertyList(out FolderPropertyList pushed));
+            Assert.Equal(OnOffSetting.ON, pushed.encryptionflgList[0]);
+            Assert.Equal(EncryptionFormat.AES256, pushed.encryptionFormatList[0]);
+            Assert.Equal("secret", pushed.encryptionPasswardList[0]);
 
             // Pull it out.
             Environment.SetEnvironmentVariable(OADeviceManager.RecorderDirVariable, null);
