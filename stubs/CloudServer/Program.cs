@@ -9,6 +9,9 @@
 // signs the user in and redirects to the program's command line
 // "dorvetro-desktopapp:login?accessToken=…&refreshToken=…&language=…". "/dictations" lists the dictations with
 // their "dorvetro-desktopapp:playback?audioId=…" command lines. The API is under "/dictation/api/".
+// "PUT /recognition?audioId=N" takes a speech recognition result (the JSON word objects, separated by commas)
+// and adds it to the dictation's zip as "N.json", as the cloud's recognition does.
+using System.IO.Compression;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
@@ -108,6 +111,11 @@ namespace CloudServer
                     DictationList(response);
                     return;
                 }
+                if (path == "/recognition" && context.Request.HttpMethod == "PUT")
+                {
+                    await Recognition(context);
+                    return;
+                }
                 if (!path.StartsWith(ApiRoot + "/"))
                 {
                     Error(response, 404, "E009404", "no such route");
@@ -175,6 +183,40 @@ namespace CloudServer
                 }
             }
             Write(response, 200, "text/html", html.Append("</table></body></html>").ToString());
+        }
+
+        /// <summary>
+        /// Adds a recognition result to the dictation's zip. The zip's other entries are copied as
+        /// they are (they stay encrypted); the result is a plain entry.
+        /// </summary>
+        async Task Recognition(HttpListenerContext context)
+        {
+            string id = context.Request.QueryString["audioId"];
+            Dictation dictation = Find(id);
+            if (dictation == null)
+            {
+                Error(context.Response, 400, "E010603", "no such dictation");
+                return;
+            }
+            string result;
+            using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+            {
+                result = await reader.ReadToEndAsync();
+            }
+            var blob = container.GetBlobClient(dictation.BlobName);
+            var zip = new MemoryStream();
+            await blob.DownloadToAsync(zip);
+            using (var archive = new ZipArchive(zip, ZipArchiveMode.Update, true))
+            {
+                archive.GetEntry(dictation.Id + ".json")?.Delete();
+                using (var writer = new StreamWriter(archive.CreateEntry(dictation.Id + ".json").Open(), new UTF8Encoding(false)))
+                {
+                    writer.Write(result);
+                }
+            }
+            zip.Position = 0;
+            await blob.UploadAsync(zip, true);
+            Json(context.Response, new JsonObject { ["audioId"] = dictation.Id });
         }
 
         async Task Api(HttpListenerContext context, string route)
