@@ -42,6 +42,12 @@ namespace CommonGUI.Control
 
         private void SetNoWordWrap()
         {
+            // Only a Win32 edit control takes a word-break procedure; elsewhere (Mono) the text
+            // box keeps its own wrapping.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                return;
+            }
             // Reading Handle creates the window if needed, so the break procedure is installed on
             // the live edit control.
             SendMessageW(this.Handle, EM_SETWORDBREAKPROC, IntPtr.Zero, _func);

@@ -40,6 +40,24 @@ namespace DSS.CommonGUILib
         DocumentEMail = 28,
         DocumentFTP = 29,
         SentItem = 30,
+
+        /// <summary>
+        /// Folder kinds of the file operations, numbered on from SentItem.
+        /// </summary>
+        Transcribed = 31,
+        Completed = 32,
+        Dialog = 33,
+        Warned = 34,
+        Reported = 35,
+        Proofing = 36,
+        Recording = 37,
+        Adaptation = 38,
+        AdaptationForwarded = 39,
+
+        /// <summary>
+        /// The recorder's dictation folders under the names the device helper uses.
+        /// </summary>
+        FOLDER1 = FolderA, FOLDER2 = FolderB, FOLDER3 = FolderC, FOLDER4 = FolderD, FOLDER5 = FolderE, FOLDER6 = FolderF, FOLDER7 = FolderG,
     };
 
     /// <summary>
