@@ -12,6 +12,7 @@ using DSS.UploadLib.Expansion;
 using DSS.WorkflowLib;
 using static DSS.TransferOperationLib.TransferOperationExec;
 using DorviRel.Utility;
+using Logger = DorviRel.Utility.Logger;
 using CloudApi.Model;
 using CloudCommLib;
 using CloudCommLib.Model;
@@ -402,7 +403,7 @@ namespace DorviRel
         {
           int code = 0;
           string message = null;
-          var cloudError = CloudApiErrorHelper.CheckCloudError(ex, ref code, ref message);
+          var cloudError = CloudApiErrorHelper.CheckCloudError(ex, out code, out message);
           string errorMsg;
           if (cloudError.IsCloudError())
           {
@@ -957,7 +958,7 @@ namespace DorviRel
         {
           int code = 0;
           string message = null;
-          var cloudError = CloudApiErrorHelper.CheckCloudError(ex, ref code, ref message);
+          var cloudError = CloudApiErrorHelper.CheckCloudError(ex, out code, out message);
           string errorMsg;
           if (cloudError.IsCloudError())
           {

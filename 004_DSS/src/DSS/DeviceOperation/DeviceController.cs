@@ -8,7 +8,6 @@ using System.Reflection;
 using OlyAudComLib;
 using System.Diagnostics;
 
-using DSS.Log;
 
 namespace DSS.DeviceOperation
 {
@@ -134,6 +133,9 @@ namespace DSS.DeviceOperation
         {
             EventAddConnection = 1, // 接続
             EvendDisConnection = 2, // 切断
+            Connect = EventAddConnection,
+            EventConnect = EventAddConnection,
+            Remove = EvendDisConnection
         }
 
         // イベントタイプ条件
@@ -576,12 +578,12 @@ namespace DSS.DeviceOperation
                 {
                     // 各デバイスを解放する
                     Device device = connectDeviceList[i];
+                    connectDeviceList.RemoveAt(i);
+                    Logger.LogInfo(MethodInfo.GetCurrentMethod(), "----- Remove Device({0}) -----", i);
                     if (device != null)
                     {
-                        connectDeviceList.RemoveAt(i);
+                        device.Dispose();
                     }
-                    Logger.LogInfo(MethodInfo.GetCurrentMethod(), "----- Remove Device({0}) -----", i);
-                    device.Dispose();
                     i = connectDeviceList.Count - 1;
                 }
             }
@@ -1245,7 +1247,7 @@ namespace DSS.DeviceOperation
                 }
                 try
                 {
-                    IOADevice device = deviceManager.GetVirtualDevice(deviceModel);    // IOADevice型で取得した
+                    IOADevice device = deviceManager.GetVirtualDevice((int)deviceModel);    // IOADevice型で取得した
                     DeviceData = new Device(device);
                     return ResultCode.ResOK;
                 }
@@ -2187,7 +2189,7 @@ namespace DSS.DeviceOperation
                 dateTimeEnd = DateTime.Now;
                 List<string> newMicList = null;
                 int count = devControllerInstance.GetMicDeviceList(out newMicList);
-                Trace.WriteLine("audioMicDeviceList.Count = " + devControllerInstance.audioMicDeviceList.Count, "now Device count = " + count);
+                Trace.WriteLine("audioMicDeviceList.Count = " + devControllerInstance.audioMicDeviceList.Count + " now Device count = " + count);
                 // Only a change in count counts as a removal. A swap that keeps the count the same
                 // is not noticed, and the loop runs until the time is up.
                 if (count != devControllerInstance.audioMicDeviceList.Count)
@@ -2255,7 +2257,7 @@ namespace DSS.DeviceOperation
                 dateTimeEnd = DateTime.Now;
                 List<string> deviceList = null;
                 devControllerInstance.GetMicDeviceList(out deviceList);
-                Trace.WriteLine("now mic count = " + deviceList.Count + "list mic count = " + devControllerInstance.audioSpeakerDeviceList.Count);
+                Trace.WriteLine("now mic count = " + deviceList.Count + "list mic count = " + devControllerInstance.audioMicDeviceList.Count);
                 for (int i = 0; i < deviceList.Count; i++)
                 {
                     string newMic = deviceList[i];
@@ -3254,7 +3256,7 @@ namespace DSS.DeviceOperation
                 dateTimeEnd = DateTime.Now;
                 List<string> newSpeakerList = null;
                 int count = devControllerInstance.GetSpeakerDeviceList(out newSpeakerList);
-                Trace.WriteLine("audioSpeakerDeviceList.Count = " + devControllerInstance.audioSpeakerDeviceList.Count, "now Device count = " + count);
+                Trace.WriteLine("audioSpeakerDeviceList.Count = " + devControllerInstance.audioSpeakerDeviceList.Count + " now Device count = " + count);
                 // Same rule as for microphones: only a change in the speaker count is treated as a
                 // removal.
                 if (count != devControllerInstance.audioSpeakerDeviceList.Count)
