@@ -66,7 +66,7 @@ namespace DorviRel.Utility.UpdateManager
 
         public UpdateMethod FirmwareUpdateMethod
         {
-            get { return oaFirmwareUpdate.FirmwareUpdateMethod; }
+            get { return (UpdateMethod)oaFirmwareUpdate.FirmwareUpdateMethod; }
         }
 
         public FirmUpDevice(Device device)
