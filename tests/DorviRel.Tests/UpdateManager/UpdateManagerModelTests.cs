@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using DorviRel.Utility;
 using DorviRel.Utility.UpdateManager;
 using Recorder = DSS.DeviceOperation.Device;
 using DSS.UpdateManagerLibrary;
