@@ -185,6 +185,53 @@ namespace DSS.DssFormat
             get { return new DssHeaderVerbalComments { Items = header != null ? (DssVerbalComment[])header.VerbalComments.Clone() : new DssVerbalComment[0] }; }
         }
 
+        /// <summary>Reads the fixed header fields in one go. Fails when the file has no DSS header.</summary>
+        public ResultCode GetHeaderInfo(ref DssHeaderInfo info)
+        {
+            if (header == null)
+            {
+                Fail(DssHeaderResult.NotDssFile, "no DSS header: " + path);
+                return ResultCode.Failure;
+            }
+            info.LicenseID = header.LicenseID;
+            info.ObjectWord = header.ObjectWord;
+            info.ProcessWord = header.ProcessWord;
+            info.StatusWord = header.StatusWord;
+            info.AuthorID = header.AuthorID;
+            info.JobNumber = header.JobNumber;
+            info.TypistID = header.TypistID;
+            info.RecStartDateTime = header.RecStartDateTime;
+            info.RecEndDateTime = header.RecEndDateTime;
+            info.RecTimeLength = header.RecTimeLength;
+            info.PriorityLevel = header.PriorityLevel;
+            info.AttributeFlag = header.AttributeFlag;
+            info.IndexMarks = (int[])header.IndexMarks.Clone();
+            LastError = DssHeaderResult.Success;
+            return ResultCode.Success;
+        }
+
+        /// <summary>Writes the fixed header fields in one go (the lock attribute included).</summary>
+        public ResultCode SetHeaderInfo(DssHeaderInfo info)
+        {
+            Update(h =>
+            {
+                h.LicenseID = info.LicenseID;
+                h.ObjectWord = info.ObjectWord;
+                h.ProcessWord = info.ProcessWord;
+                h.StatusWord = info.StatusWord;
+                h.AuthorID = info.AuthorID ?? string.Empty;
+                h.JobNumber = info.JobNumber;
+                h.TypistID = info.TypistID ?? string.Empty;
+                h.RecStartDateTime = info.RecStartDateTime;
+                h.RecEndDateTime = info.RecEndDateTime;
+                h.RecTimeLength = info.RecTimeLength;
+                h.PriorityLevel = info.PriorityLevel;
+                h.AttributeFlag = info.AttributeFlag;
+                h.IndexMarks = info.IndexMarks ?? new int[0];
+            });
+            return LastError == DssHeaderResult.Success ? ResultCode.Success : ResultCode.Failure;
+        }
+
         /// <summary>
         /// Writes a fresh header to <paramref name="newPath"/> (this file or a copy of it): the
         /// recording data, licence, times, length and index marks stay; the author id is kept in
