@@ -7,6 +7,8 @@ using Xunit;
 
 namespace DorviRel.Tests.DictationLib
 {
+    // CryptoHelper keeps its key under XDG_CONFIG_HOME, which the option tests move.
+    [Collection("UtilDataManager")]
     public class DictationXMLTests
     {
         [Fact]

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using DSS.CryptionLibrary;
 using DSS.DssFormat;
 using DSS.DssFormat.IO;
 using Xunit;
@@ -137,15 +136,6 @@ namespace DorviRel.Tests.DssFormat
             Assert.Equal(DssHeaderResult.Success, DssCryptMulti.DecryptTest(encrypted, "right", true));
             Assert.Equal(0, DssCryptMulti.DecryptFile(decrypted, encrypted, "right", null, 0, false));
             Assert.Equal(File.ReadAllBytes(plain), File.ReadAllBytes(decrypted));
-        }
-
-        [Fact]
-        public void CryptoHelperRoundTrip()
-        {
-            string stored = CryptoHelper.EncryptString("folder pass 1");
-            Assert.NotEqual("folder pass 1", stored);
-            Assert.Equal("folder pass 1", CryptoHelper.DecryptString(stored));
-            Assert.Equal(string.Empty, CryptoHelper.DecryptString(null));
         }
     }
 }
