@@ -12,8 +12,6 @@ using Xunit;
 
 namespace DorviRel.Tests.CloudCommLib
 {
-    // CloudCommunication is one instance for the process: its tests run one at a time.
-    [Collection("CloudCommunication")]
     public class CloudCommunicationTests
     {
         /// <summary>

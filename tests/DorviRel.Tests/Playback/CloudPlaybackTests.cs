@@ -19,8 +19,6 @@ using Xunit;
 
 namespace DorviRel.Tests.Playback
 {
-    // CloudCommunication is one instance for the process: its tests run one at a time.
-    [Collection("CloudCommunication")]
     public class CloudPlaybackTests
     {
         private const string Recognition =
