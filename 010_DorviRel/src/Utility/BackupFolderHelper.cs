@@ -1,5 +1,6 @@
 using DSS.UploadLib;
 using DSS.WorkflowLib;
+using DorviRel.Utility.DPMDevice;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using DSS.CryptionLibrary;
 using DSS.DeviceOperation;
-using DeviceManagerHelper;
+using static DorviRel.Utility.DeviceManagerHelper;
 
 namespace DorviRel.Utility
 {

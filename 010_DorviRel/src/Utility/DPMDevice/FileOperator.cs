@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using DSS.CFAWrapperLib;
 using DSS.DssFormat;
 using DSS.UtilityLib;
 
@@ -287,6 +288,32 @@ namespace DorviRel.Utility.DPMDevice
             catch (Exception) { }
         }
 
+        /// <summary>
+        /// Deletes a file of the client terminal (VPN session). Failures are swallowed as in
+        /// DeleteFile.
+        /// </summary>
+        /// <param name="filePath">file path on the client terminal</param>
+        public static void DeleteFileFromRemote(string filePath)
+        {
+            try
+            {
+                ClientDeviceFile.Delete(filePath);
+            }
+            catch (Exception) { }
+        }
 
+        /// <summary>
+        /// Clears the read-only attribute of a folder, its subfolders and their files, so that a
+        /// recursive delete can remove them all.
+        /// </summary>
+        /// <param name="directoryInfo">folder</param>
+        public static void RemoveReadOnlyAttributeFolder(DirectoryInfo directoryInfo)
+        {
+            directoryInfo.Attributes &= ~FileAttributes.ReadOnly;
+            foreach (FileSystemInfo entry in directoryInfo.EnumerateFileSystemInfos("*", SearchOption.AllDirectories))
+            {
+                entry.Attributes &= ~FileAttributes.ReadOnly;
+            }
+        }
     }
 }
