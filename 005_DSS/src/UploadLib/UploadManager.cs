@@ -5,6 +5,7 @@ using DSS.DssFormat;
 using DSS.FileOperationLib;
 using DSS.FileOperationLib.Log;
 using DSS.WorkflowLib;
+using DorviRel.Utility.DPMDevice;
 using DssAppCore.Upload;
 using System;
 using System.Collections.Generic;
@@ -1229,7 +1230,7 @@ namespace DSS.UploadLib
                 enableSwitch = device.EnablesReadOnlyMode();
                 if (enableSwitch == true)
                 {
-                    getResult = device.GetReadOnlyAttrAccess(ref remainder);
+                    getResult = device.GetReadOnlyAttrAccess(out remainder);
                     if (getResult == true)
                     {
                         if (remainder == true)
