@@ -23,6 +23,7 @@ using DSS.GUIControlLib;
 using DSS.GUIResourceLib;
 using DSS.UploadLib;
 using DSS.UtilityLib;
+using DorviRel.Utility.DPMDevice;
 using VRMCommon;
 using static TCWLib.TCWUserSettingManager;
 using OptionManagement;
