@@ -47,6 +47,16 @@ namespace DSS
             DictationSave,
             DictationCommitCodeHType,
             DictationCompleteCodeHType,
+            Update_Author,
+            Update_Type,
+            Update_Priority,
+            Update_Importance,
+            Update_Note,
+            Update_ConnectPrompt,
+            DictationCreated_for_TR,
+            DictationCreated_for_NonTR,
+            DictationSave_for_TR,
+            DictationSave_for_NonTR,
         }
 
         public UserInfo Editor { get; set; }
@@ -57,9 +67,9 @@ namespace DSS
 
         public JobKind Kind { get; set; }
 
-        public string OriginalValue { get; set; }
+        public object OriginalValue { get; set; }
 
-        public string AfterValue { get; set; }
+        public object AfterValue { get; set; }
 
         public string AdditionalValue { get; set; }
     }

@@ -182,10 +182,11 @@ namespace DSS.DictationXMLLib
         /// Takes a work item's properties (but the history, passwords, rebuild mark and
         /// transcription duration this manage file keeps) and writes them.
         /// </summary>
-        public void Save(WorkItemProperties item)
+        public bool Save(WorkItemProperties item)
         {
             CopyFrom(item, false);
             Save();
+            return true;
         }
 
         /// <summary>Takes all of a work item's properties and writes them.</summary>

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 
 using DSS.GUIResourceLib;
 using DSS.FolderLib;
+using DSS.CommonGUILib;
+using OptionManagement;
 
 namespace DSS.FileOperationLib
 {

@@ -7,16 +7,12 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using OptionManagement;
 using DSS.UtilityLib;
-using DSS.FileOperationLib.IFType;
 using DSS.FileOperationLib.Log;
 using DSS.DssFormat;
-using DSS.SecurityPlugIn;
-using DSS.LicenseCheckLib;
 using DSS.DictationLib;
 using DSS.DictationXMLLib;
 using DSS.FolderLib;
-using DSS.AccessDBLib;
-using DSS.GUIResource;
+using DSS.CommonGUILib;
 
 namespace DSS.FileOperationLib
 {

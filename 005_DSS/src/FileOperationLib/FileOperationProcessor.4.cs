@@ -9,14 +9,7 @@ using DSS.DssFormat;
 using DSS.DictationLib;
 using DSS.DictationXMLLib;
 using DSS.FileOperationLib.Log;
-using DSS.OptionItemLib;
-using DSS.DSSMailIF;
-using Zip = DSS.ZipFileLib.ZipManage;
-using DSS.DSSMailParam;
-using DSS.CommonLib;
 using System.Threading;
-using DSS.DSSENCRYPTIONPARAM;
-using DSS.Resource;
 
 namespace DSS.FileOperationLib
 {

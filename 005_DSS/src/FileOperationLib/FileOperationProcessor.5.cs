@@ -9,6 +9,7 @@ using DSS.FileOperationLib.CommandParams;
 using DSS.FileOperationLib.CommandProc;
 using DSS.FileOperationLib.Log;
 using DSS.FolderLib;
+using DSS.Common;
 using DSS.GUIResourceLib;
 using OptionManagement;
 

@@ -1,6 +1,7 @@
 using DSS.DictationLib;
 using DSS.DictationXMLLib;
 using DSS.FolderLib;
+using DSS.CommonGUILib;
 using DSS.WorkflowLib;
 using System;
 using System.Collections;

@@ -4,21 +4,14 @@ using System.IO;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
-using DSS.CryptionLib;
 using DSS.DictationLib;
 using DSS.FolderLib;
-using DSS.DeviceOperationLib;
 using DSS.CommonGUILib;
 using DSS.FileOperationLib.Log;
 using DSS.UtilityLib;
-using DSS.DictationLib.EditForm;
 #if !WordProofingDSSIF
-using DSS.DssMailIF;
 #endif
-using DSS.DssMailParam;
-using DSS.DssLogger;
 using DSS.DictationXMLLib;
-using DSS.DocumentOperationLib;
 using DSS.GUIResourceLib;
 using DSS.DssFormat;
 

@@ -15,13 +15,9 @@ using DSS.FolderLib;
 using DSS.UtilityLib;
 using DSS.CommonGUILib;
 using DSS.FileOperationLib.Log;
-using DSS.SafetyFolderLib;
-using DSS.SafetyFolderLib.Log;
-using DSS.FileSystemLib.Native;
-using DSS.LocalOptionManageLib;
-using DSS.OpenDssLib;
 using DSS.GUIResourceLib;
 using DSS.CryptionLibrary;
+using OptionManagement;
 
 namespace DSS.FileOperationLib
 {

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 using DSS.DssFormat;
+using DSS.CommonGUILib;
 
 using DictationReference = DSS.DictationLib.DictationReference;
 using Folder = DSS.FolderLib.Folder;

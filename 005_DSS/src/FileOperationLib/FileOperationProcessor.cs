@@ -11,6 +11,7 @@ using DSS.DictationLib;
 using DSS.DictationXMLLib;
 using DSS.DeviceOperation;
 using DSS.FolderLib;
+using DSS.CommonGUILib;
 using DSS.DssFormat;
 using DSS.CFAWrapperLib;
 using DSS.WorkflowLib;
@@ -433,7 +434,7 @@ namespace DSS.FileOperationLib
                 return ResultCode.DeviceNotFound;
             }
 
-            var deviceInfoFromDrive = this.GetDeviceInfoFromDrive(DSS.Path2.GetDrivePath(targetFolder.TargetPath));
+            var deviceInfoFromDrive = this.GetDeviceInfoFromDrive(Path2.GetDrivePath(targetFolder.TargetPath));
             if (deviceInfoFromDrive == null)
             {
                 return ResultCode.DeviceNotFound;
@@ -474,7 +475,7 @@ namespace DSS.FileOperationLib
                 if (deviceInfoFromDrive.devicePropertyInfo == null && deviceInfoFromDrive.workTypeList == null)
                 {
                     // デバイスから直接取得
-                    Device device = this.GetDeviceFromDrive(DSS.Path2.GetDrivePath(targetFolder.TargetPath));
+                    Device device = this.GetDeviceFromDrive(Path2.GetDrivePath(targetFolder.TargetPath));
                     using (AutoCriticalSection autoCS = new AutoCriticalSection(device, DeviceObjectKind.StorageDevice))
                     {
                         if (autoCS.IsEnable())
@@ -730,9 +731,9 @@ namespace DSS.FileOperationLib
                     workItem.EditHistory = null;
                     workItem.FileName = fileInfo.Name;
                     workItem.FileSize = fileInfo.Length;
-                    // The folder path is everything before the last backslash, so the file name is
-                    // assumed to come after a backslash separator.
-                    workItem.FolderPath = fileInfo.FullName.Substring(0, fileInfo.FullName.LastIndexOf('\\'));
+                    // The folder path is everything before the last directory separator, so the file
+                    // name is assumed to come after one.
+                    workItem.FolderPath = fileInfo.FullName.Substring(0, fileInfo.FullName.LastIndexOf(Path.DirectorySeparatorChar));
                     // Each call gives a new GUID, so building the same file twice yields two
                     // different identities.
                     workItem.GUID = Guid.NewGuid();
@@ -1005,7 +1006,7 @@ namespace DSS.FileOperationLib
                     workItem.EditHistory = null;
                     workItem.FileName = fileInfo.Name;
                     workItem.FileSize = fileInfo.Length;
-                    workItem.FolderPath = fileInfo.FullName.Substring(0, fileInfo.FullName.LastIndexOf('\\'));
+                    workItem.FolderPath = fileInfo.FullName.Substring(0, fileInfo.FullName.LastIndexOf(Path.DirectorySeparatorChar));
                     workItem.GUID = Guid.NewGuid();
                     workItem.InstructionCommentName = "";
                     workItem.LinkFilePath = "";

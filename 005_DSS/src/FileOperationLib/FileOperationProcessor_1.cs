@@ -6,9 +6,9 @@ using System.Windows.Forms;
 using System.Threading;
 using DSS.DictationLib;
 using DSS.FolderLib;
+using DSS.CommonGUILib;
 using OptionManagement;
 using DSS.UtilityLib;
-using System.Data.SQLite;
 using DSS.GUIResourceLib;
 using DSS.DictationXMLLib;
 

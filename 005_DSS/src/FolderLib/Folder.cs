@@ -67,7 +67,7 @@ namespace DSS.FolderLib
         public string OfflinePath { get; set; }
 
         /// <summary>The folder's work items by <see cref="WorkItemProperties.GetHashKey"/>.</summary>
-        public Dictionary<string, WorkItemProperties> WorkItems { get; } = new Dictionary<string, WorkItemProperties>();
+        public Dictionary<string, WorkItemProperties> WorkItems { get; } = new Dictionary<string, WorkItemProperties>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>Whether a path is on the network (a UNC path or a mapped network drive).</summary>
         public static bool IsNetworkFolder(string path)

@@ -33,6 +33,11 @@ namespace DSS.FileOperationLib.Log
             Logger.Debug(className, methodName, format, args);
         }
 
+        public static void Debug(MethodBase method, string message, Exception exception)
+        {
+            Logger.Debug(method, message, exception);
+        }
+
         public static void Info(string className, string methodName, string message)
         {
             Logger.Info(className, methodName, message);
@@ -71,6 +76,19 @@ namespace DSS.FileOperationLib.Log
         public static void Error(MethodBase method, string message)
         {
             Logger.Error(method, message);
+        }
+
+        public static void Error(MethodBase method, string message, Exception exception)
+        {
+            Logger.Error(method, message, exception);
+        }
+
+        /// <summary>
+        /// A value in quotes, or null, so empty and missing values show in the log.
+        /// </summary>
+        public static string Str(object value)
+        {
+            return Str(value == null ? null : value.ToString());
         }
 
         /// <summary>

@@ -40,6 +40,15 @@ namespace DSS.CommonGUILib
         DocumentEMail = 28,
         DocumentFTP = 29,
         SentItem = 30,
+        Adaptation = 31,
+        AdaptationForwarded = 32,
+        Transcribed = 33,
+        Completed = 34,
+        Dialog = 35,
+        Warned = 36,
+        Reported = 37,
+        Proofing = 38,
+        Recording = 39,
     };
 
     /// <summary>

@@ -1,0 +1,9 @@
+namespace DSS.DictationLib
+{
+    /// <summary>
+    /// デバイスに設定されたワークタイプ
+    /// </summary>
+    public class WorkType
+    {
+    }
+}
