@@ -290,45 +290,6 @@ namespace DSS.DssFormat
             }
         }
 
-        /// <summary>Copies the header's fields into <paramref name="info"/>.</summary>
-        public ResultCode GetHeaderInfo(ref DssHeaderInfo info)
-        {
-            if (header == null)
-            {
-                Fail(DssHeaderResult.NotDssFile, "no DSS header: " + path);
-                return ResultCode.FAILED;
-            }
-            info.LicenseID = header.LicenseID;
-            info.ObjectWord = header.ObjectWord;
-            info.ProcessWord = header.ProcessWord;
-            info.StatusWord = header.StatusWord;
-            info.AuthorID = header.AuthorID;
-            info.JobNumber = header.JobNumber;
-            info.TypistID = header.TypistID;
-            info.RecStartDateTime = header.RecStartDateTime;
-            info.RecEndDateTime = header.RecEndDateTime;
-            info.RecTimeLength = header.RecTimeLength;
-            info.PriorityLevel = header.PriorityLevel;
-            info.AttributeFlag = header.AttributeFlag;
-            info.IndexMarks = (int[])header.IndexMarks.Clone();
-            LastError = DssHeaderResult.Success;
-            return ResultCode.Success;
-        }
-
-        /// <summary>Writes the process, status, IDs, priority level and job number of <paramref name="info"/> to the header.</summary>
-        public void SetHeaderInfo(DssHeaderInfo info)
-        {
-            Update(h =>
-            {
-                h.ProcessWord = info.ProcessWord;
-                h.StatusWord = info.StatusWord;
-                h.AuthorID = info.AuthorID ?? string.Empty;
-                h.TypistID = info.TypistID ?? string.Empty;
-                h.PriorityLevel = info.PriorityLevel;
-                h.JobNumber = info.JobNumber;
-            });
-        }
-
         public void Dispose()
         {
             header = null;
