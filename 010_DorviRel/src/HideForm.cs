@@ -2508,9 +2508,9 @@ namespace DorviRel
 
       var omOptions = UtilDataManager.GetInstance().OptionManager;
       transferOperation = new TransferOperation(omOptions);
-      // transferExec is filled in by reference. AlreadyInitialized counts as success but returns
+      // transferExec is filled in as an out argument. AlreadyInitialized counts as success but returns
       // early without subscribing events or creating a FileUpload.
-      TransferResult result = transferOperation.Initialize(UtilDataManager.GetInstance().ModuleType, AppCoreModule.SystemType, omOptions, ref transferExec);
+      TransferResult result = transferOperation.Initialize(UtilDataManager.GetInstance().ModuleType, AppCoreModule.SystemType, omOptions, out transferExec);
       if (result != TransferResult.Success && result != TransferResult.AlreadyInitialized)
       {
         Log.Output(Log.LogType.Error, thisMethod, "transferOperationが初期化できないため、メール受信を行わない");

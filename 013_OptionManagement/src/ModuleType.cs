@@ -13,13 +13,15 @@ namespace OptionManagement
         DataManager = 3,
         TransferMonitor = 4,
         Client = 5,
-        eMsConfigPanel = 6,
+        /// <summary>The mail panel that receives mail (TransferOperationExec); its temporary folders are the transfer monitor's.</summary>
+        eMsConfigPanel = TransferMonitor,
         eMsIntrPanel = 7,
         /// <summary>The desktop app before the user's role is known.</summary>
         DAP = 8,
         MY_MINOZA = 9,
         eDesktopAppAuthor = 10,
-        eDesktopAppTypist = 11,
+        /// <summary>The typist side of the desktop app, which receives mail as the mail panel.</summary>
+        eDesktopAppTypist = eMsConfigPanel,
         /// <summary>The transcription side of the desktop app.</summary>
         Trans = eDesktopAppTypist,
     }

@@ -47,7 +47,7 @@ namespace DSS.TransferOperationLib
             // Array.Resize on a null array creates a new one, so the first profile gives an array
             // of length 1.
             Array.Resize(ref newArray, length + 1);
-            RecvMailCheck newRmCheck = new RecvMailCheck(profile, isSuccess, mail);
+            RecvMailCheck newRmCheck = new RecvMailCheck(profile, !isSuccess, mail);
             newArray[length] = newRmCheck;
             mrlChk.recvMailCheck = newArray;
             mrlAccess.write(mrlChk);

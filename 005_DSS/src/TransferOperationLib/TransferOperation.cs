@@ -1,6 +1,7 @@
 namespace DSS.TransferOperationLib
 {
     using OptionManagement;
+    using SOLLATRA.TransferOperationLib;
 
     /// <summary>
     /// 送受信処理クラス

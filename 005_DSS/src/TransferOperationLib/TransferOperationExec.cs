@@ -9,6 +9,7 @@ using DSS.DSSLogger;
 using DSS.DssFormat;
 using DSS.UploadLib;
 using OptionManagement;
+using SOLLATRA.TransferOperationLib;
 
 namespace DSS.TransferOperationLib
 {

@@ -1,5 +1,6 @@
 using DSS.Mail;
 using SOLLATRA.Mail;
+using DSS.TransferOperationLib;
 using OptionManagement;
 using System;
 using System.Collections;

@@ -7,6 +7,7 @@ using System.Security.Principal;
 
 using OptionManagement;
 using SOLLATRA.SOLLATRALogger;
+using DSS.TransferOperationLib;
 using Common;
 
 namespace SOLLATRA.TransferOperationLib

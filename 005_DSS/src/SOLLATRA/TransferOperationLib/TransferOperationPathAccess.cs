@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using OptionManagement;
 using SOLLATRA.SOLLATRALogger;
+using DSS.TransferOperationLib;
 
 namespace SOLLATRA.TransferOperationLib
 {
