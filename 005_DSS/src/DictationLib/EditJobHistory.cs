@@ -23,8 +23,7 @@ namespace DSS
         /// <summary>What a history entry records.</summary>
         public enum JobKind
         {
-            Update = 0,
-            Lock,
+            Lock = 0,
             PriorityLevel,
             PriorityStatus,
             Author,
@@ -44,9 +43,18 @@ namespace DSS
             RecordingFinish,
             RecordingFinishAnnotationMode,
             DictationCreated,
-            DictationSave,
+            DictationCreated_for_TR,
+            DictationCreated_for_NonTR,
+            DictationSave_for_TR,
+            DictationSave_for_NonTR,
             DictationCommitCodeHType,
             DictationCompleteCodeHType,
+            Update_Author,
+            Update_Priority,
+            Update_Importance,
+            Update_Type,
+            Update_ConnectPrompt,
+            Update_Note,
         }
 
         public UserInfo Editor { get; set; }
