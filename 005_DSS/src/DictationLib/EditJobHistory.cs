@@ -23,7 +23,8 @@ namespace DSS
         /// <summary>What a history entry records.</summary>
         public enum JobKind
         {
-            Lock = 0,
+            Update = 0,
+            Lock,
             PriorityLevel,
             PriorityStatus,
             Author,
@@ -43,18 +44,19 @@ namespace DSS
             RecordingFinish,
             RecordingFinishAnnotationMode,
             DictationCreated,
+            DictationSave,
+            DictationCommitCodeHType,
+            DictationCompleteCodeHType,
+            Update_Author,
+            Update_Type,
+            Update_Priority,
+            Update_Importance,
+            Update_Note,
+            Update_ConnectPrompt,
             DictationCreated_for_TR,
             DictationCreated_for_NonTR,
             DictationSave_for_TR,
             DictationSave_for_NonTR,
-            DictationCommitCodeHType,
-            DictationCompleteCodeHType,
-            Update_Author,
-            Update_Priority,
-            Update_Importance,
-            Update_Type,
-            Update_ConnectPrompt,
-            Update_Note,
         }
 
         public UserInfo Editor { get; set; }
@@ -65,9 +67,9 @@ namespace DSS
 
         public JobKind Kind { get; set; }
 
-        public string OriginalValue { get; set; }
+        public object OriginalValue { get; set; }
 
-        public string AfterValue { get; set; }
+        public object AfterValue { get; set; }
 
         public string AdditionalValue { get; set; }
     }
