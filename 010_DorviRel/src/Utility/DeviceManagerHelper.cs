@@ -701,7 +701,7 @@ namespace DorviRel.Utility
                     return;
                 }
 
-                device.GetType(ref paramDeviceTypeKind);
+                device.GetType(out paramDeviceTypeKind);
                 if (paramDeviceTypeKind == DeviceTypeKind.DESKTOP || paramDeviceTypeKind == DeviceTypeKind.CHARGING_SLOT)
                 {
                     using (AutoCriticalSection getCsStorag = new AutoCriticalSection(device.storageDev))
@@ -1625,7 +1625,7 @@ namespace DorviRel.Utility
                 WorkTypeList workTypeList = null;
                 // When the read fails only an error is logged and workTypeList may still be null,
                 // which UpdateDevice takes as "skip worktypes".
-                if (targetDevice.storageDev.odiDev.systemInfo.system3Info.GetWorkTypeList(ref workTypeList) != ResultCode.SUCCESS)
+                if (targetDevice.storageDev.odiDev.systemInfo.system3Info.GetWorkTypeList(out workTypeList) != ResultCode.SUCCESS)
                 {
                     Logger.Output(Logger.LogType.Error, currentMethod, "WorktypeList情報の取得に失敗");
                 }
@@ -1690,7 +1690,7 @@ namespace DorviRel.Utility
             for (var i = 0; i < deviceFolderPropertyList.numOfEntry; i++)
             {
                 // Folderのみチェック
-                if (deviceFolderPropertyList.folderPropertyList[i] == FolderProperty.FOLDER)
+                if (deviceFolderPropertyList.folderPropertyList[i] == EnableSetting.Enable)
                 {
                     var currentFolderStatus = deviceFolderPropertyList.encryptionflgList[i] == OnOffSetting.ON;
 
@@ -2166,7 +2166,7 @@ namespace DorviRel.Utility
                 var isAllDictation = CheckAllDictationDownload(device);
 
                 // 全てのフォルダを探索する
-                foreach (DeviceVoiceFolderNo no in Enum.GetValues(typeof(DeviceVoiceFolderNo)))
+                foreach (DeviceVoiceFolderNo no in Enum.GetValues(typeof(DeviceVoiceFolderNo)).Cast<DeviceVoiceFolderNo>().Distinct())
                 {
                     // The enum may hold values beyond FOLDER_7. Only folders 1 to 7 are scanned,
                     // because the SDK mapping throws for any other value.
@@ -2354,7 +2354,7 @@ namespace DorviRel.Utility
                 FolderPropertyList folderProperty = null;            // フォルダ操作情報
 
                 DeviceTypeKind paramDeviceTypeKind = default(DeviceTypeKind);
-                device.GetType(ref paramDeviceTypeKind);
+                device.GetType(out paramDeviceTypeKind);
 
                 if (device.storageDev.odiDev != null)
                 {
@@ -2371,7 +2371,7 @@ namespace DorviRel.Utility
                         // クリティカルセクションによるアクセス権の獲得
                         device.storageDev.odiDev.systemInfo.system3Info.GetFolderPropertyList(out folderProperty);
                         BasicGeneralSetting bgs = null;
-                        device.storageDev.odiDev.systemInfo.system3Info.GetBasicGeneralSetting(ref bgs);
+                        device.storageDev.odiDev.systemInfo.system3Info.GetBasicGeneralSetting(out bgs);
 
                         if (bgs != null)
                         {
@@ -2426,7 +2426,7 @@ namespace DorviRel.Utility
                 if (targetDevice.storageDev.odiDev.recorderInfo != null)
                 {
                     RecorderCoreInfo prmCoreInfo = null;
-                    targetDevice.storageDev.odiDev.recorderInfo.GetRecorderCoreInfo(ref prmCoreInfo);
+                    targetDevice.storageDev.odiDev.recorderInfo.GetRecorderCoreInfo(out prmCoreInfo);
 
                     if (prmCoreInfo != null)
                     {
@@ -2467,8 +2467,8 @@ namespace DorviRel.Utility
                 {
                     // Both values come from the same held section; if the section cannot be taken,
                     // checkeddrive stays null and the method returns -1.
-                    targetDevice.storageDev.GetVolumeNum(ref volNum);
-                    targetDevice.storageDev.GetVolumeName(ref checkeddrive);
+                    targetDevice.storageDev.GetVolumeNum(out volNum);
+                    targetDevice.storageDev.GetVolumeName(out checkeddrive);
                 }
             }
 
