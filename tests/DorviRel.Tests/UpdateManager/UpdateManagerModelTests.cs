@@ -29,7 +29,7 @@ namespace DorviRel.Tests.UpdateManager
                 model.DownloadConfim += (info, language, descriptionFilePath, styleSheetFilePath) => { notifiedVersion = info.ModuleVersionString; return true; };
                 model.Initialize();
 
-                bool result = model.CheckUpdate(UpdateCommon.DESKTOPAPP_PACKAGE_NAME, UpdateCommon.DESKTOPAPP_MODULE_NAME, "NonInstall", currentVersion, server.Url + "software_update.xml", true, true);
+                bool result = model.CheckUpdate(UpdateCommon.DESKTOPAPP_PACKAGE_NAME, UpdateCommon.DESKTOPAPP_MODULE_NAME, UpdateServiceWrapper.InstallMode.NonInstall.ToString(), currentVersion, server.Url + "software_update.xml", true, true);
 
                 Assert.Equal(notifies, result);
                 Assert.Equal(notifies ? "1.1.0" : null, notifiedVersion);
