@@ -15,8 +15,40 @@ namespace DorviRel.Tests.UpdateManager
     /// The update check (J14) and the firmware update on connect (J16), against the feeds served
     /// from 127.0.0.1.
     /// </summary>
-    public class UpdateManagerModelTests
+    public class UpdateManagerModelTests : IDisposable
     {
+        private readonly FileStream folderLock = LockUpdateManagerFolders();
+
+        public void Dispose()
+        {
+            folderLock.Dispose();
+        }
+
+        /// <summary>
+        /// The model's folders are the user's, which test runs of other checkouts on this machine
+        /// share; a lock file created exclusively keeps them apart (a stale one is taken over).
+        /// </summary>
+        private static FileStream LockUpdateManagerFolders()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "DorviRel.UpdateManager.lock");
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (true)
+            {
+                try
+                {
+                    return new FileStream(path, FileMode.CreateNew, FileAccess.Write, FileShare.None, 1, FileOptions.DeleteOnClose);
+                }
+                catch (IOException)
+                {
+                    if (watch.Elapsed > TimeSpan.FromMinutes(2))
+                    {
+                        File.Delete(path);
+                    }
+                    Thread.Sleep(100);
+                }
+            }
+        }
+
         [Theory]
         [InlineData("1.0.0", true)]
         [InlineData("1.1.0", false)]
