@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 
 using DSS.GUIResourceLib;
 
@@ -28,7 +27,9 @@ namespace TCWLib
       get
       {
         string before = richTextBoxDocument.Text.Substring(0, Math.Min(richTextBoxDocument.SelectionStart, richTextBoxDocument.TextLength));
-        return before.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Length;
+        int words = before.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Length;
+        // Inside a word the caret stands at the last word begun; after a space, at the next one.
+        return (before.Length == 0 || char.IsWhiteSpace(before[before.Length - 1])) ? words : words - 1;
       }
     }
 
