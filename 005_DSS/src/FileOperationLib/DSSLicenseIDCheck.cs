@@ -17,6 +17,10 @@ namespace DSS.FileOperationLib
 		NoCheck = 0,
 
 		/// <summary>
+		/// AllowAllLicense。すべてのライセンスを受け入れます(確認しない)。値は0となります。
+		/// </summary>
+		AllowAllLicense = 0,
+		/// <summary>
 		/// MinozaOnly。値は1となります。
 		/// </summary>
 		MinozaOnly = 1

@@ -367,40 +367,76 @@ namespace DSS.FileOperationLib
                 return false;
             }
             folder = new Folder(path, folderType, extensions);
+            Folder created = folder;
             foreach (string file in Directory.GetFiles(path))
             {
-                string ext = Path.GetExtension(file).ToUpperInvariant();
+                string ext = Path.GetExtension(file);
                 if (!folder.Extentions.Cast<object>().Any(e => string.Equals(e as string, ext, StringComparison.OrdinalIgnoreCase)))
                 {
                     continue;
                 }
-                FileInfo fileInfo = new FileInfo(file);
-                WorkItemProperties item;
-                if (targetFile == FoldersTargetFile.Document)
-                {
-                    item = new WorkItemProperties(DSS.DictationXMLLib.WorkItemKind.Document);
-                    item.FilePath = fileInfo.FullName;
-                    item.FileSize = fileInfo.Length;
-                    item.CreatedDate = fileInfo.CreationTime;
-                }
-                else
-                {
-                    MakeNewDictationPropertyFromManageInfo(fileInfo, out item);
-                    if (item == null)
-                    {
-                        MakeNewDictationProperty(fileInfo, out item, true, false, DSSLicenseIDCheck.None);
-                    }
-                }
+                WorkItemProperties item = MakeFolderItem(new FileInfo(file), targetFile);
                 if (item != null)
                 {
                     folder.AddItem(item, Folder.EventType.Innner);
                 }
             }
+            // Files that other programs add, change or remove keep the folder's items current.
+            folder.FileChanged += (sender, e) => OnFolderFileChanged(created, targetFile, e);
             if (register)
             {
                 SetManagedFolder(folder);
             }
             return true;
+        }
+
+        /// <summary>フォルダのファイルのアイテムを作成する(作成できなければ null)</summary>
+        private static WorkItemProperties MakeFolderItem(FileInfo fileInfo, FoldersTargetFile targetFile)
+        {
+            WorkItemProperties item;
+            if (targetFile == FoldersTargetFile.Document)
+            {
+                item = new WorkItemProperties(DSS.DictationXMLLib.WorkItemKind.Document);
+                item.FilePath = fileInfo.FullName;
+                item.FileSize = fileInfo.Length;
+                item.CreatedDate = fileInfo.CreationTime;
+                return item;
+            }
+            MakeNewDictationPropertyFromManageInfo(fileInfo, out item);
+            if (item == null && !MakeNewDictationProperty(fileInfo, out item, true, false, DSSLicenseIDCheck.None))
+            {
+                item = null;
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// 監視しているフォルダのファイルの追加・変更・削除をフォルダのアイテムに反映する
+        /// </summary>
+        private static void OnFolderFileChanged(Folder folder, FoldersTargetFile targetFile, FileSystemEventArgs e)
+        {
+            try
+            {
+                RenamedEventArgs renamed = e as RenamedEventArgs;
+                if (e.ChangeType == WatcherChangeTypes.Deleted || renamed != null)
+                {
+                    WorkItemProperties old = new WorkItemProperties(DSS.DictationXMLLib.WorkItemKind.Dictation);
+                    old.FilePath = renamed != null ? renamed.OldFullPath : e.FullPath;
+                    folder.DeleteItem(old, Folder.EventType.Outer);
+                }
+                if (e.ChangeType != WatcherChangeTypes.Deleted && File.Exists(e.FullPath))
+                {
+                    WorkItemProperties item = MakeFolderItem(new FileInfo(e.FullPath), targetFile);
+                    if (item != null)
+                    {
+                        folder.ChangeItem(item, Folder.EventType.Outer);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logging.Error(CLASSNAME, "OnFolderFileChanged", e.FullPath, ex);
+            }
         }
 
         /// <summary>フォルダを登録する(同じパスのフォルダは置き換える)</summary>
