@@ -15,8 +15,40 @@ namespace DorviRel.Tests.UpdateManager
     /// The update check (J14) and the firmware update on connect (J16), against the feeds served
     /// from 127.0.0.1.
     /// </summary>
-    public class UpdateManagerModelTests
+    public class UpdateManagerModelTests : IDisposable
     {
+        private readonly FileStream folderLock = LockUpdateManagerFolders();
+
+        public void Dispose()
+        {
+            folderLock.Dispose();
+        }
+
+        /// <summary>
+        /// The model's folders are the user's, which test runs of other checkouts on this machine
+        /// share; a lock file created exclusively keeps them apart (a stale one is taken over).
+        /// </summary>
+        private static FileStream LockUpdateManagerFolders()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "DorviRel.UpdateManager.lock");
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (true)
+            {
+                try
+                {
+                    return new FileStream(path, FileMode.CreateNew, FileAccess.Write, FileShare.None, 1, FileOptions.DeleteOnClose);
+                }
+                catch (IOException)
+                {
+                    if (watch.Elapsed > TimeSpan.FromMinutes(2))
+                    {
+                        File.Delete(path);
+                    }
+                    Thread.Sleep(100);
+                }
+            }
+        }
+
         [Theory]
         [InlineData("1.0.0", true)]
         [InlineData("1.1.0", false)]
@@ -29,7 +61,7 @@ namespace DorviRel.Tests.UpdateManager
                 model.DownloadConfim += (info, language, descriptionFilePath, styleSheetFilePath) => { notifiedVersion = info.ModuleVersionString; return true; };
                 model.Initialize();
 
-                bool result = model.CheckUpdate(UpdateCommon.DESKTOPAPP_PACKAGE_NAME, UpdateCommon.DESKTOPAPP_MODULE_NAME, "NonInstall", currentVersion, server.Url + "software_update.xml", true, true);
+                bool result = model.CheckUpdate(UpdateCommon.DESKTOPAPP_PACKAGE_NAME, UpdateCommon.DESKTOPAPP_MODULE_NAME, UpdateServiceWrapper.InstallMode.NonInstall.ToString(), currentVersion, server.Url + "software_update.xml", true, true);
 
                 Assert.Equal(notifies, result);
                 Assert.Equal(notifies ? "1.1.0" : null, notifiedVersion);
