@@ -19,7 +19,7 @@ namespace DorviRel.Tests.Mail
     /// <summary>
     /// "Receive E-mail Manually" as HideForm runs it: TransferOperation over the typist's options,
     /// receiving from dovecot and staging into the upload cache. The options, mailrecv.xml and the
-    /// data folder live under fresh application data folders, so this shares the options tests'
+    /// data folder live under a fresh application data folder, so this shares the options tests'
     /// collection.
     /// </summary>
     [Collection("UtilDataManager")]
@@ -27,25 +27,27 @@ namespace DorviRel.Tests.Mail
     {
         private readonly DovecotServer server;
         private readonly string oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-        private readonly string oldDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
         private readonly string configHome = Path.Combine(Path.GetTempPath(), "DorviRelMail" + Guid.NewGuid().ToString("N"));
         private readonly DateTimeOffset sent = new DateTimeOffset(2026, 12, 1, 9, 30, 0, TimeSpan.Zero);
 
         public MailReceiveTests(DovecotServer server)
         {
             this.server = server;
-            Directory.CreateDirectory(Path.Combine(configHome, "data"));
+            Directory.CreateDirectory(configHome);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(configHome, "data"));
             DSS.GUIResourceLib.Glossary.Initialize("app", CommonData.DefaultLanguage);
             UtilDataManager.CreateInstance(ModuleType.eDesktopAppTypist, true, isEncryptMode: false);
+            // The data folder (and so the upload cache) is the setting's.
+            OptionManager options = UtilDataManager.GetInstance().OptionManager;
+            options.GetCfgDapGeneral(out CfgDapGeneral general);
+            general.DataFolderPath = Path.Combine(configHome, "data");
+            options.SetCfgDapGeneral(general);
         }
 
         public void Dispose()
         {
             UtilDataManager.DestoryInstance();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfigHome);
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldDataHome);
             Directory.Delete(configHome, true);
         }
 
@@ -103,13 +105,13 @@ namespace DorviRel.Tests.Mail
             return statuses;
         }
 
-        /// <summary>A DS2 dictation as a recorder sends it.</summary>
+        /// <summary>A DSS dictation as a recorder sends it.</summary>
         private static byte[] Dictation()
         {
             DssFileHeader header = new DssFileHeader
             {
-                FileFormat = DssFileFormat.DS2,
-                LicenseID = DssLicenseID.AVR,
+                FileFormat = DssFileFormat.DSS,
+                LicenseID = DssLicenseID.SecureDictation,
                 AuthorID = "DR SMITH",
                 RecTimeLength = 90000,
             };
@@ -124,15 +126,16 @@ namespace DorviRel.Tests.Mail
             server.AddUser("typist", "secret");
             byte[] dictation = Dictation();
             server.Deliver("typist", "secret", DovecotServer.RecorderMail("note", sent.AddMinutes(-1), null, null));
-            server.Deliver("typist", "secret", DovecotServer.RecorderMail("dictation", sent, "DS400001.DS2", dictation));
+            server.Deliver("typist", "secret", DovecotServer.RecorderMail("dictation", sent, "DS400001.DSS", dictation));
             AddProfile("typist", "secret", server.PopPort);
 
             List<ChangeStatusbarSettingEventArgs> statuses = ReceiveManually();
 
             Assert.Contains(statuses, e => e.changeStatus == TransferStatusId.ReceivingSaveFile);
             Assert.DoesNotContain(statuses, e => e.changeStatus == TransferStatusId.ReceivingError || e.changeStatus == TransferStatusId.ReceivingErrorPass);
-            string staged = Assert.Single(Directory.GetFiles(PathHelper.UploadCacheRootFolder, "*.DS2", SearchOption.AllDirectories));
-            Assert.Equal("DS400001.DS2", Path.GetFileName(staged));
+            string staged = Assert.Single(Directory.GetFiles(PathHelper.UploadCacheRootFolder, "*.DSS", SearchOption.AllDirectories));
+            Assert.StartsWith("DS400001", Path.GetFileName(staged));
+            Assert.Equal(dictation, File.ReadAllBytes(staged));
 
             // The last mail handled is on record, and the next receive starts after it.
             string list = File.ReadAllText(Directory.GetFiles(configHome, "*mailrecv.xml", SearchOption.AllDirectories).Single());
