@@ -1,0 +1,13 @@
+namespace RichTextFormat
+{
+	/// <summary>
+	/// Kind of a node in the RTF tree.
+	/// </summary>
+	public enum RichTextNodeType
+	{
+		SpecialCharacter,
+		Control,
+		Text,
+		Group,
+	}
+}
