@@ -6,6 +6,7 @@ namespace OptionManagement
     public enum AudioFormat
     {
         None = 0,
+        none = None,
         DS2,
         DVF,
         WAVE_16BIT,
