@@ -1,3 +1,4 @@
+using DSS.GUIControlLib;
 using OptionManagement;
 
 namespace DorviRel
