@@ -132,9 +132,8 @@ namespace DSS.UploadLib
                         message = Glossary.GetStringTrimAccesskey(3054);
                     }
 
-                    // SetProgress swaps its arguments, so the message lands in the From label and
-                    // the file name in the To label. ProgressUpdate sets the labels the other way
-                    // round.
+                    // The file name goes to the From label and the message to the To label, as in
+                    // ProgressUpdate.
                     this.SetProgress(e.FileName, message, e.RemainSize);
                     this.progressDialog.ProgressBarProperty = e.Progress;
                     this.progressDialog.Owner = ParentForm;
@@ -393,8 +392,8 @@ namespace DSS.UploadLib
                 return;
             }
 
-            this.progressDialog.FromLabelproperty = to;
-            this.progressDialog.ToLabelProperty = from;
+            this.progressDialog.FromLabelproperty = from;
+            this.progressDialog.ToLabelProperty = to;
             this.progressDialog.RemainingLabelProperty = "";
         }
 

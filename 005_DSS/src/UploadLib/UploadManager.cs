@@ -647,8 +647,13 @@ namespace DSS.UploadLib
                     FileOperation.GetDictationFromPath(file, out dictation, DSSLicenseIDCheck.None, false);
                 }
 
-                // A failed lookup still adds the item, so the list may hold null, and the upload
-                // loops would then throw.
+                // A file that cannot be read as a dictation is left out and reported like a
+                // non-target file.
+                if (dictation == null)
+                {
+                    IsWarnNonUploadFiles = true;
+                    continue;
+                }
                 UploadDictations.Add(dictation);
             }
 
@@ -674,6 +679,11 @@ namespace DSS.UploadLib
             {
                 DictationReference dictation = null;
                 FileOperation.GetDictationFromPath(file.DownloadFilePath, out dictation, DSSLicenseIDCheck.None, false);
+                if (dictation == null)
+                {
+                    IsWarnNonUploadFiles = true;
+                    continue;
+                }
                 UploadDictations.Add(dictation);
             }
             // The DPM list is replaced, not merged, while the dictations are appended.
