@@ -35,8 +35,8 @@ namespace DSS.GUIControlLib
       this.okButton.Text = Glossary.GetString(StringResourceIds.IDS_OK);
       this.cancelButton.Text = Glossary.GetString(StringResourceIds.IDS_CANCEL);
 
-      // "desc\0pattern\0...\0\0" becomes "desc|pattern|...".
-      this.filter = string.Join("|", (filter ?? string.Empty).Split('\0').Where(s => s.Length > 0));
+      // "desc\0pattern;\0...\0\0" becomes "desc|pattern|...".
+      this.filter = string.Join("|", (filter ?? string.Empty).Split('\0').Where(s => s.Length > 0).Select(s => s.TrimEnd(';')));
       this.ownerHandle = ownerHandle;
       if (!string.IsNullOrEmpty(fileName))
       {
