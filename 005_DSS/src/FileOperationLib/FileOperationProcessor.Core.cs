@@ -54,7 +54,10 @@ namespace DSS.FileOperationLib
         /// <summary>管理しているフォルダ(パスの大文字 → フォルダ)</summary>
         private readonly Dictionary<string, Folder> managedFolders = new Dictionary<string, Folder>();
 
-        /// <summary>接続中のデバイスのドライブ情報(ドライブ → 情報)</summary>
+        /// <summary>
+        /// 接続中のデバイスのドライブ情報(ドライブ → 情報)。このプログラムはレコーダーをデバイス層
+        /// (DeviceManagerHelper)で扱うので、ここに登録されるドライブはなく、どのパスもPCのパスになる。
+        /// </summary>
         private static readonly Dictionary<string, DeviceDriveInfo> myDeviceInfo = new Dictionary<string, DeviceDriveInfo>();
 
         /// <summary>オプション画面で最後に表示できなかった検証メッセージ(-1:なし)</summary>
@@ -740,15 +743,6 @@ namespace DSS.FileOperationLib
             public Dictionary<uint, FolderReference> devicePropertyInfo;
             /// <summary>以前のデバイスのフォルダ設定</summary>
             public Dictionary<uint, FolderReference> oldDevicePropertyInfo;
-        }
-
-        /// <summary>接続されたデバイスのドライブを登録する</summary>
-        internal static void SetDeviceDrive(string drive, DeviceDriveInfo info)
-        {
-            lock (myDeviceInfo)
-            {
-                myDeviceInfo[drive.ToUpperInvariant()] = info;
-            }
         }
 
         /// <summary>ドライブのデバイス情報(なければ null)</summary>
