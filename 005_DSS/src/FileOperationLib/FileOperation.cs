@@ -108,11 +108,11 @@ namespace DSS.FileOperationLib
         }
 
         /// <summary>
-        /// 音声ファイルから音声情報を作成する(ライセンスIDの確認あり、管理ファイルを出力する)
+        /// 音声ファイルから音声情報を作成する(再生するファイルなのでライセンスIDで断らない。管理ファイルを出力する)
         /// </summary>
         public static ResultCode GetDictationFromPath(string filePath, out DictationReference dictationReference)
         {
-            return FileOperationProcessor.GetDictationFromPath(filePath, out dictationReference, DSSLicenseIDCheck.MinozaOnly);
+            return FileOperationProcessor.GetDictationFromPath(filePath, out dictationReference, DSSLicenseIDCheck.None);
         }
 
         /// <summary>

@@ -31,14 +31,14 @@ namespace DorviRel.Tests.FileOperation
             Directory.Delete(folder, true);
         }
 
-        /// <summary>A DS2 file with a header and some audio bytes.</summary>
+        /// <summary>A DS2 file with a header and some audio bytes; its licence is AVR, as the auto-transcribed dictations of the cloud are.</summary>
         private string MakeDictation(string name, string author)
         {
             string path = Path.Combine(folder, name);
             var header = new DssFileHeader
             {
                 FileFormat = DssFileFormat.DS2,
-                LicenseID = DssLicenseID.Minoza,
+                LicenseID = DssLicenseID.AVR,
                 AuthorID = author,
                 PriorityLevel = 3,
                 RecTimeLength = 90000,
