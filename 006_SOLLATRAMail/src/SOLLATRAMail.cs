@@ -133,9 +133,9 @@ namespace SOLLATRA.Mail
                     }
                     if(connectparam.IsOutlook)
                     {
-                        // The OAuth token replaces the password in the caller's MailConnect
-                        // through ref, so after Connect returns, connectparam.password holds the
-                        // token and no longer holds what the caller passed in.
+                        // The OAuth token replaces the password in this call's copy of
+                        // MailConnect (a struct), which the library then connects with; the
+                        // caller's copy keeps its password.
                         SOLLATRAMailOAuth.OAuthOutlook.GetInstance().ExecuteOAuthAndSetTokenToPassword(ref connectparam.password);
                     }
                     ret = m_mailLib.Connect(eType, connectparam);
