@@ -47,7 +47,7 @@ namespace OlyAudComLib
         public void set_Menu_Mail_ActiveMailProfileNo(ushort key1, ushort value) { this.store.Set("Menu_Mail_ActiveMailProfileNo|" + key1, value); }
         public string get_Menu_Mail_MailAddress(ushort key1, ushort key2) { return this.store.Get<string>("Menu_Mail_MailAddress|" + key1 + "|" + key2); }
         public void set_Menu_Mail_MailAddress(ushort key1, ushort key2, string value) { this.store.Set("Menu_Mail_MailAddress|" + key1 + "|" + key2, value); }
-        public byte Advanced_AuthorList_ActiveEntryNo { get { return this.store.Get<byte>("Advanced_AuthorList_ActiveEntryNo"); } set { this.store.Set("Advanced_AuthorList_ActiveEntryNo", value); } }
+        public ushort Advanced_AuthorList_ActiveEntryNo { get { return this.store.Get<ushort>("Advanced_AuthorList_ActiveEntryNo"); } set { this.store.Set("Advanced_AuthorList_ActiveEntryNo", value); } }
         public byte Advanced_AuthorList_CurrentEntryCount { get { return this.store.Get<byte>("Advanced_AuthorList_CurrentEntryCount"); } set { this.store.Set("Advanced_AuthorList_CurrentEntryCount", value); } }
         public oaLock Advanced_AuthorList_Lock { get { return this.store.Get<oaLock>("Advanced_AuthorList_Lock"); } set { this.store.Set("Advanced_AuthorList_Lock", value); } }
         public bool Advanced_AuthorList_SelectionPrompt { get { return this.store.Get<bool>("Advanced_AuthorList_SelectionPrompt"); } set { this.store.Set("Advanced_AuthorList_SelectionPrompt", value); } }

@@ -12,7 +12,8 @@ namespace OlyAudComLib
     {
         /// <summary>
         /// What the recorder reports before the project sets anything: a recorder with internal
-        /// memory only, seven dictation folders, and DSS SP/QP recording.
+        /// memory only, seven dictation folders, DSS SP/QP recording, and no author list (so no
+        /// active author: 0xFFFF).
         /// </summary>
         private static readonly Dictionary<string, long> Defaults = new Dictionary<string, long>
         {
@@ -29,6 +30,7 @@ namespace OlyAudComLib
             { "Advanced_FolderPropertyList_FolderCount", 7 },
             { "Advanced_WorktypeList_MaxCount", 10 },
             { "Advanced_AuthorList_MaxCount", 10 },
+            { "Advanced_AuthorList_ActiveEntryNo", 0xFFFF },
             { "Menu_General_File_FileMaxCount", 200 },
             { "Menu_General_PowerSaveMode", 0x01 },
             { "Menu_Recording_MicrophoneSensitivity", 0x01 },

@@ -7,7 +7,7 @@ namespace OlyAudComLib
     [System.Runtime.InteropServices.Guid("D27E602D-5D5A-4C0C-AB9F-9538251D7F3E")]
     public interface IOADvrSettings3
     {
-        byte Advanced_AuthorList_ActiveEntryNo { get; set; }
+        ushort Advanced_AuthorList_ActiveEntryNo { get; set; }
         byte Advanced_AuthorList_CurrentEntryCount { get; set; }
         oaLock Advanced_AuthorList_Lock { get; set; }
         bool Advanced_AuthorList_SelectionPrompt { get; set; }

@@ -393,7 +393,11 @@ namespace DSS.DeviceOperation
         Hid = 2,
         Audio = 4,
         Unknown = 16,
-        DESKTOP_OBJECT = Device,
+        /// <summary>
+        /// The recorder's storage, whose settings DeviceManagerHelper reads and writes under this
+        /// name (AutoCriticalSection holds no sub-object for Device).
+        /// </summary>
+        DESKTOP_OBJECT = Storage,
         StorageDevice = Storage
     }
     public enum DeviceSettingChangeDVRItem : ushort
