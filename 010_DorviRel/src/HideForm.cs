@@ -9,6 +9,7 @@ using DSS.GUIResourceLib;
 using DSS.TransferOperationLib;
 using DSS.UploadLib;
 using FileUpload = DSS.UploadLib.FileUpload;
+using DSS.UtilityLib;
 using DSS.WorkflowLib;
 using static DSS.TransferOperationLib.TransferOperationExec;
 using DorviRel.Utility;
@@ -20,11 +21,14 @@ using CloudCommLib.Utility;
 using DeviceDetectorToolLib;
 using Newtonsoft.Json;
 using Notification = DorviRel.Notification;
+using CommonGUILib = DSS.CommonGUILib;
+using TransferOperationLib = DSS.TransferOperationLib;
 using OlyAudComLib;
 using DorviRel.Utility.DPMDevice;
 using DorviRel.Utility.UpdateManager;
 using OptionManagement;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -2029,7 +2033,7 @@ namespace DorviRel
 
       // A re-login error also signs out, after the popup has been shown and the retry timer
       // restarted.
-      if (args != null && args.Result == CloudError.NeedReLogin)
+      if (args != null && CloudApiErrorMessageHelper.ConvertUploadResultToCloudError(args.Result).IsLogin())
       {
         //再ログイン要求メッセージが出た時はログアウト状態にしてログイン画面を表示する。
         this.RequestSignOutAndSignIn();
@@ -2720,6 +2724,16 @@ namespace DorviRel
         return;
       }
       this.autoEmailReceiptToolStripMenuItem.Enabled = this.HasMailReceiveProfile();
+    }
+
+    /// <summary>
+    /// メール受信のプロファイルが設定されているか
+    /// </summary>
+    /// <returns>E-mail profile list holds at least one profile</returns>
+    private bool HasMailReceiveProfile()
+    {
+      ArrayList profiles = new ArrayList();
+      return UtilDataManager.GetInstance().OptionManager.GetCfgMfEmailProfileList(ref profiles) == Return.retSuccess && profiles.Count > 0;
     }
 
     /// <summary>

@@ -2,7 +2,6 @@ using DSS.DictationLib;
 using DSS.FileOperationLib;
 using DSS.GUIControlLib.Utility.DesktopApp;
 using DSS.UploadLib;
-using DSS.Utility;
 using CloudApi.Model;
 using CloudCommLib;
 using CloudCommLib.Utility;
