@@ -1,40 +1,36 @@
+using System.Linq;
+
 namespace DSS.CommonGUILib
 {
     /// <summary>
-    /// 文字列チェックの結果
-    /// </summary>
-    public class StringCheckResult
-    {
-        /// <summary>
-        /// チェック後の文字列
-        /// </summary>
-        public string resultCheckStr;
-    }
-
-    /// <summary>
-    /// 文字列チェック
+    /// Checks of text entered for a recorder.
     /// </summary>
     public static class StringCheck
     {
         /// <summary>
-        /// オプション項目の値として使えない文字 (control characters such as line breaks and tabs)
-        /// を除いた文字列を返す。
+        /// The result of a check.
         /// </summary>
-        /// <param name="value">チェックする文字列</param>
-        /// <param name="start">チェックを始める位置</param>
-        /// <param name="length">チェックする長さ</param>
-        /// <returns>チェック結果</returns>
-        public static StringCheckResult CheckOptionValueString(string value, int start, int length)
+        public class StringCheckResult
         {
-            var builder = new System.Text.StringBuilder(length);
-            foreach (char c in value.Substring(start, length))
+            /// <summary>
+            /// The text with the characters that failed the check removed.
+            /// </summary>
+            public string resultCheckStr;
+        }
+
+        /// <summary>
+        /// Checks part of an option item value (job data) for the recorder, which shows printable ASCII
+        /// characters only: the others are removed.
+        /// </summary>
+        /// <param name="value">text</param>
+        /// <param name="startIndex">first character checked</param>
+        /// <param name="length">number of characters checked</param>
+        public static StringCheckResult CheckOptionValueString(string value, int startIndex, int length)
+        {
+            return new StringCheckResult
             {
-                if (!char.IsControl(c))
-                {
-                    builder.Append(c);
-                }
-            }
-            return new StringCheckResult { resultCheckStr = builder.ToString() };
+                resultCheckStr = new string(value.Substring(startIndex, length).Where(c => c >= 0x20 && c <= 0x7E).ToArray()),
+            };
         }
     }
 }
