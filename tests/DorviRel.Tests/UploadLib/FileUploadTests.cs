@@ -157,6 +157,8 @@ namespace DorviRel.Tests.UploadLib
                     fileUpload.WfAuthorID = new CfgWfAuthorID { strId = "JOHN" };
                     fileUpload.WfWorktypeIDs = new List<CfgWfWorktypeID> { workType };
                     fileUpload.Start(new List<string> { original });
+                    answer.Stop();
+                    Application.DoEvents();
 
                     Assert.Equal(1, shown);
                     FileInfo staged = Assert.Single(((BackupFolderHelper)fileUpload.BackupHelper).GetUploadTargetFiles());
