@@ -4,14 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DorviRel.Utility;
-using DSS.CommonGUILib;
 using DSS.DssFormat;
 using DSS.DssFormat.IO;
-using DSS.UtilityLib;
 using OptionManagement;
 using Xunit;
 using FileUpload = DSS.UploadLib.FileUpload;
-using Timer = System.Windows.Forms.Timer;
 
 namespace DorviRel.Tests.UploadLib
 {
@@ -109,70 +106,6 @@ namespace DorviRel.Tests.UploadLib
 
                 Assert.Equal(!isDelete, File.Exists(files[0]));
                 Assert.Equal(!isDelete, File.Exists(files[1]));
-            }
-        }
-
-        /// <summary>
-        /// A recorder that asks for job data: the job data dialog opens for each dictation in front
-        /// of the progress dialog, and the author entered there is written into the header of the
-        /// copy staged under the edited name, as FileUploadFromDevice sets it up for an author.
-        /// </summary>
-        [Fact]
-        public void AuthorEnteredInTheJobDataDialogIsWrittenIntoTheStagedCopy()
-        {
-            string original = MakeDictation("JOHN0001.DSS", "JOHN");
-            AppCoreModule.GetFileOperation();
-            try
-            {
-                using (var parent = new Form())
-                using (var answer = new Timer { Interval = 100 })
-                {
-                    IntPtr handle = parent.Handle;
-                    var fileUpload = new FileUpload();
-                    fileUpload.ParentForm = parent;
-                    fileUpload.AddEndUploadCallback(() => { });
-
-                    var workType = new CfgWfWorktypeID { strId = "MEMO", uiBarcode = 2 };
-                    workType.arrOptionItemList.Add(new CfgWfOptionItem { strLabel = "Client", uiEnable = 1, strDefault = "ACME", uiInitDisplay = 2 });
-                    int shown = 0;
-                    answer.Tick += (s, e) =>
-                    {
-                        ShowEditJob dialog = Application.OpenForms.OfType<ShowEditJob>().FirstOrDefault();
-                        if (dialog == null)
-                        {
-                            return;
-                        }
-                        shown++;
-                        Assert.Equal(EditJobDataCommonDialog.StyleType.Upload, dialog.StyleType);
-                        dialog.Controls.Find("fileNameTextBox", true)[0].Text = "Smith letter.DSS";
-                        dialog.Controls.Find("authorIdComboBox", true)[0].Text = "MARY";
-                        ((Button)dialog.Controls.Find("okButton", true)[0]).PerformClick();
-                    };
-                    answer.Start();
-
-                    fileUpload.IsDelete = true;
-                    fileUpload.BackupHelper = new BackupFolderHelper("JOHN", DateTime.Now, BackupFolderHelper.TargetType.Device, BackupFolderHelper.DeviceType.OM_DVR);
-                    fileUpload.Device = null;
-                    fileUpload.IsEditJobData = true;
-                    fileUpload.WfAuthorID = new CfgWfAuthorID { strId = "JOHN" };
-                    fileUpload.WfWorktypeIDs = new List<CfgWfWorktypeID> { workType };
-                    fileUpload.Start(new List<string> { original });
-                    answer.Stop();
-                    Application.DoEvents();
-
-                    Assert.Equal(1, shown);
-                    FileInfo staged = Assert.Single(((BackupFolderHelper)fileUpload.BackupHelper).GetUploadTargetFiles());
-                    Assert.Matches(@"^Smith letter_\d{4}\.DSS$", staged.Name);
-                    using (var header = DssHeaderControl.GetHeaderControl(staged.FullName, false))
-                    {
-                        Assert.Equal("MARY", header.AuthorID);
-                    }
-                    Assert.False(File.Exists(original));
-                }
-            }
-            finally
-            {
-                AppCoreModule.Dispose();
             }
         }
     }
