@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using DorviRel.Tests.CloudCommLib;
+using DSS.DeviceOperation;
 using DSS.WorkflowLib;
 using OptionManagement;
 using Xunit;
@@ -44,7 +45,7 @@ namespace DorviRel.Tests.Program
             using (var cloud = new CloudServerProcess())
             {
                 Environment.SetEnvironmentVariable("DORVIREL_CLOUD_URL", cloud.LoginUrl);
-                string login = cloud.SignIn("alice", "Typist");
+                string login = cloud.SignIn("alice", "Author");
                 typeof(DorviRel.HideForm).Assembly.GetType("DorviRel.Program")
                     .GetMethod("InitializeOptionManager", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
 
@@ -66,6 +67,10 @@ namespace DorviRel.Tests.Program
                     Assert.Equal("E&xit", Field<ToolStripMenuItem>(form, "exitToolStripMenuItem").Text);
                     Assert.Equal(signedIn, loginItem.Text);
                     form.Close();
+
+                    // The program ends here; in this test process the closed form must stop taking recorders.
+                    var notify = typeof(DeviceController).GetEvent(nameof(DeviceController.DeviceConnectionNotify));
+                    notify.RemoveEventHandler(DeviceController.GetInstance(), Delegate.CreateDelegate(notify.EventHandlerType, form, "DeviceController_DeviceConnectionNotify"));
                 }
             }
         }
