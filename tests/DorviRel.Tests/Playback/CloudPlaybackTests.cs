@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Net;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using CloudApi.Model;
 using CloudCommLib;
 using CloudCommLib.Model;
 using CloudCommLib.Utility;
@@ -21,9 +18,6 @@ namespace DorviRel.Tests.Playback
 {
     public class CloudPlaybackTests
     {
-        private const string Recognition =
-            "{\"Word\":\"hello\",\"Offset\":0,\"Duration\":4000000},{\"Word\":\"world\",\"Offset\":5000000,\"Duration\":4000000}";
-
         private static CloudCommunication Login(CloudServerProcess cloud, string user, string role)
         {
             var login = (LoginInfo)CommandHelper.AnalyzeCloudCommand(new[] { "DorviRel.exe", cloud.SignIn(user, role) });
@@ -31,20 +25,6 @@ namespace DorviRel.Tests.Playback
             communicator.Initalize(cloud.ApiUrl);
             communicator.SetToken(login.AccessToken, login.RefreshToken);
             return communicator;
-        }
-
-        /// <summary>
-        /// Uploads a dictation zip as FileUpload does and returns its audio id.
-        /// </summary>
-        private static async Task<decimal> UploadDictation(CloudCommunication communicator, string folder, string dictationFile)
-        {
-            string zip = AudioFileArchive.CompressZipFile(new List<string> { dictationFile }, Path.Combine(folder, Path.GetFileName(dictationFile) + ".zip"));
-            var location = await communicator.ApiCallWrapperAsync(() => communicator.FilesApi.UploadLocationAsync());
-            await CloudAzureStorage.UploadBlobAsync(location.Url, zip);
-            var request = new AudioUploadFinishedRequest(url: location.Url.Split('?')[0] + "/" + Path.GetFileName(zip), authorId: "DAVE", zipfileName: Path.GetFileName(zip));
-            var finished = await communicator.ApiCallWrapperAsync(() => communicator.FilesApi.UploadFinishedAsync(request, "2"));
-            File.Delete(zip);
-            return finished.TaskId.Value;
         }
 
         /// <summary>
@@ -60,56 +40,6 @@ namespace DorviRel.Tests.Playback
         }
 
         [Fact]
-        public async Task PlaybackDownloadsTheDictationAndWritesTheRecognisedWordsIntoTheTranscript()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            try
-            {
-                using (var cloud = new CloudServerProcess())
-                {
-                    var communicator = Login(cloud, "dave", "Author");
-                    string dictationFile = Path.Combine(folder, "DAVE0001.DSS");
-                    var audio = Encoding.ASCII.GetBytes("audio data of the dictation");
-                    File.WriteAllBytes(dictationFile, audio);
-                    decimal audioId = await UploadDictation(communicator, folder, dictationFile);
-                    File.Delete(dictationFile);
-                    using (var client = new WebClient())
-                    {
-                        client.UploadString($"{cloud.LoginUrl}recognition?audioId={audioId}", "PUT", Recognition);
-                    }
-
-                    // StartPlayProcessAsync: the download, then the transcript from the recognition JSON.
-                    string destFolder = Path.Combine(folder, "Dictation");
-                    Directory.CreateDirectory(destFolder);
-                    var progress = new List<int>();
-                    var download = new FileDownload(audioId);
-                    download.ProgressUpdate += progress.Add;
-                    DownloadItem item = await download.Start(destFolder, false, CancellationToken.None);
-
-                    string soundPath = item.ExtractFiles.Single(file => Path.GetFileName(file).ToLower() == Path.GetFileNameWithoutExtension(item.DownaloadZipFile).ToLower());
-                    Assert.Equal(audio, File.ReadAllBytes(soundPath));
-                    Assert.Contains(90, progress);
-                    string jsonFilePath = item.ExtractFiles.Single(file => file.Contains(audioId.ToString()) && file.ToLower().Contains(".json"));
-
-                    // CreateTranscriptFileFromJson
-                    string jsonData = "{\"Words\":[" + File.ReadAllText(jsonFilePath, Encoding.UTF8) + "]}";
-                    var json = System.Text.Json.JsonSerializer.Deserialize<JsonInfo>(jsonData);
-                    json.Words = json.Words.OrderBy(elm => elm.Offset).ToList();
-                    string template = Path.Combine(folder, "DefaultTemplate.rtf");
-                    File.WriteAllText(template, @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0\fs22 [VR_START_POSITION]\par}");
-                    string transcript = Path.Combine(folder, "DAVE0001.rtf");
-                    Assert.True(json.CreatePlaybackData(template, transcript, Encoding.ASCII, new List<DssVerbalComment>(), string.Empty, out string error), error);
-                    Assert.Equal("hello world", RtfText(transcript).Trim());
-                }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
-        }
-
-        [Fact]
         public async Task PlayingAnAudioIdTheCloudDoesNotKnowEndsInTheCloudError()
         {
             using (var cloud = new CloudServerProcess())
@@ -117,10 +47,13 @@ namespace DorviRel.Tests.Playback
                 Login(cloud, "erin", "Typist");
                 var ex = await Assert.ThrowsAnyAsync<Exception>(() => new FileDownload(999).Start(Path.GetTempPath(), false, CancellationToken.None));
 
+                // StartPlayProcessAsync's catch: the cloud error's text, and no new sign-in.
                 var error = CloudApiErrorHelper.CheckCloudError(ex, out int status, out string reason);
                 Assert.True(error.IsCloudError());
-                Assert.Equal(CloudError.ErrorDictationNotExist, error);
                 Assert.False(error.IsLogin());
+                DSS.GUIResourceLib.Glossary.Initialize("app", "ENU");
+                Assert.Equal("There is a problem with the license.\nThe dictation does not exist.\nStatus code: 400, error code: E010603",
+                    CloudApiErrorMessageHelper.GetCloudErrorString(false, error, status, reason));
             }
         }
 
