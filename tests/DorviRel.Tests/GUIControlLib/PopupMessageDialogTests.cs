@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Threading;
 using System.Windows.Forms;
 using DSS.GUIControlLib;
 using Xunit;
@@ -14,22 +15,33 @@ namespace DorviRel.Tests.GUIControlLib
         [Fact]
         public void ErrorPopupShowsTheMessageAndClosesAfterTheInterval()
         {
-            var dialog = new PopupMessageDialog();
-            dialog.SetMessageText("Some files could not be uploaded.");
-            dialog.StartPosition = FormStartPosition.CenterScreen;
-            dialog.SetCloseTimerInterval(400);
+            string message = null;
             bool closed = false;
-            dialog.FormClosed += (s, e) => closed = true;
-            dialog.Show();
-            Application.DoEvents();
-            Assert.Equal("Some files could not be uploaded.", dialog.Controls.Find("messageLabel", true)[0].Text);
+            var watch = new Stopwatch();
 
-            var watch = Stopwatch.StartNew();
-            while (!closed && watch.ElapsedMilliseconds < 5000)
+            // A thread of its own with its own message loop, as the popup has in the program: other
+            // tests' WinForms use on pooled threads must not hold back its timer.
+            var ui = new Thread(() =>
             {
-                Application.DoEvents();
-            }
+                var dialog = new PopupMessageDialog();
+                dialog.SetMessageText("Some files could not be uploaded.");
+                dialog.StartPosition = FormStartPosition.CenterScreen;
+                dialog.Shown += (s, e) =>
+                {
+                    message = dialog.Controls.Find("messageLabel", true)[0].Text;
+                    watch.Start();
+                };
+                dialog.FormClosed += (s, e) => closed = true;
+                dialog.SetCloseTimerInterval(400);
+                Application.Run(dialog);
+            });
+            ui.IsBackground = true;
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+
+            Assert.True(ui.Join(5000));
             Assert.True(closed);
+            Assert.Equal("Some files could not be uploaded.", message);
             Assert.InRange(watch.ElapsedMilliseconds, 200, 5000);
         }
     }
