@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DorviRel.Utility;
+using DorviRel.Utility.DPMDevice;
 using DSS.DssFormat;
 using DSS.DssFormat.IO;
+using DSS.UploadLib;
 using OptionManagement;
 using Xunit;
 using FileUpload = DSS.UploadLib.FileUpload;
@@ -106,6 +108,49 @@ namespace DorviRel.Tests.UploadLib
 
                 Assert.Equal(!isDelete, File.Exists(files[0]));
                 Assert.Equal(!isDelete, File.Exists(files[1]));
+            }
+        }
+            /// <summary>
+        /// A USB-drive recorder: DPMDeviceFileExtractor copies the recordings to the temp folder,
+        /// then FileUploadStartDPM stages them under the DPM folder and removes both the temp copy
+        /// and the file on the drive.
+        /// </summary>
+        [Fact]
+        public void DrivesRecordingsAreStagedUnderDpmAndRemovedFromDriveAndTemp()
+        {
+            // The temp folder is shared by every run on this machine, so the name is unique.
+            string name = "J" + Guid.NewGuid().ToString("N").Substring(0, 7).ToUpper();
+            string onDrive = MakeDictation(name + ".DSS", "JOHN");
+            var extractor = new DPMDeviceFileExtractor();
+            Assert.Equal(DownloadResult.Success, extractor.GetTargetFiles(Path.GetDirectoryName(this.recorderFolder), out List<string> found));
+            extractor.SetDownloadAudioItem(Assert.Single(found), true);
+            extractor.IsDeleteOriginal = false;
+            Assert.Equal(DownloadResult.Success, extractor.ExecuteDownload());
+            DPMUploadAudioItem item = Assert.Single(extractor.DPMDownloadedAudioItems);
+
+            using (var parent = new Form())
+            {
+                IntPtr handle = parent.Handle;
+                bool finished = false;
+                var fileUpload = new FileUpload();
+                fileUpload.ParentForm = parent;
+                fileUpload.AddInformUploadFinishedCallback(form => finished = true);
+                fileUpload.AddEndUploadCallback(() => { });
+
+                var helper = new BackupFolderHelper("JOHN", DateTime.Now, BackupFolderHelper.TargetType.Device, BackupFolderHelper.DeviceType.PHI_DPM);
+                fileUpload.IsDelete = true;
+                fileUpload.BackupHelper = helper;
+                fileUpload.IsEditJobData = false;
+                fileUpload.AuthorIDList = new List<string> { "JOHN" };
+                fileUpload.Start(extractor.DPMDownloadedAudioItems);
+
+                Assert.True(finished);
+                FileInfo staged = Assert.Single(helper.GetUploadTargetFiles());
+                Assert.Equal("DPM", staged.Directory.Name);
+                Assert.Matches("^" + name + @"_\d{4}\.DSS$", staged.Name);
+                Assert.True(File.Exists(helper.GetBackupFilePath(staged.Name)));
+                Assert.False(File.Exists(item.DownloadFilePath));
+                Assert.False(File.Exists(onDrive));
             }
         }
     }
