@@ -40,7 +40,9 @@ namespace DorviRel.Tests.Device
 
         public void Dispose()
         {
+            // The recorder is pulled out, and gone before the next test looks for recorders.
             Environment.SetEnvironmentVariable(OADeviceManager.RecorderDirVariable, null);
+            PumpUntil(() => { DeviceController.GetInstance().GetDeviceList(out DSS.DeviceOperation.Device[] devices); return devices.Length == 0; });
             UtilDataManager.DestoryInstance();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", this.oldConfigHome);
             Directory.Delete(this.root, true);
