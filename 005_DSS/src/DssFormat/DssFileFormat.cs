@@ -8,7 +8,8 @@ namespace DSS.DssFormat
         DSS = 1,
         /// <summary>DSS Pro file (header magic "ds2"); it can be encrypted.</summary>
         DS2 = 2,
-        DCT = 3,
+        /// <summary>The DSS Pro file under the name the upload staging uses.</summary>
+        DCT = DS2,
         WAV = 4,
         MP3 = 5,
         New = 6,

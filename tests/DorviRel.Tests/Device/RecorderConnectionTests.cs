@@ -22,6 +22,7 @@ namespace DorviRel.Tests.Device
         public void Dispose()
         {
             Environment.SetEnvironmentVariable(OADeviceManager.RecorderDirVariable, null);
+            DeviceController.GetInstance().Dispose();
             if (Directory.Exists(this.folder))
             {
                 Directory.Delete(this.folder, true);

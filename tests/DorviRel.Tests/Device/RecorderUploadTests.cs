@@ -43,14 +43,15 @@ namespace DorviRel.Tests.Device
             // The recorder is pulled out, and gone before the next test looks for recorders.
             Environment.SetEnvironmentVariable(OADeviceManager.RecorderDirVariable, null);
             PumpUntil(() => { DeviceController.GetInstance().GetDeviceList(out DSS.DeviceOperation.Device[] devices); return devices.Length == 0; });
+            DeviceController.GetInstance().Dispose();
             UtilDataManager.DestoryInstance();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", this.oldConfigHome);
             Directory.Delete(this.root, true);
         }
 
-        private static void MakeDictation(string path)
+        private static void MakeDictation(string path, DssFileFormat format)
         {
-            var header = new DssFileHeader { FileFormat = DssFileFormat.DS2, LicenseID = DssLicenseID.SecureDictation, AuthorID = "JOHN", RecTimeLength = 4000 };
+            var header = new DssFileHeader { FileFormat = format, LicenseID = DssLicenseID.SecureDictation, AuthorID = "JOHN", RecTimeLength = 4000 };
             using (var stream = File.Create(path))
             {
                 stream.Write(header.ToBytes(), 0, DssFileHeader.Size);
@@ -64,8 +65,9 @@ namespace DorviRel.Tests.Device
             string recorder = Path.Combine(this.root, "recorder");
             Directory.CreateDirectory(Path.Combine(recorder, "DSS_FLDA"));
             File.WriteAllText(Path.Combine(recorder, "recorder.ini"), "Model=DS-9500\nSerial=0042\nAuthorId=JOHN\n");
-            MakeDictation(Path.Combine(recorder, "DSS_FLDA", "JOHN0001.DS2"));
-            MakeDictation(Path.Combine(recorder, "DSS_FLDA", "JOHN0002.DS2"));
+            MakeDictation(Path.Combine(recorder, "DSS_FLDA", "JOHN0001.DSS"), DssFileFormat.DSS);
+            MakeDictation(Path.Combine(recorder, "DSS_FLDA", "JOHN0002.DSS"), DssFileFormat.DSS);
+            MakeDictation(Path.Combine(recorder, "DSS_FLDA", "JOHN0003.DS2"), DssFileFormat.DS2);
 
             var relations = new GetRelationsResponse { AuthorId = "JOHN", AuthorIdList = new List<string> { "JOHN" }, WorkTypeList = new List<OptionItemList>(), IsEncrypted = true, EncryptionPassword = "secret", Prompt = false };
            
@@ -80,6 +82,8 @@ namespace DorviRel.Tests.Device
 
                 DeviceController controller = DeviceController.GetInstance();
                 DeviceController.DeviceConnectEventArgs connect = null;
+                // LoginProc restarts the device manager for the signed-in role before it listens.
+                controller.RestartDeviceManagerWithDeviceSelector(oaDeviceType.oaDeviceTypeDs2);
                 controller.DeviceConnectionNotify += (sender, e) => { if (e.connectEvent == DeviceController.DeviceConnectEvent.Connect) { connect = e; } };
                 controller.StartDeviceNotify();
                 Environment.SetEnvironmentVariable(OADeviceManager.RecorderDirVariable, recorder);
@@ -105,6 +109,10 @@ namespace DorviRel.Tests.Device
                     Assert.True(PumpUntil(() => finished));
                 }
                 Assert.True(clockShown);
+
+                // Every dictation is taken off the recorder and staged for the upload, the DS2 one too.
+                Assert.Empty(Directory.GetFiles(Path.Combine(recorder, "DSS_FLDA")));
+                Assert.Equal(new[] { ".DS2", ".DSS", ".DSS" }, Directory.GetFiles(PathHelper.UploadCacheRootFolder, "JOHN*", SearchOption.AllDirectories).Select(Path.GetExtension).OrderBy(e => e));
 
                 // The cloud's folder encryption is on the recorder now.
                 controller.GetDeviceList(out DSS.DeviceOperation.Device[] devices);

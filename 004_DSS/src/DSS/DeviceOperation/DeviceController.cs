@@ -281,7 +281,7 @@ namespace DSS.DeviceOperation
         // デバイス管理クラス
         private IOADeviceManager deviceManager = null;
         /// <summary>
-        /// Kept so the manager's events reach this class. It is created once and never replaced.
+        /// Kept so the manager's events reach this class. It is made anew with every new manager.
         /// </summary>
         private DeviceNotifyInfoASDK deviceNotify = null;
         /// <summary>
@@ -503,6 +503,8 @@ namespace DSS.DeviceOperation
             }
             //再取得
             AddConnectedDeviceList();
+            // The new manager's notices reach this class too.
+            deviceNotify = new DeviceNotifyInfoASDK(this.deviceManager);
         }
 
         public void RestartDeviceManagerWithDeviceSelector(oaDeviceType newDeviceSelectType)
@@ -548,6 +550,8 @@ namespace DSS.DeviceOperation
             }
             //再取得
             AddConnectedDeviceList();
+            // The new manager's notices reach this class too.
+            deviceNotify = new DeviceNotifyInfoASDK(this.deviceManager);
         }
         /// <summary>
         /// 解放予定スレッド一覧から削除する
