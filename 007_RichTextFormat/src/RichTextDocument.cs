@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text;
 
 namespace RichTextFormat
@@ -12,13 +13,17 @@ namespace RichTextFormat
 
 		/// <summary>
 		/// Parses the RTF text. A control word keeps its parameter and the space that ends it,
-		/// e.g. "\\fs24 ", so that its NodeText can be trimmed and compared.
+		/// e.g. "\\fs24 ", so that its NodeText can be trimmed and compared. The "\\ucN" fallback
+		/// characters after "\\uN" (1 by default, for the group) are kept as controls, not text.
 		/// </summary>
 		public RichTextDocument( string strRtf)
 		{
 			RichTextTreeNode nodeGroup = _rootNode;
 			StringBuilder sbText = new StringBuilder();
 			int nPos = 0;
+			int nUc = 1;
+			int nFallback = 0;
+			Stack<int> ucStack = new Stack<int>();
 			while( nPos < strRtf.Length)
 			{
 				char ch = strRtf[ nPos];
@@ -32,6 +37,8 @@ namespace RichTextFormat
 				}
 				if( ch == '{')
 				{
+					ucStack.Push( nUc);
+					nFallback = 0;
 					RichTextTreeNode nodeNew = new RichTextTreeNode( RichTextNodeType.Group, "");
 					nodeGroup.Children.Add( nodeNew);
 					nodeGroup = nodeNew;
@@ -40,6 +47,8 @@ namespace RichTextFormat
 				else if( ch == '}')
 				{
 					nodeGroup = nodeGroup.Parent ?? _rootNode;
+					nUc = ucStack.Count > 0 ? ucStack.Pop() : 1;
+					nFallback = 0;
 					nPos ++;
 				}
 				else if( ch == '\r' || ch == '\n')
@@ -49,8 +58,30 @@ namespace RichTextFormat
 				else if( ch == '\\')
 				{
 					int nEnd = ControlEnd( strRtf, nPos);
-					nodeGroup.Children.Add( new RichTextTreeNode( RichTextNodeType.Control, strRtf.Substring( nPos, nEnd - nPos)));
+					RichTextTreeNode nodeNew = new RichTextTreeNode( RichTextNodeType.Control, strRtf.Substring( nPos, nEnd - nPos));
+					string strWord = nodeNew.NodeText.Trim();
+					if( nFallback > 0)
+					{
+						// A control in the fallback counts as one character and stands for nothing.
+						nodeNew.EvaluatedNodeText = nodeNew.NodeText;
+						nFallback --;
+					}
+					else if( strWord.StartsWith( "\\uc") && RichTextUtilility.IsNumber( strWord.Substring( 3)))
+					{
+						nUc = int.Parse( strWord.Substring( 3));
+					}
+					else if( RichTextUtilility.IsUnicodeChar( strWord))
+					{
+						nFallback = nUc;
+					}
+					nodeGroup.Children.Add( nodeNew);
 					nPos = nEnd;
+				}
+				else if( nFallback > 0)
+				{
+					nodeGroup.Children.Add( new RichTextTreeNode( RichTextNodeType.Control, ch.ToString()));
+					nFallback --;
+					nPos ++;
 				}
 				else
 				{

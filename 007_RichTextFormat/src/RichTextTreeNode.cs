@@ -30,6 +30,10 @@ namespace RichTextFormat
 			{
 				_strNodeEvalText = RichTextUtilility.ConvertSpecialCharControlWordToText( strNodeText.Trim());
 			}
+			else if( nodeType == RichTextNodeType.Control && strNodeText.Length == 2 && RichTextUtilility.IsRtfSplChar( strNodeText[ 1]))
+			{
+				_strNodeEvalText = strNodeText.Substring( 1);
+			}
 			else
 			{
 				_strNodeEvalText = strNodeText;
@@ -65,12 +69,17 @@ namespace RichTextFormat
 		}
 
 		/// <summary>
-		/// The type as document text sees it: an escaped character or a dash counts as Text.
+		/// The type as document text sees it: an escaped character or a dash counts as Text, and
+		/// text in a group that document text skips (such as a bookmark's label) counts as Control.
 		/// </summary>
 		public RichTextNodeType EvaluatedNodeType
 		{
 			get
 			{
+				if( _nodeType == RichTextNodeType.Text && _parent != null && RichTextUtilility.TextTokenGet_CanIgnoreGroup( _parent))
+				{
+					return RichTextNodeType.Control;
+				}
 				if( _nodeType == RichTextNodeType.SpecialCharacter || ( _nodeType == RichTextNodeType.Control && _strNodeEvalText != _strNodeText))
 				{
 					return RichTextNodeType.Text;
