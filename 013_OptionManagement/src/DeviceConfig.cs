@@ -313,6 +313,16 @@ namespace OptionManagement
 				}
 			}
 
+			// Folder passwords are read back as Save writes them: decrypted.
+			foreach (XmlNode password in this.deviceConfigXml.getXmlNodes(XPathDeviceFolderPassword))
+			{
+				string decodeText;
+				if (new Cryptogram().ExecDecrypt(password.InnerText, out decodeText))
+				{
+					password.InnerText = decodeText;
+				}
+			}
+
 			// ここから各情報の読み込み。
 			this.LoadProfileVersion();
 			// These loaders run only after deviceConfigXml is non-null; each one reads from it and
@@ -583,7 +593,7 @@ namespace OptionManagement
 		private void LoadCfgDvDevice()
 		{
 			this.cfgDvDeviceXNodeList = this.deviceConfigXml.getXmlNodes(XPathDevice);
-			if (this.cfgDvDeviceXNodeList == null)
+			if (this.cfgDvDeviceXNodeList.Count == 0)
 			{
 				MethodBase method = MethodInfo.GetCurrentMethod();
 				Assert(method, "this.cfgDvDeviceXNodeList is null.");
