@@ -12,6 +12,7 @@ using DSS.GUIResourceLib;
 using DSS.TransferOperationLib;
 using DSS.WorkflowLib;
 using OptionManagement;
+using SOLLATRA.TransferOperationLib;
 using Xunit;
 
 namespace DorviRel.Tests.Mail
@@ -20,7 +21,7 @@ namespace DorviRel.Tests.Mail
     /// "Receive E-mail Manually" as HideForm runs it: TransferOperation over the typist's options,
     /// receiving from dovecot and staging into the upload cache. The options, mailrecv.xml and the
     /// data folder live under a fresh application data folder, so this shares the options tests'
-    /// collection.
+    /// collection. The address list comes from the same options.
     /// </summary>
     [Collection("UtilDataManager")]
     public class MailReceiveTests : IClassFixture<DovecotServer>, IDisposable
@@ -157,6 +158,29 @@ namespace DorviRel.Tests.Mail
             Assert.Equal((uint)DSS.Mail.EnumDSSMailResult.CONFIG_AUTHENTICATE, error.extendstatus);
             Assert.Contains(DSS.GUIResourceLib.Glossary.GetString(StringResourceIds.IDS_EMAIL_ERROR_LOGIN), error.changeDialogMessage);
             Assert.Equal(TransferStatusId.ReceivingEnd, statuses.Last().changeStatus);
+        }
+
+        [Fact]
+        public void AddressListComesFromTheDefaultPop3ProfilesStoredAddressBook()
+        {
+            OptionManager options = UtilDataManager.GetInstance().OptionManager;
+            Assert.Equal(TransferResult.Success, new TransferOperation(options).Initialize(ModuleType.eDesktopAppTypist, enumSystemType.Standalone, options, out TransferOperationExec _));
+            Assert.Equal(AddressBookResult.E_Invalid_EmptyEmailProfile, new AddressListAccess(options).GetAddressList(ModuleType.eDesktopAppTypist, out AddressList none));
+
+            // The address book is kept in the user's profile file, beside the e-mail profiles.
+            AddProfile("typist3", "secret", server.PopPort);
+            options.Save();
+            string file = Path.Combine(configHome, "OBVOZA", "DORVETRODesktopApp", Environment.UserName + ".xml");
+            XmlDocument profile = new XmlDocument();
+            profile.Load(file);
+            profile.SelectSingleNode("/Profile/MailFtp/PopSmtpAddress").InnerXml = "<MailAddress><Name>Dr Smith</Name><Address>smith@example.com</Address></MailAddress>";
+            profile.Save(file);
+            UtilDataManager.DestoryInstance();
+            UtilDataManager.CreateInstance(ModuleType.eDesktopAppTypist, true, isEncryptMode: false);
+
+            Assert.Equal(AddressBookResult.Success, new AddressListAccess(UtilDataManager.GetInstance().OptionManager).GetAddressList(ModuleType.eDesktopAppTypist, out AddressList list));
+            AddressData entry = Assert.Single(list.Cast<AddressData>());
+            Assert.Equal(("Dr Smith", "smith@example.com"), (entry.Name, entry.Address));
         }
     }
 }
