@@ -266,6 +266,8 @@ namespace SOLLATRA.Mail
         {
             lock (syncObject)
             {
+                // The Application of the running Outlook (Outlook starts one when none runs).
+                m_application.Value = m_application.Value ?? new Microsoft.Office.Interop.Outlook.Application();
                 // Logon acts only when there is an Application and no session yet, so a second
                 // call is silently ignored.
                 if (m_application.Value != null

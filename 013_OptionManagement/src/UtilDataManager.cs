@@ -66,6 +66,21 @@ namespace OptionManagement
                     UsrWcTranscribeBar transcribeBar;
                     manager.OptionManager.GetUsrWcTranscribeBar(out transcribeBar);
                     manager.UserTranscribeBar = transcribeBar;
+
+                    // The desktop app's options belong to the role of the last sign-in: LoginProc
+                    // opens them for another module only when the role changes.
+                    CfgDapMode dapMode = null;
+                    if (moduleType == ModuleType.DAP && manager.OptionManager.GetCfgDapMode(ref dapMode) == Return.retSuccess)
+                    {
+                        if (dapMode.LatestLoginMode == CloudUserType.Author)
+                        {
+                            manager.ModuleType = ModuleType.eDesktopAppAuthor;
+                        }
+                        else if (dapMode.LatestLoginMode == CloudUserType.Typist)
+                        {
+                            manager.ModuleType = ModuleType.eDesktopAppTypist;
+                        }
+                    }
                 }
                 instance = manager;
             }

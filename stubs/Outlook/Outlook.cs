@@ -1,8 +1,10 @@
 // Stand-in for Microsoft.Office.Interop.Outlook, the COM object model of the Outlook desktop program: only the
 // members 009's Outlook wrappers use. Like the interop assembly these are interfaces; Outlook is not installed here,
-// so nothing implements them and the wrappers find no Outlook application or session.
+// so nothing implements them and the wrappers find no Outlook application or session: creating the Application
+// fails as it does where Outlook is not installed (its COM class is not registered).
 using System;
 using System.Collections;
+using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Outlook
 {
@@ -13,6 +15,7 @@ namespace Microsoft.Office.Interop.Outlook
     public enum OlAddressEntryUserType { olExchangeUserAddressEntry = 0, olExchangeRemoteUserAddressEntry = 5 }
     public enum OlDefaultSelectNamesDisplayMode { olDefaultMail = 1, olDefaultSingleName = 7 }
 
+    [ComImport, Guid("00063001-0000-0000-C000-000000000046"), CoClass(typeof(ApplicationClass))]
     public interface Application
     {
         string Version { get; }
@@ -20,6 +23,15 @@ namespace Microsoft.Office.Interop.Outlook
         Explorer ActiveExplorer();
         NameSpace GetNamespace(string Type);
         object CreateItem(OlItemType ItemType);
+    }
+
+    /// <summary>The COM class behind <see cref="Application"/>, which is not registered here.</summary>
+    public class ApplicationClass
+    {
+        public ApplicationClass()
+        {
+            throw new COMException("Class not registered (Outlook.Application)", unchecked((int)0x80040154));
+        }
     }
 
     public interface Explorer

@@ -1,5 +1,7 @@
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using DSS.CryptionLibrary;
+using OptionManagement;
 using Xunit;
 
 // The tests share process-wide state (environment variables such as XDG_CONFIG_HOME, which also
@@ -20,6 +22,22 @@ namespace DorviRel.Tests
         internal static void KeepDataProtectionKeyInTheUsersFolder()
         {
             CryptoHelper.EncryptString(string.Empty);
+        }
+
+        /// <summary>
+        /// The program's start (Program.InitializeOptionManager) for a user whose last sign-in
+        /// was in this role, on the options of the current application data folder.
+        /// </summary>
+        internal static void StartAsReturningUser(CloudUserType role)
+        {
+            UtilDataManager.CreateInstance(ModuleType.DAP, true, isEncryptMode: false);
+            CfgDapMode mode = null;
+            UtilDataManager.GetInstance().OptionManager.GetCfgDapMode(ref mode);
+            mode.LatestLoginMode = role;
+            UtilDataManager.GetInstance().OptionManager.SetCfgDapMode(mode);
+            UtilDataManager.GetInstance().OptionManager.Save();
+            UtilDataManager.DestoryInstance();
+            typeof(DorviRel.HideForm).Assembly.GetType("DorviRel.Program").GetMethod("InitializeOptionManager", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
         }
     }
 }

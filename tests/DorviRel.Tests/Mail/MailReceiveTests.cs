@@ -36,8 +36,8 @@ namespace DorviRel.Tests.Mail
             this.server = server;
             Directory.CreateDirectory(configHome);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-            DSS.GUIResourceLib.Glossary.Initialize("app", CommonData.DefaultLanguage);
-            UtilDataManager.CreateInstance(ModuleType.eDesktopAppTypist, true, isEncryptMode: false);
+            // A typist who signed in before starts the program again.
+            TestSettings.StartAsReturningUser(CloudUserType.Typist);
             // The data folder (and so the upload cache) is the setting's.
             OptionManager options = UtilDataManager.GetInstance().OptionManager;
             options.GetCfgDapGeneral(out CfgDapGeneral general);

@@ -35,8 +35,8 @@ namespace DorviRel.Tests.Playback
             CryptoHelper.EncryptString(string.Empty);
             Directory.CreateDirectory(folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(folder, "config"));
-            UtilDataManager.CreateInstance(ModuleType.Trans, true, false);
-            DSS.GUIResourceLib.Glossary.Initialize("app", "ENU");
+            // A typist who signed in before starts the program again.
+            TestSettings.StartAsReturningUser(CloudUserType.Typist);
         }
 
         public void Dispose()
@@ -113,14 +113,12 @@ namespace DorviRel.Tests.Playback
         }
 
         [Fact]
-        public void TypistTranscribesTheRecognisedWordsAndFinishingChecksTheTaskIn()
+        public void TypistTranscribesTheRecognisedWordsPendingKeepsTheCommentAndFinishingChecksTheTaskIn()
         {
             using (var cloud = new CloudServerProcess())
             {
                 decimal audioId = UploadRecognisedDictation(cloud).GetAwaiter().GetResult();
                 var communicator = Login(cloud, "tina", "Typist");
-                // The dictation list page checks the task out before it starts the program.
-                communicator.TaskApi.CheckoutAsync(audioId).GetAwaiter().GetResult();
 
                 // HideForm's thread: a message loop that the awaits come back to.
                 var oldContext = SynchronizationContext.Current;
@@ -128,41 +126,51 @@ namespace DorviRel.Tests.Playback
                 SynchronizationContext.SetSynchronizationContext(loop);
                 try
                 {
-                    var playback = new OperateDictationFile(null);
-                    bool ended = false;
-                    playback.PlayProcessEnd += isPageUpdate => ended = true;
                     string destFolder = Directory.CreateDirectory(Path.Combine(folder, "Dictation")).FullName;
-                    var start = playback.StartPlayProcessAsync(audioId, CloudUserType.Typist, destFolder);
-                    PumpUntil(() => start.IsCompleted);
-                    Assert.False(start.Result);
-
-                    // The transcription editor shows the recognised words in the order spoken.
-                    Assert.True(playback.IsTCW);
-                    var editor = (RichTextBox)playback.TCWWindow.Controls.Find("richTextBoxDocument", true).Single();
-                    Assert.Equal("hello world", editor.Text.Trim());
-
-                    // The typist closes the editor and answers "Finished".
-                    var window = playback.TCWWindow;
-                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                    timer.Tick += (s, e) =>
+                    string comment = string.Empty;
+                    foreach (var answer in new[] { ("pendingRadioButton", "Pending"), ("finishedRadioButton", "Finished") })
                     {
-                        var dialog = Application.OpenForms.OfType<DSS.GUIControlLib.TranscribeEndStatus>().FirstOrDefault();
-                        if (dialog != null && dialog.Visible)
+                        // The dictation list page checks the task out before it starts the program.
+                        communicator.TaskApi.CheckoutAsync(audioId).GetAwaiter().GetResult();
+                        var playback = new OperateDictationFile(null);
+                        bool ended = false;
+                        playback.PlayProcessEnd += isPageUpdate => ended = true;
+                        var start = playback.StartPlayProcessAsync(audioId, CloudUserType.Typist, destFolder);
+                        PumpUntil(() => start.IsCompleted);
+                        Assert.False(start.Result);
+
+                        // The transcription editor shows the recognised words in the order spoken,
+                        // and the comment saved with Pending.
+                        Assert.True(playback.IsTCW);
+                        var editor = (RichTextBox)playback.TCWWindow.Controls.Find("richTextBoxDocument", true).Single();
+                        Assert.Equal("hello world", editor.Text.Trim());
+                        Assert.Equal(comment, playback.TCWWindow.InformationComment);
+                        playback.TCWWindow.InformationComment = comment = "Check the name";
+
+                        // The typist closes the editor and answers.
+                        var window = playback.TCWWindow;
+                        var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                        timer.Tick += (s, e) =>
                         {
-                            timer.Stop();
-                            ((Button)dialog.Controls.Find("okButton", true).Single()).PerformClick();
-                        }
-                    };
-                    timer.Start();
-                    window.Close();
-                    PumpUntil(() => ended);
+                            var dialog = Application.OpenForms.OfType<DSS.GUIControlLib.TranscribeEndStatus>().FirstOrDefault();
+                            if (dialog != null && dialog.Visible)
+                            {
+                                timer.Stop();
+                                ((RadioButton)dialog.Controls.Find(answer.Item1, true).Single()).Checked = true;
+                                ((Button)dialog.Controls.Find("okButton", true).Single()).PerformClick();
+                            }
+                        };
+                        timer.Start();
+                        window.Close();
+                        PumpUntil(() => ended);
 
-                    Assert.False(playback.IsTCW);
-                    using (var client = new WebClient())
-                    {
-                        Assert.Contains($"<tr><td>{audioId}</td><td>DAVE</td><td>DAVE0001.DSS.zip</td><td>Finished</td>", client.DownloadString(cloud.LoginUrl + "dictations"));
+                        Assert.False(playback.IsTCW);
+                        using (var client = new WebClient())
+                        {
+                            Assert.Contains($"<tr><td>{audioId}</td><td>DAVE</td><td>DAVE0001.DSS.zip</td><td>{answer.Item2}</td>", client.DownloadString(cloud.LoginUrl + "dictations"));
+                        }
+                        playback.Dispose();
                     }
-                    playback.Dispose();
                 }
                 finally
                 {
