@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using System.IO.MemoryMappedFiles;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
@@ -8,25 +8,24 @@ namespace DSS.WorkflowLib
 {
     /// <summary>
     /// 共有メモリ
-    /// Shared memory through which a second copy of the program hands its command line to the
-    /// copy that is already running. Writing CommandLine signals the copy that listens to
-    /// ReceiveCommand, which raises it on a worker thread.
+    /// The channel through which a second copy of the program hands its command line to the copy
+    /// that is already running. The first copy of the user to open it listens on a loopback port
+    /// (see ExecuteAuthorize); a later copy connects to it, and writing CommandLine sends the
+    /// command line there. The copy that listens to ReceiveCommand raises it on a worker thread.
     /// </summary>
     public class PlaybackControlShareData : IDisposable
     {
         private const string MapName = "DorviRelPlaybackControlShareData";
-        private const string SignalName = "DorviRelPlaybackControlShareDataSignal";
-        private const int Capacity = 64 * 1024;
 
-        private readonly MemoryMappedFile map;
-        private readonly EventWaitHandle signal;
+        private readonly TcpListener listener;
+        private readonly TcpClient sender;
         private Thread watcher;
-        private volatile bool disposed;
         private EventHandler receiveCommand;
+        private string commandLine;
 
         /// <summary>
         /// 他のプロセスからコマンドラインを受信した
-        /// Only a copy that listens takes the signal, so the copy that writes never swallows it.
+        /// Only a copy that listens takes the command lines; until then they wait at its port.
         /// </summary>
         public event EventHandler ReceiveCommand
         {
@@ -50,8 +49,11 @@ namespace DSS.WorkflowLib
         /// </summary>
         public PlaybackControlShareData()
         {
-            this.map = MemoryMappedFile.CreateOrOpen(MapName, Capacity);
-            this.signal = new EventWaitHandle(false, EventResetMode.AutoReset, SignalName);
+            this.sender = ExecuteAuthorize.Connect(MapName);
+            if (this.sender == null)
+            {
+                this.listener = ExecuteAuthorize.Listen(MapName);
+            }
         }
 
         /// <summary>
@@ -61,40 +63,23 @@ namespace DSS.WorkflowLib
         {
             get
             {
-                using (var view = this.map.CreateViewStream(0, Capacity))
-                using (var reader = new BinaryReader(view, Encoding.UTF8))
-                {
-                    int length = reader.ReadInt32();
-                    return Encoding.UTF8.GetString(reader.ReadBytes(length));
-                }
+                return this.commandLine;
             }
             set
             {
                 byte[] bytes = Encoding.UTF8.GetBytes(value ?? string.Empty);
-                using (var view = this.map.CreateViewStream(0, Capacity))
-                using (var writer = new BinaryWriter(view, Encoding.UTF8))
-                {
-                    writer.Write(bytes.Length);
-                    writer.Write(bytes);
-                }
-                this.signal.Set();
+                this.sender.GetStream().Write(bytes, 0, bytes.Length);
+                this.sender.Close();
             }
         }
 
         private void WatchSignal()
         {
-            while (!this.disposed)
+            ExecuteAuthorize.Accept(this.listener, client =>
             {
-                if (!this.signal.WaitOne(200))
-                {
-                    continue;
-                }
-                if (this.disposed)
-                {
-                    return;
-                }
+                this.commandLine = new StreamReader(client.GetStream(), Encoding.UTF8).ReadToEnd();
                 this.receiveCommand?.Invoke(this, EventArgs.Empty);
-            }
+            });
         }
 
         /// <summary>
@@ -102,10 +87,8 @@ namespace DSS.WorkflowLib
         /// </summary>
         public void Dispose()
         {
-            this.disposed = true;
-            this.watcher?.Join();
-            this.signal.Dispose();
-            this.map.Dispose();
+            this.sender?.Close();
+            this.listener?.Stop();
         }
     }
 }

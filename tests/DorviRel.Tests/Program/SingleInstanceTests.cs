@@ -1,36 +1,42 @@
 using System;
-using System.Threading;
-using DSS.WorkflowLib;
+using System.IO;
+using DorviRel.Tests.CloudCommLib;
 using Xunit;
 
 namespace DorviRel.Tests.Program
 {
     /// <summary>
-    /// The single-instance hand-over that Program.Main does: the first copy holds the mutex and
-    /// listens on the shared memory, a second copy gets no authorization and writes its command line.
+    /// The single-instance hand-over of Program.Main, with two copies of the program in their own
+    /// processes: the second exits at once and the first acts on its command line.
     /// </summary>
     public class SingleInstanceTests
     {
         [Fact]
-        public void SecondCopyHandsItsCommandLineToTheFirst()
+        public void SecondCopyHandsItsLoginCommandLineToTheFirstAndExits()
         {
-            string mutexName = "DorviRelTestMutex" + Guid.NewGuid().ToString("N");
-            using (var first = ExecuteAuthorize.GetAuthorize(mutexName))
-            using (var firstShare = new PlaybackControlShareData())
+            string home = Path.Combine(Path.GetTempPath(), "DorviRelSingle" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(home);
+            using (var cloud = new CloudServerProcess())
+            using (var first = StartTests.Start(home, cloud, cloud.SignIn("alice", "Typist")))
             {
-                Assert.NotNull(first);
-                string received = null;
-                var arrived = new ManualResetEventSlim();
-                firstShare.ReceiveCommand += (s, e) => { received = firstShare.CommandLine; arrived.Set(); };
-
-                Assert.Null(ExecuteAuthorize.GetAuthorize(mutexName));
-                using (var secondShare = new PlaybackControlShareData())
+                string log;
+                try
                 {
-                    secondShare.CommandLine = "DorviRel.exe\ndorvetro-desktopapp:playback?audioId=7";
+                    StartTests.WaitForLog(home, first, "起動時初期化終了");
+                    using (var second = StartTests.Start(home, cloud, cloud.SignIn("bob", "Typist")))
+                    {
+                        bool exited = second.WaitForExit(30000);
+                        StartTests.Stop(second);
+                        Assert.True(exited);
+                    }
+                    log = StartTests.WaitForLog(home, first, "ログインユーザー名：bob");
                 }
-
-                Assert.True(arrived.Wait(TimeSpan.FromSeconds(5)));
-                Assert.Equal("DorviRel.exe\ndorvetro-desktopapp:playback?audioId=7", received);
+                finally
+                {
+                    StartTests.Stop(first);
+                }
+                Directory.Delete(home, true);
+                Assert.Contains("ログインユーザー名：bob", log);
             }
         }
     }

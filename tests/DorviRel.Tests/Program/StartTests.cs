@@ -21,46 +21,72 @@ namespace DorviRel.Tests.Program
             Directory.CreateDirectory(home);
             using (var cloud = new CloudServerProcess())
             {
-                var start = new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DorviRel.exe")}\" \"{cloud.SignIn("alice", "Author")}\"")
-                {
-                    UseShellExecute = false,
-                };
-                start.EnvironmentVariables["HOME"] = home;
-                start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
-                start.EnvironmentVariables["MONO_IOMAP"] = "all";
-                start.EnvironmentVariables["DORVIREL_CLOUD_URL"] = cloud.LoginUrl;
                 string log = string.Empty;
-                using (var program = Process.Start(start))
+                using (var program = Start(home, cloud, cloud.SignIn("alice", "Author")))
                 {
                     try
                     {
-                        DateTime until = DateTime.Now.AddSeconds(60);
-                        while (!log.Contains("起動時初期化終了") && DateTime.Now < until && !program.HasExited)
-                        {
-                            Thread.Sleep(500);
-                            string file = Directory.GetFiles(home, "DorviRel.log", SearchOption.AllDirectories).FirstOrDefault();
-                            if (file != null)
-                            {
-                                using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-                                {
-                                    log = reader.ReadToEnd();
-                                }
-                            }
-                        }
+                        log = WaitForLog(home, program, "起動時初期化終了");
                         Assert.False(program.HasExited);
                     }
                     finally
                     {
-                        if (!program.HasExited)
-                        {
-                            program.Kill();
-                        }
+                        Stop(program);
                     }
                 }
                 Directory.Delete(home, true);
                 Assert.Contains("コマンドラインタイプ=login", log);
                 Assert.Contains("ログインユーザー名：alice", log);
                 Assert.Contains("起動時初期化終了", log);
+            }
+        }
+
+        /// <summary>
+        /// Starts the program in its own process with the command line, in the home folder, on the stand-in cloud.
+        /// </summary>
+        internal static Process Start(string home, CloudServerProcess cloud, string commandLine)
+        {
+            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DorviRel.exe")}\" \"{commandLine}\"")
+            {
+                UseShellExecute = false,
+            };
+            start.EnvironmentVariables["HOME"] = home;
+            start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            start.EnvironmentVariables["DORVIREL_CLOUD_URL"] = cloud.LoginUrl;
+            return Process.Start(start);
+        }
+
+        /// <summary>
+        /// Reads the program's log in the home folder until it holds the text, the program has exited or a minute has passed.
+        /// </summary>
+        internal static string WaitForLog(string home, Process program, string text)
+        {
+            string log = string.Empty;
+            DateTime until = DateTime.Now.AddSeconds(60);
+            while (!log.Contains(text) && DateTime.Now < until && !program.HasExited)
+            {
+                Thread.Sleep(500);
+                string file = Directory.GetFiles(home, "DorviRel.log", SearchOption.AllDirectories).FirstOrDefault();
+                if (file != null)
+                {
+                    using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                    {
+                        log = reader.ReadToEnd();
+                    }
+                }
+            }
+            return log;
+        }
+
+        /// <summary>
+        /// Ends the program if it still runs.
+        /// </summary>
+        internal static void Stop(Process program)
+        {
+            if (!program.HasExited)
+            {
+                program.Kill();
             }
         }
     }
