@@ -10,7 +10,8 @@
 // "dorvetro-desktopapp:login?accessToken=…&refreshToken=…&language=…". "/dictations" lists the dictations with
 // their "dorvetro-desktopapp:playback?audioId=…" command lines. The API is under "/dictation/api/".
 // "PUT /recognition?audioId=N" takes a speech recognition result (the JSON word objects, separated by commas)
-// and adds it to the dictation's zip as "N.json", as the cloud's recognition does.
+// and adds it to the dictation's zip as "N.json", as the cloud's recognition does. A finished upload is pushed
+// (as the new dictation's JSON) to the channels that typists registered through "/notification/register".
 using System.IO.Compression;
 using System.Net;
 using System.Security.Cryptography;
@@ -52,6 +53,7 @@ namespace CloudServer
         readonly Dictionary<string, (User user, DateTime expires)> accessTokens = new Dictionary<string, (User, DateTime)>();
         readonly Dictionary<string, User> refreshTokens = new Dictionary<string, User>();
         readonly List<Dictation> dictations = new List<Dictation>();
+        readonly HttpClient pushClient = new HttpClient();
         decimal nextUserId = 1;
         decimal nextDictationId = 1;
 
@@ -383,6 +385,42 @@ namespace CloudServer
                 dictations.Add(dictation);
             }
             Json(response, new JsonObject { ["taskId"] = dictation.Id, ["isDictation"] = true, ["isAutoTranscription"] = true });
+            await PushNewDictation(dictation, (string)body["priority"]);
+        }
+
+        /// <summary>
+        /// Pushes a new dictation to the channel of each typist who registered one (any typist may
+        /// take any dictation here), with that typist's id. A channel that is gone is passed over.
+        /// </summary>
+        async Task PushNewDictation(Dictation dictation, string priority)
+        {
+            List<User> typists;
+            lock (sync)
+            {
+                typists = users.Values.Where(u => u.Role == "Typist" && u.NotificationHandler != null).ToList();
+            }
+            foreach (var typist in typists)
+            {
+                var data = new JsonObject
+                {
+                    ["wns"] = new JsonObject { ["alert"] = "New dictation from " + dictation.AuthorId },
+                    ["newDictation"] = new JsonObject
+                    {
+                        ["filename"] = Path.GetFileNameWithoutExtension(dictation.BlobName),
+                        ["authorId"] = dictation.AuthorId,
+                        ["uploadedAt"] = DateTime.UtcNow.ToString("u"),
+                        ["priority"] = priority,
+                        ["id"] = typist.Id,
+                    },
+                };
+                try
+                {
+                    await pushClient.PostAsync(typist.NotificationHandler, new StringContent(data.ToJsonString()));
+                }
+                catch (HttpRequestException)
+                {
+                }
+            }
         }
 
         void NextFile(HttpListenerResponse response, string endedFileId)

@@ -1,7 +1,10 @@
-// Stand-in for the Windows runtime's background task registration. Registrations are kept for
-// the life of the process; no task is ever started by the system here.
+// Stand-in for the Windows runtime's background task registration and for the system that runs
+// background tasks. Registrations are kept for the life of the process; a push to the application's
+// channel (see PushNotifications.cs) runs the tasks registered with a push trigger, each made from
+// its entry point's class name.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Windows.ApplicationModel.Background
 {
@@ -15,6 +18,30 @@ namespace Windows.ApplicationModel.Background
     {
     }
 
+    /// <summary>A background task: the class named as a registration's entry point.</summary>
+    public interface IBackgroundTask
+    {
+        void Run(IBackgroundTaskInstance taskInstance);
+    }
+
+    /// <summary>One run of a background task.</summary>
+    public interface IBackgroundTaskInstance
+    {
+        /// <summary>What the trigger hands the task; a push trigger hands the push's RawNotification.</summary>
+        object TriggerDetails { get; }
+    }
+
+    /// <summary>One run of a background task.</summary>
+    internal sealed class BackgroundTaskInstance : IBackgroundTaskInstance
+    {
+        internal BackgroundTaskInstance(object triggerDetails)
+        {
+            TriggerDetails = triggerDetails;
+        }
+
+        public object TriggerDetails { get; private set; }
+    }
+
     /// <summary>A registered background task.</summary>
     public interface IBackgroundTaskRegistration
     {
@@ -26,9 +53,14 @@ namespace Windows.ApplicationModel.Background
     {
         private static readonly Dictionary<Guid, IBackgroundTaskRegistration> allTasks = new Dictionary<Guid, IBackgroundTaskRegistration>();
 
-        internal BackgroundTaskRegistration(string name)
+        private readonly string entryPoint;
+        private readonly IBackgroundTrigger trigger;
+
+        internal BackgroundTaskRegistration(string name, string entryPoint, IBackgroundTrigger trigger)
         {
             Name = name;
+            this.entryPoint = entryPoint;
+            this.trigger = trigger;
         }
 
         /// <summary>Every task this application registered.</summary>
@@ -39,11 +71,27 @@ namespace Windows.ApplicationModel.Background
 
         public string Name { get; private set; }
 
-        internal static BackgroundTaskRegistration Add(string name)
+        internal static BackgroundTaskRegistration Add(string name, string entryPoint, IBackgroundTrigger trigger)
         {
-            var registration = new BackgroundTaskRegistration(name);
+            var registration = new BackgroundTaskRegistration(name, entryPoint, trigger);
             allTasks.Add(Guid.NewGuid(), registration);
             return registration;
+        }
+
+        /// <summary>
+        /// What the system does on a push: each task registered with a push trigger is made from its
+        /// entry point's class name, found in the process's assemblies, and run with the push.
+        /// </summary>
+        internal static void RunPushTasks(object notification)
+        {
+            foreach (BackgroundTaskRegistration task in allTasks.Values.ToList())
+            {
+                if (task.trigger is PushNotificationTrigger)
+                {
+                    Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(task.entryPoint)).First(t => t != null);
+                    ((IBackgroundTask)Activator.CreateInstance(type)).Run(new BackgroundTaskInstance(notification));
+                }
+            }
         }
     }
 
@@ -68,7 +116,7 @@ namespace Windows.ApplicationModel.Background
             {
                 throw new InvalidOperationException("A background task needs a trigger and a name.");
             }
-            return BackgroundTaskRegistration.Add(Name);
+            return BackgroundTaskRegistration.Add(Name, TaskEntryPoint, trigger);
         }
     }
 }
