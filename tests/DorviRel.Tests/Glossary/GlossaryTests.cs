@@ -9,6 +9,10 @@ namespace DorviRel.Tests.Glossary
         [Fact]
         public void EnglishGivesTrayMenuTextsAndKeepsThemWhenALanguageHasNoData()
         {
+            // A French login language gives its glossary as Program and LoginProc read it.
+            Assert.True(CommonMethods.GlossaryInitializeResult(DSS.GUIResourceLib.Glossary.Initialize("app", HideForm.ConvertGlossaryLangID("fr"))));
+            Assert.Equal("&Quitter", DSS.GUIResourceLib.Glossary.GetString(StringResourceIds.IDS_MENU_EXIT));
+
             Assert.True(CommonMethods.GlossaryInitializeResult(DSS.GUIResourceLib.Glossary.Initialize("app", CommonData.DefaultLanguage)));
             Assert.Equal("E&xit", DSS.GUIResourceLib.Glossary.GetString(StringResourceIds.IDS_MENU_EXIT));
             Assert.Equal("Exit", DSS.GUIResourceLib.Glossary.GetStringTrimAccesskey(StringResourceIds.IDS_MENU_EXIT));
