@@ -15,6 +15,8 @@ namespace DorviRel
     {
       if (disposing && (components != null))
       {
+        // Mono's NotifyIcon(IContainer) does not add the icon to the container, so it is released here.
+        notifyIcon.Dispose();
         components.Dispose();
       }
       base.Dispose(disposing);
