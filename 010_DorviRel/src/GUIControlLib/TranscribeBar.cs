@@ -197,6 +197,7 @@ namespace DSS.GUIControlLib
       if (hasJson && File.Exists(transcriptFilePath))
       {
         this.TCWWindow = new TCWMainWnd(transcriptFilePath);
+        this.TCWWindow.InformationComment = dictation.Notes;
         this.TCWWindow.Show();
         this.DownloadCompletedTCWEditorEventHandler?.Invoke(this, EventArgs.Empty);
         return;

@@ -131,7 +131,7 @@ namespace DorviRel.Tests.Playback
                     foreach (var answer in new[] { ("pendingRadioButton", "Pending"), ("finishedRadioButton", "Finished") })
                     {
                         // The dictation list page checks the task out before it starts the program.
-                        communicator.TaskApi.CheckoutAsync(audioId).GetAwaiter().GetResult();
+                        Task.Run(() => communicator.TaskApi.CheckoutAsync(audioId)).GetAwaiter().GetResult();
                         var playback = new OperateDictationFile(null);
                         bool ended = false;
                         playback.PlayProcessEnd += isPageUpdate => ended = true;
