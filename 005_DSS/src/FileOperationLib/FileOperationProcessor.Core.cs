@@ -406,7 +406,9 @@ namespace DSS.FileOperationLib
                 return item;
             }
             MakeNewDictationPropertyFromManageInfo(fileInfo, out item);
-            if (item == null && !MakeNewDictationProperty(fileInfo, out item, true, false, DSSLicenseIDCheck.None))
+            // No manage file is written here: the file may still be arriving with its own (a
+            // downloaded zip is extracted dictation first, manage file next).
+            if (item == null && !MakeNewDictationProperty(fileInfo, out item, false, false, DSSLicenseIDCheck.None))
             {
                 item = null;
             }
