@@ -52,6 +52,7 @@ namespace DorviRel.Tests.Program
             };
             start.EnvironmentVariables["HOME"] = home;
             start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
+            start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(home, ".local", "share");
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             start.EnvironmentVariables["DORVIREL_CLOUD_URL"] = cloud.LoginUrl;
             return Process.Start(start);

@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using CloudApi.Model;
 using CloudCommLib;
@@ -27,20 +24,11 @@ namespace DorviRel.Tests.Program
             Directory.CreateDirectory(home);
             using (var cloud = new CloudServerProcess())
             {
-                var start = new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DorviRel.exe")}\" \"{cloud.SignIn("tina", "Typist")}\"")
-                {
-                    UseShellExecute = false,
-                };
-                start.EnvironmentVariables["HOME"] = home;
-                start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
-                start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(home, ".local", "share");
-                start.EnvironmentVariables["MONO_IOMAP"] = "all";
-                start.EnvironmentVariables["DORVIREL_CLOUD_URL"] = cloud.LoginUrl;
-                using (var program = Process.Start(start))
+                using (var program = StartTests.Start(home, cloud, cloud.SignIn("tina", "Typist")))
                 {
                     try
                     {
-                        Assert.Contains("起動時初期化終了", WaitForLog(home, "起動時初期化終了"));
+                        Assert.Contains("起動時初期化終了", StartTests.WaitForLog(home, program, "起動時初期化終了"));
 
                         // The author's two dictations reach the cloud through the cloud client.
                         var login = (LoginInfo)CommandHelper.AnalyzeCloudCommand(new[] { "DorviRel.exe", cloud.SignIn("alice", "Author") });
@@ -56,37 +44,16 @@ namespace DorviRel.Tests.Program
                             await communicator.FilesApi.UploadFinishedAsync(new AudioUploadFinishedRequest(url: url.Split('?')[0] + "/" + name + ".zip", authorId: "ALICE", priority: "02"), "2");
                         }
 
-                        Assert.Contains("Notification.File:ALICE0001.DSS", WaitForLog(home, "Notification.File:ALICE0001.DSS"));
-                        Assert.Contains("Notification.File:ALICE0002.DSS", WaitForLog(home, "Notification.File:ALICE0002.DSS"));
+                        Assert.Contains("Notification.File:ALICE0001.DSS", StartTests.WaitForLog(home, program, "Notification.File:ALICE0001.DSS"));
+                        Assert.Contains("Notification.File:ALICE0002.DSS", StartTests.WaitForLog(home, program, "Notification.File:ALICE0002.DSS"));
                     }
                     finally
                     {
-                        if (!program.HasExited)
-                        {
-                            program.Kill();
-                        }
+                        StartTests.Stop(program);
                     }
                 }
             }
             Directory.Delete(home, true);
-        }
-
-        /// <summary>The program's log once it holds the text, or after 60 seconds.</summary>
-        private static string WaitForLog(string home, string text)
-        {
-            string log = string.Empty;
-            for (DateTime until = DateTime.Now.AddSeconds(60); !log.Contains(text) && DateTime.Now < until; Thread.Sleep(500))
-            {
-                string file = Directory.GetFiles(home, "DorviRel.log", SearchOption.AllDirectories).FirstOrDefault();
-                if (file != null)
-                {
-                    using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-                    {
-                        log = reader.ReadToEnd();
-                    }
-                }
-            }
-            return log;
         }
     }
 }
