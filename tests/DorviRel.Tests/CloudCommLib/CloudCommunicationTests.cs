@@ -14,24 +14,12 @@ namespace DorviRel.Tests.CloudCommLib
 {
     public class CloudCommunicationTests
     {
-        /// <summary>
-        /// Signs in on the stand-in's login page and logs in with the command line it gives, as the program does.
-        /// </summary>
-        private static CloudCommunication Login(CloudServerProcess cloud, string user, string role)
-        {
-            var login = (LoginInfo)CommandHelper.AnalyzeCloudCommand(new[] { "DorviRel.exe", cloud.SignIn(user, role) });
-            var communicator = CloudCommunication.GetInstance();
-            communicator.Initalize(cloud.ApiUrl);
-            communicator.SetToken(login.AccessToken, login.RefreshToken);
-            return communicator;
-        }
-
         [Fact]
         public async Task UploadedDictationDownloadsWithSameBytes()
         {
             using (var cloud = new CloudServerProcess())
             {
-                var communicator = Login(cloud, "alice", "Author");
+                var communicator = cloud.Login("alice", "Author");
                 var relations = communicator.ApiCallWrapper(() => communicator.UsersApi.GetRelations());
                 Assert.Equal("ALICE", relations.AuthorId);
 
@@ -67,7 +55,7 @@ namespace DorviRel.Tests.CloudCommLib
         {
             using (var cloud = new CloudServerProcess())
             {
-                var communicator = Login(cloud, "bob", "Author");
+                var communicator = cloud.Login("bob", "Author");
                 string zip = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
                 File.WriteAllBytes(zip, new byte[] { 1, 2, 3 });
                 var location = await communicator.FilesApi.UploadLocationAsync();
@@ -75,7 +63,7 @@ namespace DorviRel.Tests.CloudCommLib
                 var finished = await communicator.FilesApi.UploadFinishedAsync(new AudioUploadFinishedRequest(url: location.Url.Split('?')[0] + "/" + Path.GetFileName(zip), authorId: "BOB"), "2");
                 File.Delete(zip);
 
-                communicator = Login(cloud, "carol", "Typist");
+                communicator = cloud.Login("carol", "Typist");
                 Assert.Equal("carol", communicator.ApiCallWrapper(() => communicator.AccountsApi.GetTypists()).Typists.Single().Name);
                 var next = await communicator.ApiCallWrapperAsync(() => communicator.TaskApi.GetNextAudioFileAsync(0));
                 Assert.Equal(finished.TaskId, next.NextFileId);
@@ -90,7 +78,7 @@ namespace DorviRel.Tests.CloudCommLib
         {
             using (var cloud = new CloudServerProcess("--access-token-lifetime", "1"))
             {
-                var communicator = Login(cloud, "dave", "Author");
+                var communicator = cloud.Login("dave", "Author");
                 string firstToken = communicator.AccessToken;
                 Thread.Sleep(1500);
 

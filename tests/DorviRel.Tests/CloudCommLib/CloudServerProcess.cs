@@ -4,6 +4,9 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using CloudCommLib;
+using CloudCommLib.Model;
+using CloudCommLib.Utility;
 
 namespace DorviRel.Tests.CloudCommLib
 {
@@ -51,6 +54,18 @@ namespace DorviRel.Tests.CloudCommLib
             {
                 return response.Headers["Location"];
             }
+        }
+
+        /// <summary>
+        /// Signs in on the login page and logs the cloud client in with the command line it gives, as the program does.
+        /// </summary>
+        public CloudCommunication Login(string user, string role)
+        {
+            var login = (LoginInfo)CommandHelper.AnalyzeCloudCommand(new[] { "DorviRel.exe", SignIn(user, role) });
+            var communicator = CloudCommunication.GetInstance();
+            communicator.Initalize(ApiUrl);
+            communicator.SetToken(login.AccessToken, login.RefreshToken);
+            return communicator;
         }
 
         public void Dispose()

@@ -18,15 +18,6 @@ namespace DorviRel.Tests.Playback
 {
     public class CloudPlaybackTests
     {
-        private static CloudCommunication Login(CloudServerProcess cloud, string user, string role)
-        {
-            var login = (LoginInfo)CommandHelper.AnalyzeCloudCommand(new[] { "DorviRel.exe", cloud.SignIn(user, role) });
-            var communicator = CloudCommunication.GetInstance();
-            communicator.Initalize(cloud.ApiUrl);
-            communicator.SetToken(login.AccessToken, login.RefreshToken);
-            return communicator;
-        }
-
         /// <summary>
         /// The RTF text as a RichTextBox shows it.
         /// </summary>
@@ -44,7 +35,7 @@ namespace DorviRel.Tests.Playback
         {
             using (var cloud = new CloudServerProcess())
             {
-                Login(cloud, "erin", "Typist");
+                cloud.Login("erin", "Typist");
                 var ex = await Assert.ThrowsAnyAsync<Exception>(() => new FileDownload(999).Start(Path.GetTempPath(), false, CancellationToken.None));
 
                 // StartPlayProcessAsync's catch: the cloud error's text, and no new sign-in.

@@ -48,19 +48,10 @@ namespace DorviRel.Tests.Playback
             File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "DORVETRO Desktop App", "Recognition", "DAVE0001.rtf"));
         }
 
-        private static CloudCommunication Login(CloudServerProcess cloud, string user, string role)
-        {
-            var login = (LoginInfo)CommandHelper.AnalyzeCloudCommand(new[] { "DorviRel.exe", cloud.SignIn(user, role) });
-            var communicator = CloudCommunication.GetInstance();
-            communicator.Initalize(cloud.ApiUrl);
-            communicator.SetToken(login.AccessToken, login.RefreshToken);
-            return communicator;
-        }
-
         /// <summary>An author's DSS dictation, uploaded as FileUpload does it; its recognition added by the cloud.</summary>
         private async Task<decimal> UploadRecognisedDictation(CloudServerProcess cloud)
         {
-            var communicator = Login(cloud, "dave", "Author");
+            var communicator = cloud.Login("dave", "Author");
             string dictation = Path.Combine(folder, "DAVE0001.DSS");
             var header = new DssFileHeader { FileFormat = DssFileFormat.DSS, LicenseID = DssLicenseID.Minoza, AuthorID = "DAVE", RecTimeLength = 10000 };
             using (var stream = File.Create(dictation))
@@ -118,7 +109,7 @@ namespace DorviRel.Tests.Playback
             using (var cloud = new CloudServerProcess())
             {
                 decimal audioId = UploadRecognisedDictation(cloud).GetAwaiter().GetResult();
-                var communicator = Login(cloud, "tina", "Typist");
+                var communicator = cloud.Login("tina", "Typist");
 
                 // HideForm's thread: a message loop that the awaits come back to.
                 var oldContext = SynchronizationContext.Current;

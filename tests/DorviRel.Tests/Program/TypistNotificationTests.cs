@@ -31,10 +31,7 @@ namespace DorviRel.Tests.Program
                         Assert.Contains("起動時初期化終了", StartTests.WaitForLog(home, program, "起動時初期化終了"));
 
                         // The author's two dictations reach the cloud through the cloud client.
-                        var login = (LoginInfo)CommandHelper.AnalyzeCloudCommand(new[] { "DorviRel.exe", cloud.SignIn("alice", "Author") });
-                        var communicator = CloudCommunication.GetInstance();
-                        communicator.Initalize(cloud.ApiUrl);
-                        communicator.SetToken(login.AccessToken, login.RefreshToken);
+                        var communicator = cloud.Login("alice", "Author");
                         foreach (string name in new[] { "ALICE0001.DSS", "ALICE0002.DSS" })
                         {
                             string zip = Path.Combine(home, name + ".zip");
