@@ -866,7 +866,7 @@ namespace DSS.DeviceOperation
     {
         /// <summary>
         /// Each parallel per-folder array is copied only when it is non-null. encryptionFormatList
-        /// is not listed here, so the clone shares that array with the original.
+        /// is copied in the same way as the other arrays.
         /// </summary>
         public object Clone()
         {
@@ -894,6 +894,10 @@ namespace DSS.DeviceOperation
             if (this.encryptionflgList != null)
             {
                 cFolderPropertyList.encryptionflgList = (OnOffSetting[])this.encryptionflgList.Clone();
+            }
+            if (this.encryptionFormatList != null)
+            {
+                cFolderPropertyList.encryptionFormatList = (EncryptionFormat[])this.encryptionFormatList.Clone();
             }
             if (this.encryptionPasswardList != null)
             {
