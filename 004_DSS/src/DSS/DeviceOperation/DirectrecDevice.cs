@@ -1225,7 +1225,8 @@ namespace DSS.DeviceOperation
             try {
                 
                 // Shares the staged object. Values staged earlier with ReserveSettings are
-                // transferred together with this change, and the object is released afterwards.
+                // transferred together with this change, and the object is released after a transfer.
+                bool keepStaged = rmSettingsForSet != null;
                 if ( rmSettingsForSet == null ) {
                     rmSettingsForSet = Device.GetIOARmSettings( ioaRecMic );
     
@@ -1244,6 +1245,8 @@ namespace DSS.DeviceOperation
                         return ResultCode.NoError;
                     }
 
+                    keepStaged = false;
+
                     // 保持
                     enablesVolumeControlKeep = setting;
 
@@ -1251,7 +1254,9 @@ namespace DSS.DeviceOperation
                     rmSettingsForSet.Basic_General_EnableVolumeControl = false;
                     this.UpdateRmSettings();
                 } finally {
-                    Device.ReleaseIOARmSettings( ref rmSettingsForSet );
+                    if ( !keepStaged ) {
+                        Device.ReleaseIOARmSettings( ref rmSettingsForSet );
+                    }
                 }
             } catch (Exception exception) {
                 Logger.LogError( methodNameForLog , exception );
