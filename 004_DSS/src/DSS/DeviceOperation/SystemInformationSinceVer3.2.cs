@@ -352,9 +352,15 @@ namespace DSS.DeviceOperation
                 advancedGeneral.splashMessageSetting = (SplashMessage)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_General_SplashMessage_Type; });
                 advancedGeneral.splashMessageLockSetting = (LockSetting)Device.CatchAudioSdkReturnCode(() => { return (byte)dvrSettingsForGet.Advanced_General_SplashMessage_Lock; });
                 // The capacity is read straight from dvrCapabilities, outside the catch wrapper.
-                // An exception here leaves the method, and advancedGeneral stays null for the
-                // caller.
-                advancedGeneral.splashMessageSize = dvrCapabilities.Advanced_General_SplashMessage_Size;
+                // If that read fails, it is logged and the capacity keeps its default value.
+                try
+                {
+                    advancedGeneral.splashMessageSize = dvrCapabilities.Advanced_General_SplashMessage_Size;
+                }
+                catch (Exception ex)
+                {
+                    Logger.LogError(method, ex);
+                }
                 // If the read fails, an empty string is used instead. The value is trimmed at the
                 // end because it may carry trailing padding, so callers compare it without
                 // trailing spaces.
