@@ -342,11 +342,17 @@ namespace DSS.DeviceOperation
                 {
 
                     // New entries (indexFromDevice 0xFFFF) are written at their position in the
-                    // caller's list rather than at a device index. For example, the third entry in
-                    // the list goes to slot 2 even if slot 2 was just cleared above.
+                    // caller's list, or the next slot not already written, rather than at a device
+                    // index. For example, the third entry in the list goes to slot 2 even if slot 2
+                    // was just cleared above.
                     if (getDeviceIndexList[netDataIndex] == 0xffff)
                     {
-                        SetNetworkToSDK(settings, advancedNetworkList.networkListSetting[netDataIndex], setList, netDataIndex);
+                        ushort newSlotIndex = netDataIndex;
+                        while (setList.Contains(newSlotIndex))
+                        {
+                            newSlotIndex++;
+                        }
+                        SetNetworkToSDK(settings, advancedNetworkList.networkListSetting[netDataIndex], setList, newSlotIndex);
 
                     }
                 }
