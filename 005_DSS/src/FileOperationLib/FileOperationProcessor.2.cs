@@ -469,7 +469,7 @@ namespace DSS.FileOperationLib
 			if (folderType == FolderType.Unknown)
 			{
 				GetPCFolderReference(out srcFolder, srcFolder,true);
-				folderType = srcFolder.FolderType;
+				folderType = (srcFolder != null) ? srcFolder.FolderType : folderType;
 			}
 
 			if (srcFolder == null || srcFolder.Enabled == null)
@@ -1004,9 +1004,9 @@ namespace DSS.FileOperationLib
 
 		/// <summary>
 		/// The backup folder cannot be disabled while any backup is on, and a found backup means
-		/// failure with message 1454. In both loops the break sits outside the if, so only the
-		/// first custom folder under the dictation tray is examined, and only the first subfolder
-		/// under the download tray. child.AutoBackup is dereferenced without a null check.
+		/// failure with message 1454. Both loops stop at the first folder found with backup
+		/// enabled, among the dictation tray's custom folders and the download tray's subfolders.
+		/// child.AutoBackup is dereferenced without a null check.
 		/// </summary>
 		private bool CheckBackup()
 		{
@@ -1024,8 +1024,8 @@ namespace DSS.FileOperationLib
 							if (child.AutoBackup.Enabled == true)
 							{
 								bExist = true;
+								break;
 							}
-							break;
 						}
 					}
 				}
@@ -1050,8 +1050,8 @@ namespace DSS.FileOperationLib
 								if (child.AutoBackup.Enabled == true)
 								{
 									bExist = true;
+									break;
 								}
-								break;
 							}
 						}
 					}
