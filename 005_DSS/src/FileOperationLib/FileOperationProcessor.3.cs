@@ -393,6 +393,8 @@ namespace DSS.FileOperationLib
                 // released.
                 bool throwFlag = DssHeaderControl.EnableThrowException;
                 DssHeaderControl.EnableThrowException = false;
+                try
+                {
                 // A network folder that is offline, or a file that no longer exists, yields
                 // NotFoundUpdateFile without the management file being locked or touched.
                 if( ( Folder.IsNetworkFolder( targetDictationRef.FolderPath ) && !Folder.IsOnline( targetDictationRef.FolderPath, true ) ) || !File.Exists( targetDictationRef.FilePath ) )
@@ -406,11 +408,21 @@ namespace DSS.FileOperationLib
                     // UpdateDictationInfo, so no other writer can interleave between reading and
                     // writing.
                     manageFile.Lock();
-                    manageFile.LoadFromManageFile();        // 更新前に最新の情報を取得しておく(デフォルト引数対応)
-                    ret = UpdateDictationInfo( targetDictationRef, destDictationRef, manageFile, out moveOfFinished, out changeAuthorID, fromEditJobData, out retDssHeader );
-                    manageFile.Unlock();                    // ロック解除
+                    try
+                    {
+                        manageFile.LoadFromManageFile();        // 更新前に最新の情報を取得しておく(デフォルト引数対応)
+                        ret = UpdateDictationInfo( targetDictationRef, destDictationRef, manageFile, out moveOfFinished, out changeAuthorID, fromEditJobData, out retDssHeader );
+                    }
+                    finally
+                    {
+                        manageFile.Unlock();                    // ロック解除
+                    }
                 }
-                DssHeaderControl.EnableThrowException = throwFlag;
+                }
+                finally
+                {
+                    DssHeaderControl.EnableThrowException = throwFlag;
+                }
             }
             // Success needs all three: a SUCCESS code, a clean header result and a destination
             // reference that was found.
