@@ -75,16 +75,22 @@ namespace DSS.FileOperationLib
                         // Lock, load, validate, save and unlock run in this order so that no other
                         // writer changes the management file between the read and the save.
                         dictationXML.Lock();
-                        // When the management file cannot be loaded, nothing is saved and the lock
-                        // is simply released.
-                        if (dictationXML.LoadFromManageFile())
+                        try
                         {
-                            // ファイルの書き込み
-                            dictationXML.Notes = notes;
-                            dictationXML.ValidateDictationXML("ChangeDictationNotes");
-                            dictationXML.Save();
+                            // When the management file cannot be loaded, nothing is saved and the lock
+                            // is simply released.
+                            if (dictationXML.LoadFromManageFile())
+                            {
+                                // ファイルの書き込み
+                                dictationXML.Notes = notes;
+                                dictationXML.ValidateDictationXML("ChangeDictationNotes");
+                                dictationXML.Save();
+                            }
                         }
-                        dictationXML.Unlock();
+                        finally
+                        {
+                            dictationXML.Unlock();
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -162,20 +168,27 @@ namespace DSS.FileOperationLib
                         {
                             headerControl.PlaybackPosition = position;
                         }
+                        headerControl.Dispose();
 
                         if (rc == ResultCode.Success)
                         {
                             DictationXML dictationXML = new DictationXML(targetDictationRef.IDString);
 
                             dictationXML.Lock();
-                            if (dictationXML.LoadFromManageFile())
+                            try
                             {
-                                // ファイルの書き込み
-                                dictationXML.PlaybackPosition = position;
-                                dictationXML.ValidateDictationXML("ChangeDictationPlaybackPosition");
-                                dictationXML.Save();
+                                if (dictationXML.LoadFromManageFile())
+                                {
+                                    // ファイルの書き込み
+                                    dictationXML.PlaybackPosition = position;
+                                    dictationXML.ValidateDictationXML("ChangeDictationPlaybackPosition");
+                                    dictationXML.Save();
+                                }
                             }
-                            dictationXML.Unlock();
+                            finally
+                            {
+                                dictationXML.Unlock();
+                            }
                         }
                     }
                 }
@@ -223,14 +236,20 @@ namespace DSS.FileOperationLib
                         DictationXML dictationXML = new DictationXML(targetDictationRef.IDString);
 
                         dictationXML.Lock();
-                        if (dictationXML.LoadFromManageFile())
+                        try
                         {
-                            // ファイルの書き込み
-                            dictationXML.RecordingTime = recordingTime;
-                            dictationXML.ValidateDictationXML("ChangeDictationRecordingTime");
-                            dictationXML.Save();
+                            if (dictationXML.LoadFromManageFile())
+                            {
+                                // ファイルの書き込み
+                                dictationXML.RecordingTime = recordingTime;
+                                dictationXML.ValidateDictationXML("ChangeDictationRecordingTime");
+                                dictationXML.Save();
+                            }
                         }
-                        dictationXML.Unlock();
+                        finally
+                        {
+                            dictationXML.Unlock();
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -277,14 +296,20 @@ namespace DSS.FileOperationLib
                         DictationXML dictationXML = new DictationXML(targetDictationRef.IDString);
 
                         dictationXML.Lock();
-                        if (dictationXML.LoadFromManageFile())
+                        try
                         {
-                            // ファイルの書き込み
-                            dictationXML.CompletedDate = completedDate;
-                            dictationXML.ValidateDictationXML("ChangeDictationCompletedDate");
-                            dictationXML.Save();
+                            if (dictationXML.LoadFromManageFile())
+                            {
+                                // ファイルの書き込み
+                                dictationXML.CompletedDate = completedDate;
+                                dictationXML.ValidateDictationXML("ChangeDictationCompletedDate");
+                                dictationXML.Save();
+                            }
                         }
-                        dictationXML.Unlock();
+                        finally
+                        {
+                            dictationXML.Unlock();
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -339,20 +364,27 @@ namespace DSS.FileOperationLib
                     DssHeaderControl headerControl = DssHeaderControl.GetHeaderControl(targetDictationRef.IDString, false);
                     if (headerControl != null)
                     {
+                        headerControl.Dispose();
                         if (rc == ResultCode.Success)
                         {
                             DictationXML dictationXML = new DictationXML(targetDictationRef.IDString);
 
                             dictationXML.Lock();
-                            if (dictationXML.LoadFromManageFile())
+                            try
                             {
-                                // ファイルの書き込み
-                                dictationXML.VoiceRecognition = value;
-                                dictationXML.RecognitionDone = value;
-                                dictationXML.ValidateDictationXML("ChangeDictationVoiceRecognition");
-                                dictationXML.Save();
+                                if (dictationXML.LoadFromManageFile())
+                                {
+                                    // ファイルの書き込み
+                                    dictationXML.VoiceRecognition = value;
+                                    dictationXML.RecognitionDone = value;
+                                    dictationXML.ValidateDictationXML("ChangeDictationVoiceRecognition");
+                                    dictationXML.Save();
+                                }
                             }
-                            dictationXML.Unlock();
+                            finally
+                            {
+                                dictationXML.Unlock();
+                            }
                         }
                     }
                 }
@@ -789,18 +821,23 @@ namespace DSS.FileOperationLib
                 DictationXML dictationXML = new DictationXML(path);
 
                 dictationXML.Lock();
-                if (dictationXML.LoadFromManageFile())
+                try
                 {
-                    // 録音時間を保存する
-                    dictationXML.RecordingTime = time;
+                    if (dictationXML.LoadFromManageFile())
+                    {
+                        // 録音時間を保存する
+                        dictationXML.RecordingTime = time;
 
-                    // ファイルの書き込み
-                    dictationXML.ValidateDictationXML(MethodBase.GetCurrentMethod().Name);
-                    dictationXML.Save();
-                    errorCode = ResultCode.Success;
+                        // ファイルの書き込み
+                        dictationXML.ValidateDictationXML(MethodBase.GetCurrentMethod().Name);
+                        dictationXML.Save();
+                        errorCode = ResultCode.Success;
+                    }
                 }
-
-                dictationXML.Unlock();
+                finally
+                {
+                    dictationXML.Unlock();
+                }
             }
 
             catch (Exception ex)
