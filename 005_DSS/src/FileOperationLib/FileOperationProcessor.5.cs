@@ -800,6 +800,7 @@ namespace DSS.FileOperationLib
 
             CfgWfGeneral cfgWf = null;
             CfgWfDownload wfDownload = null;
+            MyOptionmanager.GetCfgWfDownload(out wfDownload);
 
             //異常処理等じゃなかったらCommandParam作ってgoSubする
             DownloadDictationParam param = new DownloadDictationParam();
