@@ -240,11 +240,12 @@ namespace DSS.FileOperationLib
                         }
                         lock (srcFolder.workItemSync)
                         {
-                            // This early return leaves the recording tray's watch suspended,
-                            // unlike the other failure paths in this block which resume it.
+                            // Like the other failure paths in this block, this early return
+                            // resumes the recording tray's watch.
                             if (!srcFolder.WorkItems.TryGetValue(targetDictation.IDString, out targetWorkItem) || targetWorkItem == null)
                             {
                                 Logging.Error(CLASSNAME, nameof(GetEditableDictation), "Get item:" + Logging.Str("targetDictation.IDString"));
+                                recordFolder.ResumeWatch();
                                 return ResultCode.FileOperationGetEditableFailed;
                             }
 
@@ -290,11 +291,16 @@ namespace DSS.FileOperationLib
                                 string resolveName = string.Empty;
                                 FileOperationUtilities.ResolveFileAction resolveFileAction = FileOperationUtilities.GetResolveFileName(Path2.Combine(recordFolder.TargetPath, targetWorkItem.FileName), out resolveName, true);
                                 // Cancel or an empty resolved name ends the open before anything
-                                // is copied, but the target's process and status were already
-                                // changed above and are not rolled back here.
+                                // is copied; the target's process and status, already changed
+                                // above, are put back here.
                                 if (resolveFileAction == FileOperationUtilities.ResolveFileAction.Cancel || string.IsNullOrEmpty(resolveName))
                                 {
                                     Logging.Info(CLASSNAME, nameof(GetEditableDictation), "Resolve filenameによる処理中断");
+                                    if (IsDeviceFolder(targetDictation.FolderPath) == false)
+                                    {
+                                        FileOperationUtilities.ChangeDictationProcessStatus(targetDictation, previousDictationInfo.Process, previousDictationInfo.Status, false, true);
+                                    }
+                                    recordFolder.ResumeWatch();
 
 
                                     editableDictation = null;
@@ -721,11 +727,14 @@ namespace DSS.FileOperationLib
                     {
                         // 移動
                         WorkItemProperties srcWorkItem = null;
-                        // This return and the next one leave both folder watches suspended and the
-                        // reservation file undeleted.
+                        // This return and the next one resume the suspended folder watches and
+                        // delete the reservation file first.
                         if (!srcFolder.WorkItems.TryGetValue(targetDictationRef.IDString, out srcWorkItem) || srcWorkItem == null)
                         {
                             Logging.Error(CLASSNAME, nameof(EndEditDictation), "Get item:" + Logging.Str("targetDictationRef.IDString"));
+                            resvInfo?.Delete();
+                            destFolder.ResumeWatch();
+                            srcFolder.ResumeWatch();
                             return ResultCode.FileOperationGetEditableFailed;
                         }
                         destWorkItem = new WorkItemProperties(srcWorkItem);
@@ -736,6 +745,7 @@ namespace DSS.FileOperationLib
                         if (!destFolder.WorkItems.TryGetValue(targetDictationRef.IDString, out destWorkItem) || destWorkItem == null)
                         {
                             Logging.Error(CLASSNAME, nameof(EndEditDictation), "Get item:" + Logging.Str("targetDictationRef.IDString"));
+                            destFolder.ResumeWatch();
                             return ResultCode.FileOperationGetEditableFailed;
                         }
                     }
