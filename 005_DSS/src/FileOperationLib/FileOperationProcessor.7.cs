@@ -156,6 +156,12 @@ namespace DSS.FileOperationLib
                 if (!srcFolder.WorkItems.TryGetValue(targetDictationRef.IDString, out tempWorkItem) || tempWorkItem == null)
                 {
                   Logging.Error(CLASSNAME, "EndEditDictation_ForDNS", "Get item:" + Logging.Str("targetDictationRef.IDString"));
+                  if (managementInfoResvInfo != null)
+                  {
+                    managementInfoResvInfo.Delete();
+                  }
+                  destFolder.ResumeWatch();
+                  srcFolder.ResumeWatch();
                   return ResultCode.IllegalFolderPath;
                 }
 
@@ -164,6 +170,7 @@ namespace DSS.FileOperationLib
               else if (!destFolder.WorkItems.TryGetValue(targetDictationRef.IDString, out newItem) || newItem == null)
               {
                 Logging.Error(CLASSNAME, "EndEditDictation_ForDNS", "Get item:" + Logging.Str("targetDictationRef.IDString"));
+                destFolder.ResumeWatch();
                 return ResultCode.IllegalFolderPath;
               }
 
