@@ -61,7 +61,7 @@ namespace DSS.FileOperationLib
                     string destFolderPath = "";
 
                     // 行き先フォルダを取得
-                    if (ResultCode.Success == GetFinishedFolder(targetItem, out destFolderPath))
+                    if (ResultCode.Success != GetFinishedFolder(targetItem, out destFolderPath))
                     {
                         continue;
                     }
