@@ -84,6 +84,11 @@ namespace DSS.FileOperationLib
                     lock (PCFolderRootSync)
                     {
                         Folder tempFolder = GetFolder(targetDictationRef.FolderPath);
+                        if (tempFolder == null)
+                        {
+                            Logging.Error(CLASSNAME, "EndTranscription_ForDNS", "Get source folder:" + Logging.Str("targetDictationRef.FolderPath"));
+                            return ResultCode.SasInformationNotFound;
+                        }
                         lock (tempFolder.workItemSync)
                         {
                             tempItem = GetWorkItemPropertiesFromCache(tempFolder, targetDictationRef.FilePath);
@@ -210,7 +215,7 @@ namespace DSS.FileOperationLib
                         }
 
                         // 属性が読み取り専用だったら一時解除
-                        bool isAttributeOn = dssHeaderControl.AttributeFlag == DssAttributeFlag.On;
+                        bool isAttributeOn = dssHeaderControl != null && dssHeaderControl.AttributeFlag == DssAttributeFlag.On;
                         // 一時保管：ファイルの読み取り専用を保持する。
                         // ※headerControl上では記録しない。
                         bool isReadOnlyOn = false;
