@@ -104,6 +104,7 @@ namespace DSS.FileOperationLib
                 object itemSync = (folder != null) ? folder.workItemSync : new object();
                 lock (itemSync)
                 {
+                    bool addToCache = (folder != null) && (folder.WorkItems.Count == 0);
                     // 戻り値 itemList の各値 -> dictationItem を作成
                     foreach (WorkItemProperties item in itemList)
                     {
@@ -116,8 +117,8 @@ namespace DSS.FileOperationLib
                         // リストに追加
                         dictationList.Add(new DictationReference(item));
 
-                        // フォルダが存在するならキャッシュに追加
-                        if (folder != null)
+                        // フォルダが存在し、キャッシュが空ならキャッシュに追加
+                        if (addToCache)
                         {
                             // Items with an empty hash key are returned to the caller but never
                             // cached. A duplicate key makes Dictionary.Add throw, which aborts the
