@@ -107,10 +107,10 @@ namespace SOLLATRA.TransferOperationLib
 				 {
 					 TransferOperationExec.myInstance.LogObject.Error("AddressListAccess", "GetAddressList", "メールサーバ接続時の例外");
 					 TransferOperationExec.myInstance.LogObject.Fatal("AddressListAccess", "GetAddressList", "メールサーバ接続時：", ex);
-					 // After an exception the method does not return; it falls through, copies
-					 // whatever addressList holds, and then sets Success, so this E_Invalid code
-					 // is overwritten.
+					 // After an exception the method returns E_Invalid; the finally block still
+					 // calls Disconnect.
 					 retAddressList = AddressBookResult.E_Invalid;
+					 return retAddressList;
 				 }
 				 finally
 				 {
