@@ -19,6 +19,8 @@ namespace DSS.TransferOperationLib
         public static Thread receiveThreading;
         /// <summary>受信時のスレッド処理</summary>
         private ThreadReceiveAsync receiveProcess;
+        /// <summary>受信処理の世代番号</summary>
+        private int receiveGeneration;
 
         /// <summary>
         /// 送信インターバルタイム
@@ -92,13 +94,19 @@ namespace DSS.TransferOperationLib
             switch (mode)
             {
                 case TransferMode.Recv:
-                    // Starts the existing static thread object, so StartProcess must already have
-                    // created it; Start throws if that thread was already started.
-                    receiveThreading.Start();
+                    // Starts the existing static thread object only when StartProcess has created
+                    // it and it has not been started yet.
+                    if (receiveThreading != null && (receiveThreading.ThreadState & ThreadState.Unstarted) != 0)
+                    {
+                        receiveThreading.Start();
+                    }
                     break;
 
                 case TransferMode.All:
-                    receiveThreading.Start();
+                    if (receiveThreading != null && (receiveThreading.ThreadState & ThreadState.Unstarted) != 0)
+                    {
+                        receiveThreading.Start();
+                    }
                     break;
 
                 case TransferMode.Send:
@@ -200,6 +208,7 @@ namespace DSS.TransferOperationLib
             {
                 case TransferMode.Recv:
                     this.IsReceiveCancel = true;
+                    this.receiveGeneration++;
                     // Abort ends only the interval thread; the delegate loop ends on its next
                     // wake-up, up to a minute later, once it sees the cancel flag set just above.
                     receiveThreading.Abort();
@@ -209,6 +218,7 @@ namespace DSS.TransferOperationLib
 
                 case TransferMode.All:
                     this.IsReceiveCancel = true;
+                    this.receiveGeneration++;
                     receiveThreading.Abort();
                     this.receiveProcess = null;
                     res = TransferResult.Success;
@@ -235,6 +245,7 @@ namespace DSS.TransferOperationLib
         /// </summary>
         public void ThreadReceiveProcess()
         {
+            int generation = this.receiveGeneration;
             // Spins without delay until the file upload object exists, so no automatic receive
             // runs before setup has finished.
             while (!this.IsReceiveCancel)       // 受信中断要求チェックループ
@@ -248,7 +259,7 @@ namespace DSS.TransferOperationLib
             // Starting at one minute makes the first pass reach zero, so one receive runs at once
             // and later ones follow the configured interval.
             int interval = 60 * 1000;//一分
-            while (!this.IsReceiveCancel)       // 受信中断要求チェックループ
+            while (!this.IsReceiveCancel && generation == this.receiveGeneration)       // 受信中断要求チェックループ
             {
                 // Each pass counts down one minute of sleep. A 5 minute interval gives 300000, so
                 // receiving repeats every fifth pass; an interval of zero or less receives on
