@@ -80,10 +80,15 @@ namespace DSS.UploadLib
         #region メソッド
         /// <summary>
         /// The first progress report creates the dialog and every later one only updates it. Once
-        /// ProgressStop or a cancel clears the field, the next report opens a new dialog.
+        /// ProgressStop clears the field, the next report opens a new dialog; after a cancel no
+        /// dialog opens until the next Start.
         /// </summary>
         private void ProgressEvent(object sender, UploadProgressEventArgs e)
         {
+            if (ProgressCancel)
+            {
+                return;
+            }
             if (!IsExistProgress)
             {
                 ProgressStart(e);
@@ -186,12 +191,14 @@ namespace DSS.UploadLib
         /// </summary>
         public async void Start(List<string> uploadFile)
         {
+            ProgressCancel = false;
             System.Console.WriteLine(string.Format("{0}: Upload Start", System.Threading.Thread.CurrentThread.ManagedThreadId));
             await this.UploadFiles(uploadFile);
         }
 
         public async void Start(List<DPMUploadAudioItem> uploadFiles)
         {
+            ProgressCancel = false;
             System.Console.WriteLine(string.Format("{0}: Upload Start", System.Threading.Thread.CurrentThread.ManagedThreadId));
             await this.UploadFiles(uploadFiles);
         }
@@ -360,7 +367,7 @@ namespace DSS.UploadLib
             ProgressCancel = dialog.ProgressCancel;
             if (dialog.ProgressCancel)
             {
-                progressDialog.Dispose();
+                ParentForm.BeginInvoke(new Action(dialog.Dispose));
                 progressDialog = null;
             }
         }
