@@ -52,6 +52,14 @@ namespace CommonGUI.Control
             // the live edit control.
             SendMessageW(this.Handle, EM_SETWORDBREAKPROC, IntPtr.Zero, _func);
         }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            // A recreated native control loses the break procedure, so install it again.
+            if (base.Multiline)
+                SetNoWordWrap();
+        }
         #endregion
 
         #region Constructor
