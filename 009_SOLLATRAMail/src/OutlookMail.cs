@@ -734,9 +734,9 @@ namespace SOLLATRA.Mail
                     // matches, and the first such line wins.
                     if (line.StartsWith(targetItemName, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        // For "X-Mailer: Foo 1.0" this removes the 8-character name, giving ": Foo
-                        // 1.0" after Trim, so the colon is kept in the result.
-                        result = line.Substring(targetItemName.Length).Trim();
+                        // For "X-Mailer: Foo 1.0" this removes the 8-character name and the colon
+                        // separator, giving "Foo 1.0" after Trim.
+                        result = line.Substring(targetItemName.Length).Trim().TrimStart(':').Trim();
                         break;
                     }
                 }
