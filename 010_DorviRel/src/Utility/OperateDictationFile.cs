@@ -295,7 +295,7 @@ namespace DorviRel.Utility
                     {
                         var executablePath = CopyDocumentFile(_downloadFile.DocTemplateFile, soundPath, hasTextDataOnly, isExist1rstStepRTFTemplateFile);
 
-                        if (executablePath != string.Empty)
+                        if (!string.IsNullOrEmpty(executablePath))
                         {
                             System.Diagnostics.Process.Start(executablePath);
                         }
@@ -1543,6 +1543,7 @@ namespace DorviRel.Utility
             {
                 Logger.Output(Logger.LogType.Error, nameof(OperateDictationFile), nameof(GetFont)
                         , "fontSizeがfloatに変換できない " + cfgWfVRTextCorrection.uiFontSize);
+                fontSize = 11;
             }
             if (IsInstalledFontName(cfgWfVRTextCorrection.uiFontType))
             {
