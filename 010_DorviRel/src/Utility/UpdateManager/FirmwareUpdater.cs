@@ -49,8 +49,8 @@ namespace DorviRel.Utility.UpdateManager
             TargetDeviceName = device_.DeviceName;
             TargetDeviceSerialNo = device_.SerialNumber;
             info_ = info;
-            // The result starts as success. Only FileControlError turns it to failure before End
-            // reports it.
+            // The result starts as success. FileControlError or an exception from the update turns
+            // it to failure before End reports it.
             updateResult_ = true;
             errorCode_ = 0;
         }
@@ -84,13 +84,15 @@ namespace DorviRel.Utility.UpdateManager
             {
                 try
                 {
-                    // Exceptions are logged only. Neither End nor Cancel is raised for them, so
-                    // listeners may not receive a final event.
+                    // Exceptions are logged and End is raised with a failed result, so listeners
+                    // receive a final event.
                     device_.FirmwareUpdate(info_.FirmwarePath, this);
                 }
                 catch (Exception ex)
                 {
                     UpdateManagerCommon.Logger.Error(MethodBase.GetCurrentMethod(), ex.Message, ex);
+                    updateResult_ = false;
+                    End();
                 }
             }
             else
