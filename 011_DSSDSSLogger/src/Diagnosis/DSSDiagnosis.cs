@@ -27,7 +27,10 @@ namespace DSS.DSSLogger.Diagnosis
             {
                 // 共通
                 CheckOperatingSystem(writer);   // OS
+                CheckDSSPlayer(writer);         // DSS Player
                 writer.WriteLine("");
+
+                ModuleInformation(component, writer);
             }
             catch
             {
