@@ -440,25 +440,26 @@ namespace OptionManagement
 
 			// Each node is parsed into its own document. The first device whose name matches
 			// exactly becomes current; later duplicates are ignored.
+			CfgDvDevice matchedDevice = null;
 			foreach (XmlNode node in this.cfgDvDeviceXNodeList)
 			{
 				var cfgDvDevice = new CfgDvDevice(this.CreateXmlDocument(node.OuterXml));
 				if (cfgDvDevice.strName == targetDeviceName)
 				{
 					this.CfgDvDevice = cfgDvDevice;
+					matchedDevice = cfgDvDevice;
 					break;
 				}
 			}
 
-			// When nothing matches, CfgDvDevice keeps its previous value, so the result may be a
-			// different device than the one requested.
-			if (this.CfgDvDevice == null)
+			// When nothing matches, CfgDvDevice keeps its previous value and null is returned.
+			if (matchedDevice == null)
 			{
 				MethodBase method = MethodInfo.GetCurrentMethod();
 				Assert(method, "this.CfgDvDevice is null.");
 			}
 
-			return this.CfgDvDevice;
+			return matchedDevice;
 		}
 
 		/// <summary>
