@@ -81,6 +81,11 @@ namespace DorviRel.Tests.UpdateManager
             string recorder = Path.Combine(Path.GetTempPath(), "recorder-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(recorder);
             Recorder device = (Recorder)Activator.CreateInstance(typeof(Recorder), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new OADevice(recorder, 1) }, null);
+            // A second recorder of the same model, connected while the first is being updated.
+            string secondRecorder = recorder + "-2";
+            Directory.CreateDirectory(secondRecorder);
+            File.WriteAllText(Path.Combine(secondRecorder, OADevice.SettingsFileName), "Serial=0002");
+            Recorder second = (Recorder)Activator.CreateInstance(typeof(Recorder), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new OADevice(secondRecorder, 2) }, null);
 
             using (var server = new FeedServer())
             using (var model = new UpdateManagerModel())
@@ -94,10 +99,18 @@ namespace DorviRel.Tests.UpdateManager
                 var downloaded = new ManualResetEventSlim();
                 model.StatusChanged += (info, status, failCount, end) => { if (end) { downloadStatus = status; downloaded.Set(); } };
                 FirmwareInformation offered = null;
-                model.PreFirmwareUpdate += (d, info) => { offered = info; return true; };
-                bool written = false;
-                var ended = new ManualResetEventSlim();
-                model.EndFirmwareUpdate += (d, success) => { written = success; ended.Set(); };
+                bool secondQueued = false;
+                model.PreFirmwareUpdate += (d, info) =>
+                {
+                    if (offered == null)
+                    {
+                        offered = info;
+                        model.UpdateFirmware(url, second, out bool secondDownloading, out secondQueued);
+                    }
+                    return true;
+                };
+                var ends = new System.Collections.Concurrent.BlockingCollection<bool>();
+                model.EndFirmwareUpdate += (d, success) => ends.Add(success);
                 model.Initialize();
 
                 // The first connect of the day fetches the feed; a later one starts the firmware download.
@@ -117,17 +130,24 @@ namespace DorviRel.Tests.UpdateManager
                     // The next connect asks the user and writes the firmware into the recorder.
                     model.UpdateFirmware(url, device, out isDownloading, out isUpdating);
                     Assert.True(isUpdating);
-                    Assert.True(ended.Wait(30000));
+                    Assert.True(ends.TryTake(out bool written, 30000));
                     Assert.True(written);
                     Assert.Equal("2.0", offered.ModuleVersionString);
                     Assert.True(File.Exists(Path.Combine(recorder, "DS9500_V0200.bin")));
+                    // The first end clears the downloaded firmware, so the queued recorder's write
+                    // fails; that failure still ends its update and frees the queue.
+                    Assert.True(secondQueued);
+                    Assert.True(ends.TryTake(out bool secondWritten, 30000));
+                    Assert.False(secondWritten);
                 }
 
                 Assert.Equal(1, server.Hits["firmware_download.xml"]);
                 Assert.Equal(1, server.Hits["firmware/DS9500_V0200.bin"]);
             }
             device.Dispose();
+            second.Dispose();
             Directory.Delete(recorder, true);
+            Directory.Delete(secondRecorder, true);
         }
     }
 }
