@@ -21,7 +21,7 @@ using Xunit;
 namespace DorviRel.Tests.Playback
 {
     /// <summary>
-    /// J20 as HideForm.PlaybackCloudProc runs it: OperateDictationFile over the stand-in cloud, with the
+    /// Cloud playback as HideForm.PlaybackCloudProc runs it: OperateDictationFile over the stand-in cloud, with the
     /// options of a typist under a fresh application data folder.
     /// </summary>
     public class OperateDictationFileTests : IDisposable

@@ -11,7 +11,7 @@ using Xunit;
 namespace DorviRel.Tests.Program
 {
     /// <summary>
-    /// J21: a typist signed in with the README's start command gets the popup of an author's new
+    /// A typist signed in with the README's start command gets the popup of an author's new
     /// dictations. The stand-in cloud pushes each upload to the channel the program registered, the
     /// program's background task writes it into the Notification folder, and HideForm's watch shows it.
     /// </summary>

@@ -12,7 +12,7 @@ using Xunit;
 namespace DorviRel.Tests.UpdateManager
 {
     /// <summary>
-    /// The update check (J14) and the firmware update on connect (J16), against the feeds served
+    /// The update check and the firmware update on connect, against the feeds served
     /// from 127.0.0.1.
     /// </summary>
     public class UpdateManagerModelTests : IDisposable
