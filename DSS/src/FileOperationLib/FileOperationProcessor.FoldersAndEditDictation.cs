@@ -395,29 +395,29 @@ namespace DSS.FileOperationLib
                 DssHeaderControl.EnableThrowException = false;
                 try
                 {
-                // A network folder that is offline, or a file that no longer exists, yields
-                // NotFoundUpdateFile without the management file being locked or touched.
-                if( ( Folder.IsNetworkFolder( targetDictationRef.FolderPath ) && !Folder.IsOnline( targetDictationRef.FolderPath, true ) ) || !File.Exists( targetDictationRef.FilePath ) )
-                {
-                    ret = ResultCode.NotFoundUpdateFile;
-                }
-                else
-                {
-                    DictationXML manageFile = new DictationXML( targetDictationRef.IDString );
-                    // The management file stays locked from the reload through the save inside
-                    // UpdateDictationInfo, so no other writer can interleave between reading and
-                    // writing.
-                    manageFile.Lock();
-                    try
+                    // A network folder that is offline, or a file that no longer exists, yields
+                    // NotFoundUpdateFile without the management file being locked or touched.
+                    if( ( Folder.IsNetworkFolder( targetDictationRef.FolderPath ) && !Folder.IsOnline( targetDictationRef.FolderPath, true ) ) || !File.Exists( targetDictationRef.FilePath ) )
                     {
-                        manageFile.LoadFromManageFile();        // 更新前に最新の情報を取得しておく(デフォルト引数対応)
-                        ret = UpdateDictationInfo( targetDictationRef, destDictationRef, manageFile, out moveOfFinished, out changeAuthorID, fromEditJobData, out retDssHeader );
+                        ret = ResultCode.NotFoundUpdateFile;
                     }
-                    finally
+                    else
                     {
-                        manageFile.Unlock();                    // ロック解除
+                        DictationXML manageFile = new DictationXML( targetDictationRef.IDString );
+                        // The management file stays locked from the reload through the save inside
+                        // UpdateDictationInfo, so no other writer can interleave between reading and
+                        // writing.
+                        manageFile.Lock();
+                        try
+                        {
+                            manageFile.LoadFromManageFile();        // 更新前に最新の情報を取得しておく(デフォルト引数対応)
+                            ret = UpdateDictationInfo( targetDictationRef, destDictationRef, manageFile, out moveOfFinished, out changeAuthorID, fromEditJobData, out retDssHeader );
+                        }
+                        finally
+                        {
+                            manageFile.Unlock();                    // ロック解除
+                        }
                     }
-                }
                 }
                 finally
                 {
