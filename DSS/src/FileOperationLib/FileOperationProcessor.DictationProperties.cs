@@ -96,6 +96,7 @@ namespace DSS.FileOperationLib
                 catch (Exception ex)
                 {
                     Logging.Error(CLASSNAME, "ChangeDictationNotes", string.Empty, ex);
+                    rc = ResultCode.FileProcessFileUnknownError;
                 }
             }
 
@@ -195,6 +196,7 @@ namespace DSS.FileOperationLib
                 catch (Exception ex)
                 {
                     Logging.Error(CLASSNAME, "ChangeDictationPlaybackPosition", string.Empty, ex);
+                    rc = ResultCode.FileProcessFileUnknownError;
                 }
             }
 
@@ -255,6 +257,7 @@ namespace DSS.FileOperationLib
                 catch (Exception ex)
                 {
                     Logging.Error(CLASSNAME, "ChangeDictationRecordingTime", string.Empty, ex);
+                    rc = ResultCode.FileProcessFileUnknownError;
                 }
             }
 
@@ -315,6 +318,7 @@ namespace DSS.FileOperationLib
                 catch (Exception ex)
                 {
                     Logging.Error(CLASSNAME, "ChangeDictationCompletedDate", string.Empty, ex);
+                    rc = ResultCode.FileProcessFileUnknownError;
                 }
             }
 
@@ -391,6 +395,7 @@ namespace DSS.FileOperationLib
                 catch (Exception ex)
                 {
                     Logging.Error(CLASSNAME, "ChangeDictationVoiceRecognition", string.Empty, ex);
+                    rc = ResultCode.FileProcessFileUnknownError;
                 }
             }
 

@@ -180,7 +180,23 @@ namespace DSS.FileOperationLib
               WorkItemProperties tempItemOld;
               FileCopyAutoConvert converter = new FileCopyAutoConvert(new FolderReference(saveFolderPath, destFolder.MyFolderType), newItem);
               converter.NewName = saveFileName;
-              converter.Execute(false, out tempItemNew, out tempItemOld);
+              // Saving under the same name in the same folder copies the file onto itself, which the
+              // copy refuses; a failure on the way to another name or folder ends the save.
+              ResultCode copyResult = converter.Execute(false, out tempItemNew, out tempItemOld);
+              if (copyResult != ResultCode.Success && (bChanged || string.Compare(saveFileName, targetDictationRef.FileName, true) != 0))
+              {
+                Logging.Error(CLASSNAME, "EndEditDictation_ForDNS", "Copy item:" + Logging.Str("destPath"));
+                if (managementInfoResvInfo != null)
+                {
+                  managementInfoResvInfo.Delete();
+                }
+                destFolder.ResumeWatch();
+                if (bChanged)
+                {
+                  srcFolder.ResumeWatch();
+                }
+                return copyResult;
+              }
 
               if (bChanged)
               {

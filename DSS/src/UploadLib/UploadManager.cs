@@ -125,8 +125,8 @@ namespace DSS.UploadLib
                     }
                 }
 
-                // Files that are not upload targets still get backed up above and may still be
-                // deleted below.
+                // Files that are not upload targets still get backed up above, and only then may
+                // be deleted below.
                 if (needUpload == true)
                 {
                     //jobdataの編集無で、外部暗号化されているファイルをアップロードする場合はタグ情報をつける
@@ -140,7 +140,7 @@ namespace DSS.UploadLib
                 }
 
                 // バックアップ成功後、元ファイルを削除する場合
-                if (IsDeleteOriginal)
+                if (IsDeleteOriginal && (needUpload || BackupHelper.IsNeedBackup))
                 {
                     // The delete result is overwritten by the final Success, so a cancelled delete
                     // is not reported to the caller.
@@ -275,7 +275,7 @@ namespace DSS.UploadLib
                     var backupFileName = ConvertUploadFileNameFromRenamedFileName(item, editJobItem.EditedFileName);
 
                     // バックアップ
-                    var backupFilePath = item.FilePath;
+                    var backupFilePath = tmpPath;
                     if (BackupHelper.IsNeedBackup)
                     {
                         result = BackupProcFromTemporary(item.FilePath, backupFileName, tmpPath, out backupFilePath);
@@ -400,7 +400,7 @@ namespace DSS.UploadLib
 
                     // バックアップ
                     backupSrcFilePath = item.FilePath;
-                    backupFilePath = backupSrcFilePath;
+                    backupFilePath = tmpPath;
                     if (BackupHelper.IsNeedBackup)
                     {
                         result = BackupProcFromTemporary(backupSrcFilePath, backupFileName, tmpPath, out backupFilePath);

@@ -71,7 +71,8 @@ namespace DorviRel.Tests.Device
             Assert.Equal(ResultCode.SUCCESS, device.SetAuthorID("MARY"));
             Assert.Contains("AuthorId=MARY", File.ReadAllLines(Path.Combine(this.folder, "recorder.ini")));
 
-            // Folder encryption pushed to the recorder is what it reports afterwards.
+            // Folder encryption pushed to the recorder is what it reports afterwards, and the
+            // folders stay enabled.
             SystemInformationSinceVer3 settings = device.storageDev.odiDev.systemInfo.system3Info;
             Assert.Equal(ResultCode.SUCCESS, settings.GetFolderPropertyList(out FolderPropertyList folders));
             folders.encryptionflgList[0] = OnOffSetting.ON;
@@ -82,6 +83,7 @@ namespace DorviRel.Tests.Device
             Assert.Equal(OnOffSetting.ON, pushed.encryptionflgList[0]);
             Assert.Equal(EncryptionFormat.AES256, pushed.encryptionFormatList[0]);
             Assert.Equal("secret", pushed.encryptionPasswardList[0]);
+            Assert.Equal(EnableSetting.Enable, pushed.folderPropertyList[0]);
 
             // Pull it out.
             Environment.SetEnvironmentVariable(OADeviceManager.RecorderDirVariable, null);

@@ -134,11 +134,11 @@ namespace DorviRel.Tests.UpdateManager
                     Assert.True(written);
                     Assert.Equal("2.0", offered.ModuleVersionString);
                     Assert.True(File.Exists(Path.Combine(recorder, "DS9500_V0200.bin")));
-                    // The first end clears the downloaded firmware, so the queued recorder's write
-                    // fails; that failure still ends its update and frees the queue.
+                    // The recorder queued meanwhile is written next, from the same download.
                     Assert.True(secondQueued);
                     Assert.True(ends.TryTake(out bool secondWritten, 30000));
-                    Assert.False(secondWritten);
+                    Assert.True(secondWritten);
+                    Assert.True(File.Exists(Path.Combine(secondRecorder, "DS9500_V0200.bin")));
                 }
 
                 Assert.Equal(1, server.Hits["firmware_download.xml"]);

@@ -8,6 +8,7 @@ using DorviRel.Utility.DPMDevice;
 using DSS.DssFormat;
 using DSS.DssFormat.IO;
 using DSS.UploadLib;
+using DSS.UtilityLib;
 using OptionManagement;
 using Xunit;
 using FileUpload = DSS.UploadLib.FileUpload;
@@ -42,6 +43,7 @@ namespace DorviRel.Tests.UploadLib
 
         public void Dispose()
         {
+            AppCoreModule.Dispose();
             UtilDataManager.DestoryInstance();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", this.oldConfigHome);
             Directory.Delete(this.root, true);
@@ -110,6 +112,81 @@ namespace DorviRel.Tests.UploadLib
                 Assert.Equal(!isDelete, File.Exists(files[1]));
             }
         }
+
+        /// <summary>
+        /// Files chosen in the import dialog (a Local target, which keeps no backup) with delete
+        /// on: the dictation is staged and its original deleted, while a file that is no dictation
+        /// is neither uploaded nor backed up, so it stays.
+        /// </summary>
+        [Fact]
+        public void AnImportedFileThatIsNoDictationIsKeptWhenOriginalsAreDeleted()
+        {
+            string dictation = MakeDictation("JOHN0001.DSS", "JOHN");
+            string note = Path.Combine(this.recorderFolder, "note.txt");
+            File.WriteAllText(note, "not a dictation");
+
+            using (var parent = new Form())
+            {
+                IntPtr handle = parent.Handle;
+                var fileUpload = new FileUpload();
+                fileUpload.ParentForm = parent;
+                fileUpload.AddInformUploadFinishedCallback(form => { });
+                fileUpload.AddEndUploadCallback(() => { });
+                var helper = new BackupFolderHelper("JOHN", DateTime.Now, BackupFolderHelper.TargetType.Local, BackupFolderHelper.DeviceType.OM_DVR);
+                fileUpload.IsDelete = true;
+                fileUpload.BackupHelper = helper;
+                fileUpload.IsEditJobData = false;
+                fileUpload.Start(new List<string> { dictation, note });
+
+                Assert.Single(helper.GetUploadTargetFiles());
+                Assert.False(File.Exists(dictation));
+                Assert.True(File.Exists(note));
+            }
+        }
+
+        /// <summary>
+        /// An import with job data editing: the author typed in the dialog is in the header of
+        /// the file staged for the cloud. The dialog's edits go through the file operations that
+        /// HideForm's start creates.
+        /// </summary>
+        [Fact]
+        public void AnImportWithEditedJobDataStagesTheEditedFile()
+        {
+            string dictation = MakeDictation("JOHN0001.DSS", "JOHN");
+            AppCoreModule.GetFileOperation();
+
+            using (var parent = new Form())
+            using (var timer = new Timer { Interval = 100 })
+            {
+                IntPtr handle = parent.Handle;
+                timer.Tick += (sender, e) =>
+                {
+                    Form dialog = Application.OpenForms.OfType<DSS.CommonGUILib.ShowEditJob>().FirstOrDefault();
+                    if (dialog != null && dialog.Visible)
+                    {
+                        dialog.Controls.Find("authorIdComboBox", true)[0].Text = "MARY";
+                        dialog.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                var fileUpload = new FileUpload();
+                fileUpload.ParentForm = parent;
+                fileUpload.AddInformUploadFinishedCallback(form => { });
+                fileUpload.AddEndUploadCallback(() => { });
+                var helper = new BackupFolderHelper("JOHN", DateTime.Now, BackupFolderHelper.TargetType.Local, BackupFolderHelper.DeviceType.OM_DVR);
+                fileUpload.IsDelete = false;
+                fileUpload.BackupHelper = helper;
+                fileUpload.IsEditJobData = true;
+                fileUpload.Start(new List<string> { dictation });
+
+                FileInfo staged = Assert.Single(helper.GetUploadTargetFiles());
+                using (var header = DssHeaderControl.GetHeaderControl(staged.FullName, false))
+                {
+                    Assert.Equal("MARY", header.AuthorID);
+                }
+            }
+        }
+
             /// <summary>
         /// A USB-drive recorder: DPMDeviceFileExtractor copies the recordings to the temp folder,
         /// then FileUploadStartDPM stages them under the DPM folder and removes both the temp copy

@@ -463,13 +463,18 @@ namespace DSS.DeviceOperation
                 // 何もしない
                 return;
             }
-            // Each pass disconnects the first device. The loop depends on ProcessDisConnectDevice
-            // taking that device out of connectDeviceList.
+            // Each pass disconnects the first device. ProcessDisConnectDevice leaves a device in the
+            // middle of a mode change in connectDeviceList, so that one is taken out here.
             while(connectDeviceList.Count != 0)
             {
                 Device d = connectDeviceList[0];
                 uint deviceType = (uint)d.GetDeviceMode();
                 ProcessDisConnectDevice(d.GetDeviceHandle(), deviceType);
+                if (connectDeviceList.Contains(d))
+                {
+                    RemoveDeviceFromList(d);
+                    d.Dispose();
+                }
             }
 
             // デバイスマネージャの解放処理
@@ -520,6 +525,11 @@ namespace DSS.DeviceOperation
                 Device d = connectDeviceList[0];
                 uint deviceType = (uint)d.GetDeviceMode();
                 ProcessDisConnectDevice(d.GetDeviceHandle(), deviceType);
+                if (connectDeviceList.Contains(d))
+                {
+                    RemoveDeviceFromList(d);
+                    d.Dispose();
+                }
             }
 
             // デバイスマネージャの解放処理
@@ -1283,13 +1293,20 @@ namespace DSS.DeviceOperation
             private static void DeviceNotifyCallback(IAsyncResult ar)
             {
                 // 非同期処理を終了する
-                ((DeviceNotifyDelegate)ar.AsyncState).EndInvoke(ar);
+                try
+                {
+                    ((DeviceNotifyDelegate)ar.AsyncState).EndInvoke(ar);
+                }
+                catch (Exception ex)
+                {
+                    Logger.LogError(MethodBase.GetCurrentMethod(), ex);
+                }
             }
 
             /// <summary>
             /// OnDeviceNotify runs through BeginInvoke on this delegate, so it runs on a
             /// thread-pool thread. EndInvoke in DeviceNotifyCallback throws again any exception
-            /// that OnDeviceNotify let escape.
+            /// that OnDeviceNotify let escape, and the callback logs it.
             /// </summary>
             private delegate void DeviceNotifyDelegate(oaDeviceEvent eventType, UInt32 deviceHandle);
 
@@ -1338,7 +1355,7 @@ namespace DSS.DeviceOperation
                 catch (System.Runtime.InteropServices.COMException comEx)
                 {
                     // Only this one COM error code is ignored. Any other COMException is rethrown
-                    // and resurfaces from EndInvoke in DeviceNotifyCallback.
+                    // and resurfaces from EndInvoke in DeviceNotifyCallback, which logs it.
                     if (comEx.ErrorCode != -2147213055)
                     {
                         throw;
@@ -2037,9 +2054,9 @@ namespace DSS.DeviceOperation
             // looks at the kinds still false.
             bool recMic1Process = false;
             // A microphone is assigned only when exactly one unassigned candidate of the kind is
-            // left. If there are none or several, the else branch still marks the kind as done, so
-            // it is not offered the USB microphone either.
-            if (recMic1Device != null && recMic1MicList.Length == 1)
+            // left. With none the kind stays waiting for the USB microphone; with several the else
+            // branch marks it as done, so it is not offered the USB microphone either.
+            if (recMic1Device != null && recMic1MicList.Length <= 1)
             {
                 if (recMic1MicList.Length != 0)
                 {
@@ -2054,7 +2071,7 @@ namespace DSS.DeviceOperation
             }
 
             bool recMic2Process = false;
-            if (recMic2Device != null && recMic2MicList.Length == 1)
+            if (recMic2Device != null && recMic2MicList.Length <= 1)
             {
                 if (recMic2MicList.Length != 0)
                 {
@@ -2069,14 +2086,14 @@ namespace DSS.DeviceOperation
             }
 
             bool dvrProcess = false;
-            if (dvrDevice != null && dvrMicList.Length == 1)
+            if (dvrDevice != null && dvrMicList.Length <= 1)
             {
                 if (dvrMicList.Length != 0)
                 {
                     dvrDevice.SetMicrophone(dvrMicList[0]);
                     dvrProcess = true;
+                    ResetMicMatchCondition(dvrMicList[0], dvrDevice);
                 }
-                ResetMicMatchCondition(dvrMicList[0], dvrDevice);
             }
             else
             {
@@ -2694,8 +2711,9 @@ namespace DSS.DeviceOperation
             GetSpecitySpeaker(minozaDVRSpeaker, out dvrMicMatchList);
             RemoveSpecifyMic(dvrMicMatchList, removeMic);
 
-            GetSpecitySpeaker(minozaDVRAudio, out dvrMicMatchList);
-            RemoveSpecifyMic(dvrMicMatchList, removeMic);
+            List<string> dsMicMatchList;
+            GetSpecitySpeaker(minozaDVRAudio, out dsMicMatchList);
+            RemoveSpecifyMic(dsMicMatchList, removeMic);
 
             List<string> usbMicMatchList;
             GetSpecitySpeaker(usbAudioDevice, out usbMicMatchList);
@@ -2703,7 +2721,7 @@ namespace DSS.DeviceOperation
 
             recMic1SpeakerList = recMic1SpeakerMatchList.ToArray();
             recMic2SpeakerList = recMic2SpeakerMatchList.ToArray();
-            dvrSpeakerList = dvrMicMatchList.ToArray();
+            dvrSpeakerList = dvrMicMatchList.Union(dsMicMatchList).ToArray();
             usbSpeakerList = usbMicMatchList.ToArray();
         }
 

@@ -32,10 +32,10 @@ namespace DSS.DeviceOperation
                     switch (item)
                     {
                         case OlyAudComLib.oaRecordingFormats.oaDSSSP:
-                            result |= RecordingMode.DSS_LP;
+                            result |= RecordingMode.DSS_SP;
                             break;
                         case OlyAudComLib.oaRecordingFormats.oaDSSLP:
-                            result |= RecordingMode.DSS_SP;
+                            result |= RecordingMode.DSS_LP;
                             break;
                         case OlyAudComLib.oaRecordingFormats.oaDSSQP:
                             result |= RecordingMode.DSS_QP;

@@ -235,7 +235,7 @@ namespace DSS.DeviceOperation
                              n++)
                         {
                             settings.set_Advanced_AuthorList_AuthorProfile(
-                                0, temp);
+                                n, temp);
                         }
                         for (ushort n = 0;
                              n < authorProfileInfo.authorIDList.Length && n < authorProfileMaxCount;
@@ -591,11 +591,11 @@ namespace DSS.DeviceOperation
                 else if (folderPropertyInfo.folderPropertyList[enumIndex] ==
                          EnableSetting.Disable)
                 {
-                    sdkFp.enable = -1;
+                    sdkFp.enable = 0;
                 }
                 else
                 {
-                    sdkFp.enable = 0;
+                    sdkFp.enable = -1;
                 }
                 if (enumIndex >=
                     folderPropertyInfo.folderPropertyLockSettingList.Length)

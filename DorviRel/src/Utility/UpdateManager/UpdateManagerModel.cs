@@ -665,13 +665,12 @@ namespace DorviRel.Utility.UpdateManager
                     this._endFirmwareUpdate(device, result);
                 }
 
-                // The downloaded firmware folder is removed after every finished update, so the
-                // next device whose firmware is missing downloads it again.
-                this.ClearFirmware();
                 this.firmwareInformations_.RemoveConnectedDevice(device.DeviceName);                
 
                 // Hands the update slot to the next queued device, or frees it, under the same
-                // lock UpdateFirmware uses to decide whether to queue.
+                // lock UpdateFirmware uses to decide whether to queue. The downloaded firmware
+                // folder is removed once no queued device needs it, so the next device whose
+                // firmware is missing downloads it again.
                 lock (lockObject)
                 {
                     if (updaterQueue.Count > 0)
@@ -682,6 +681,7 @@ namespace DorviRel.Utility.UpdateManager
                     else
                     {
                         currentUpdater = null;
+                        this.ClearFirmware();
                     }
                 }
             }
@@ -703,7 +703,6 @@ namespace DorviRel.Utility.UpdateManager
                     this._cancelFirmwareUpdate(device);
                 }
 
-                this.ClearFirmware();
                 this.firmwareInformations_.RemoveConnectedDevice(device.DeviceName);
 
                 // Same hand-over as after a finished update, so a cancelled update never leaves
@@ -718,6 +717,7 @@ namespace DorviRel.Utility.UpdateManager
                     else
                     {
                         currentUpdater = null;
+                        this.ClearFirmware();
                     }
                 }
             }
