@@ -125,23 +125,11 @@ namespace DorviRel.Tests.UploadLib
             string note = Path.Combine(this.recorderFolder, "note.txt");
             File.WriteAllText(note, "not a dictation");
 
-            using (var parent = new Form())
-            {
-                IntPtr handle = parent.Handle;
-                var fileUpload = new FileUpload();
-                fileUpload.ParentForm = parent;
-                fileUpload.AddInformUploadFinishedCallback(form => { });
-                fileUpload.AddEndUploadCallback(() => { });
-                var helper = new BackupFolderHelper("JOHN", DateTime.Now, BackupFolderHelper.TargetType.Local, BackupFolderHelper.DeviceType.OM_DVR);
-                fileUpload.IsDelete = true;
-                fileUpload.BackupHelper = helper;
-                fileUpload.IsEditJobData = false;
-                fileUpload.Start(new List<string> { dictation, note });
+            BackupFolderHelper helper = StartImport(new List<string> { dictation, note }, isDelete: true, isEditJobData: false);
 
-                Assert.Single(helper.GetUploadTargetFiles());
-                Assert.False(File.Exists(dictation));
-                Assert.True(File.Exists(note));
-            }
+            Assert.Single(helper.GetUploadTargetFiles());
+            Assert.False(File.Exists(dictation));
+            Assert.True(File.Exists(note));
         }
 
         /// <summary>
@@ -155,10 +143,9 @@ namespace DorviRel.Tests.UploadLib
             string dictation = MakeDictation("JOHN0001.DSS", "JOHN");
             AppCoreModule.GetFileOperation();
 
-            using (var parent = new Form())
+            BackupFolderHelper helper;
             using (var timer = new Timer { Interval = 100 })
             {
-                IntPtr handle = parent.Handle;
                 timer.Tick += (sender, e) =>
                 {
                     Form dialog = Application.OpenForms.OfType<DSS.CommonGUILib.ShowEditJob>().FirstOrDefault();
@@ -169,21 +156,35 @@ namespace DorviRel.Tests.UploadLib
                     }
                 };
                 timer.Start();
+                helper = StartImport(new List<string> { dictation }, isDelete: false, isEditJobData: true);
+            }
+
+            FileInfo staged = Assert.Single(helper.GetUploadTargetFiles());
+            using (var header = DssHeaderControl.GetHeaderControl(staged.FullName, false))
+            {
+                Assert.Equal("MARY", header.AuthorID);
+            }
+        }
+
+        /// <summary>
+        /// Uploads the files as HideForm's import does: FileUploadInitalize's upload, started by
+        /// FileUploadStart with a Local backup target, which keeps no backup.
+        /// </summary>
+        private static BackupFolderHelper StartImport(List<string> files, bool isDelete, bool isEditJobData)
+        {
+            using (var parent = new Form())
+            {
+                IntPtr handle = parent.Handle;
                 var fileUpload = new FileUpload();
                 fileUpload.ParentForm = parent;
                 fileUpload.AddInformUploadFinishedCallback(form => { });
                 fileUpload.AddEndUploadCallback(() => { });
                 var helper = new BackupFolderHelper("JOHN", DateTime.Now, BackupFolderHelper.TargetType.Local, BackupFolderHelper.DeviceType.OM_DVR);
-                fileUpload.IsDelete = false;
+                fileUpload.IsDelete = isDelete;
                 fileUpload.BackupHelper = helper;
-                fileUpload.IsEditJobData = true;
-                fileUpload.Start(new List<string> { dictation });
-
-                FileInfo staged = Assert.Single(helper.GetUploadTargetFiles());
-                using (var header = DssHeaderControl.GetHeaderControl(staged.FullName, false))
-                {
-                    Assert.Equal("MARY", header.AuthorID);
-                }
+                fileUpload.IsEditJobData = isEditJobData;
+                fileUpload.Start(files);
+                return helper;
             }
         }
 
